@@ -1,0 +1,37 @@
+using ZENVAREX.BackEnd.Helpers;
+using ZENVAREX.Contracts.DataTypes;
+using System;
+using System.Data;
+
+namespace ZENVAREX.BackEnd.Deleters
+{
+    /// <summary>
+    /// Removes every catalogue row with the given path inside one transaction, then passes the item
+    /// on whatever the row count.
+    /// </summary>
+    public class CatalogItemDelete
+    {
+        public void In_Input(CatalogItem catalogItem)
+        {
+            var transaction = Database.Instance.BeginTransaction();
+            IDbCommand updateCommand = Database.Instance.GetCommand();
+            updateCommand.CommandText = "DELETE FROM T_CATALOGITEM WHERE (PATHFILENAME = :pathFileName);";
+
+            var par1 = updateCommand.CreateParameter();
+            par1.DbType = DbType.String;
+            par1.Direction = ParameterDirection.Input;
+            par1.ParameterName = ":pathFileName";
+            par1.Value = catalogItem.PathFileName;
+            updateCommand.Parameters.Add(par1);
+
+            int rowsAffected = updateCommand.ExecuteNonQuery();
+
+            transaction.Commit();
+
+            // Raised even when no row matched, so listeners still get the item.
+            Out_Output(catalogItem);
+        }
+
+        public event Action<CatalogItem> Out_Output;
+    }
+}

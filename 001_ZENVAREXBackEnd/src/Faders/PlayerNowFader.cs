@@ -1,0 +1,116 @@
+using System;
+using ZENVAREX.Contracts.DataTypes;
+using ZENVAREX.Contracts.Enumerations;
+using Un4seen.Bass;
+
+namespace ZENVAREX.BackEnd.Faders
+{
+    /// <summary>
+    /// Fades the current track out immediately.
+    /// </summary>
+    public class PlayerNowFader
+    {
+        #region Declarations
+
+        public event Action Out_FadeOutStarted;
+
+        private TrackInfo _CurrentTrackInfo = null;
+        private SYNCPROC _FadeNowFinishedSync = null;
+        #endregion
+
+
+        #region Constructors
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="T:ZENVAREX.BackEnd.Faders.PlayerNowFader" /> class.
+        /// </summary>
+        public PlayerNowFader()
+        {
+            // The delegate is kept in a field so BASS can still call it later; a delegate created
+            // only as a local could be collected first.
+            _FadeNowFinishedSync = new SYNCPROC(_FadeNowFinishedElapsed);
+        }
+
+        #endregion
+
+
+        #region Connectors
+
+        #endregion
+
+
+        #region Properties
+
+        #endregion
+
+
+        #region Methods
+
+        public void In_FadeNow(TrackInfo trackInfo)
+        {
+            // A fade that is already running, or a track that is not ready, is ignored.
+            if (trackInfo.CurrentFadingState != FadeStates.ReadyToFadeInOrPlay)
+            {
+                return;
+            }
+
+            _CurrentTrackInfo = trackInfo;
+            BASSActive bassActive = Bass.BASS_ChannelIsActive(trackInfo.BassInfoInstance.Stream);
+            if (bassActive == BASSActive.BASS_ACTIVE_PLAYING)
+            {
+                // The crossfade time in seconds is converted to milliseconds for the volume slide;
+                // for example, 2.5 becomes 2500.
+                int fadeTime = Convert.ToInt32(AppConfig.Instance.GetValueAsDouble("PlayerCrossFadeTime") * 1000);
+                Bass.BASS_ChannelSlideAttribute(trackInfo.BassInfoInstance.Stream, BASSAttribute.BASS_ATTRIB_VOL, 0f, fadeTime);
+                // FadeInFinished marks the fade-out as running, so the out fader and later calls
+                // skip this track.
+                trackInfo.CurrentFadingState = FadeStates.FadeInFinished;
+                Out_FadeOutStarted();
+
+                long actualPosition1 = Bass.BASS_ChannelGetPosition(trackInfo.BassInfoInstance.Stream);
+                double actualPosition2 = Bass.BASS_ChannelBytes2Seconds(trackInfo.BassInfoInstance.Stream, actualPosition1);
+                // The sync fires 0.5 s after the fade should end; for example, position 60 s with
+                // a 3 s crossfade gives 63.5 s.
+                double timeSync = actualPosition2 + AppConfig.Instance.GetValueAsDouble("PlayerCrossFadeTime") + 0.5;
+                long timeSyncInBytes = Bass.BASS_ChannelSeconds2Bytes(trackInfo.BassInfoInstance.Stream, timeSync);
+
+                int useBass2 = Bass.BASS_ChannelSetSync(trackInfo.BassInfoInstance.Stream, BASSSync.BASS_SYNC_POS, timeSyncInBytes, _FadeNowFinishedSync, IntPtr.Zero);
+                // A zero handle means the sync was not set; the error code is logged.
+                if (useBass2 == 0)
+                {
+                    BASSError bassError = Bass.BASS_ErrorGetCode();
+                    if (bassError != BASSError.BASS_OK)
+                    {
+                        AppConfig.Instance.MessageLogger.LogError("BassError: '{0}'", bassError.ToString());
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// This runs on a BASS thread. If more than 1 s remains before CueOut, it jumps to 10 bytes
+        /// before CueOut so the track ends at its cue point.
+        /// </summary>
+        private void _FadeNowFinishedElapsed(int handle, int channel, int data, IntPtr user)
+        {
+            if (_CurrentTrackInfo.BassInfoInstance.Stream != channel)
+            {
+                // An exception is thrown if the sync fires for a stream other than the one last
+                // passed to In_FadeNow.
+                throw new ArgumentException("NowFader._FadeNowFinishedElapsed: This is NOT my track! Something went wrong ...");
+            }
+
+            if (_CurrentTrackInfo.CurrentFadingState == FadeStates.FadeInFinished)
+            {
+                long actualPosition1 = Bass.BASS_ChannelGetPosition(_CurrentTrackInfo.BassInfoInstance.Stream);
+                double actualPosition2 = Bass.BASS_ChannelBytes2Seconds(_CurrentTrackInfo.BassInfoInstance.Stream, actualPosition1);
+                double timeDiff = _CurrentTrackInfo.BassInfoInstance.SongInfoInstance.CueOut.InSeconds - actualPosition2;
+                if (timeDiff > 1)
+                {
+                    Bass.BASS_ChannelSetPosition(_CurrentTrackInfo.BassInfoInstance.Stream, _CurrentTrackInfo.BassInfoInstance.SongInfoInstance.CueOut.InBytes - 10);
+                }
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SQLite;
+using ZENVAREX.BackEnd.Helpers;
+using ZENVAREX.Contracts.DataTypes;
+using ZENVAREX.Contracts.Util;
+using Convert = System.Convert;
+
+
+namespace ZENVAREX.BackEnd.Savers
+{
+    /// <summary>
+    /// Inserts playlist rows inside one transaction. The transaction is committed only after the
+    /// whole loop, so a failing insert leaves it uncommitted.
+    /// </summary>
+    public class PlaylistItemSaver
+    {
+        public void In_PlaylistItems(Playlist playlist, IEnumerable<PlaylistItem> playlistItems)
+        {
+            IDbTransaction transaction = Database.Instance.BeginTransaction();
+            IDbCommand command = Database.Instance.GetCommand();
+            // The second statement returns the rowid of the insert, and ExecuteScalar reads it
+            // back as the new item ID.
+            command.CommandText = "INSERT INTO T_PLAYLISTITEM (PLAYLIST_ID, CATALOGITEM_ID) VALUES (:playlistID, :catalogItemID); " +
+                                  "SELECT last_insert_rowid() as ID;";
+
+            IDbDataParameter param = command.CreateParameter();
+            param.DbType = DbType.Int32;
+            param.Direction = ParameterDirection.Input;
+            param.ParameterName = ":playlistID";
+            // The playlist ID is bound once; only the catalog item parameter changes per row.
+            param.Value = playlist.ID;
+            command.Parameters.Add(param);
+
+            IDbDataParameter param2 = command.CreateParameter();
+            param2.DbType = DbType.Int32;
+            param2.Direction = ParameterDirection.Input;
+            param2.ParameterName = ":catalogItemID";
+            command.Parameters.Add(param2);
+
+            foreach (PlaylistItem item in playlistItems)
+            {
+                // Items without a catalog reference are skipped, and their ID is left unchanged.
+                if (item.CatalogItemReference != null)
+                {
+                    param2.Value = item.CatalogItemID;
+                    object result = command.ExecuteScalar();
+                    item.ID = Convert.ToInt32(result);
+                }
+            }
+            transaction.Commit();
+        }
+
+        public void In_CatalogItems(Playlist playlist, IEnumerable<CatalogItem> catalogItems)
+        {
+            IDbTransaction transaction = Database.Instance.BeginTransaction();
+            IDbCommand command = Database.Instance.GetCommand();
+            // Plain insert; the new row IDs are not read back here, unlike In_PlaylistItems.
+            command.CommandText = "INSERT INTO T_PLAYLISTITEM (PLAYLIST_ID, CATALOGITEM_ID) VALUES (:playlistID, :catalogItemID);";
+
+            IDbDataParameter param = command.CreateParameter();
+            param.DbType = DbType.Int32;
+            param.Direction = ParameterDirection.Input;
+            param.ParameterName = ":playlistID";
+            param.Value = playlist.ID;
+            command.Parameters.Add(param);
+
+            IDbDataParameter param2 = command.CreateParameter();
+            param2.DbType = DbType.Int32;
+            param2.Direction = ParameterDirection.Input;
+            param2.ParameterName = ":catalogItemID";
+            command.Parameters.Add(param2);
+
+            foreach (CatalogItem item in catalogItems)
+            {
+                param2.Value = item.ID;
+                command.ExecuteNonQuery();
+            }
+            transaction.Commit();
+        }
+    }
+}

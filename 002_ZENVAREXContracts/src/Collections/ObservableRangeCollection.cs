@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.Linq;
+
+namespace ZENVAREX.Contracts.Collections
+{
+    /// <summary>
+    /// Batch methods write to Items directly, which raises no per-item events, and then raise one
+    /// CollectionChanged for the whole batch.
+    /// </summary>
+    public class ObservableRangeCollection<T> : ObservableCollection<T>
+    {
+
+        /// <summary>
+        ///     Adds the elements of the specified collection to the end of the <see cref="ObservableCollection{T}"/>.
+        /// </summary>
+        public void AddRange(IEnumerable<T> collection)
+        {
+            if (collection == null) throw new ArgumentNullException("collection");
+
+            // collection is enumerated twice, here and in ToList, so it must yield the same items
+            // both times. An empty collection still raises an Add event, with no items.
+            foreach (var i in collection) Items.Add(i);
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, collection.ToList()));
+        }
+
+        /// <summary>
+        /// Inserts the elements of a collection into the <see cref="ObservableCollection{T}"/> at the specified index.
+        /// </summary>
+        public void InsertRange(int index, IEnumerable<T> collection)
+        {
+            if (collection == null) throw new ArgumentNullException("collection");
+
+            // Items keep their source order from index on. For example, index 2 with [a, b] puts a
+            // at 2 and b at 3.
+            var i = index;
+            foreach (var e in collection)
+            {
+                Items.Insert(i, e);
+                i++;
+            }
+            // No event is raised when nothing was inserted.
+            if (i != index) OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, collection.ToList()));
+
+        }
+
+        /// <summary>
+        /// Moves the item at the specified index to a new location in the collection.
+        /// </summary>
+        public void MoveRange(int index, IEnumerable<T> collection)
+        {
+            if (collection == null) throw new ArgumentNullException("collection");
+
+            var i = index;
+            var newIndexMod = 0;
+            foreach (var e in collection)
+            {
+                // An item found after the slot moves the slot forward by one. An item found at or
+                // before it leaves the slot where it is.
+                if (IndexOf(e) > i) newIndexMod = 1;
+                else newIndexMod = 0;
+                // MoveItem raises its own Move event for each item, in addition to the final one
+                // below.
+                MoveItem(IndexOf(e), i);
+                i = IndexOf(e) + newIndexMod;
+            }
+            if (i != index) OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Move, collection.ToList(), i, index));
+
+        }
+
+        public void MoveRange(T item, IEnumerable<T> collection)
+        {
+            if (collection == null) throw new ArgumentNullException("collection");
+
+            foreach (var e in collection)
+                Items.Remove(e);
+
+            var i = IndexOf(item);
+            // When item is absent, including when it was in collection and has just been removed,
+            // the method returns with those items already removed and raises no event.
+            if (i < 0) return;
+
+            foreach (var e in collection)
+            {
+                Items.Insert(i, e);
+                i++;
+            }
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Move, collection.ToList(), i, IndexOf(item)));
+        }
+
+        public void RemoveRange(IEnumerable<T> collection)
+        {
+            if (collection == null) throw new ArgumentNullException("collection");
+
+            // Items.Remove drops only the first match of each element and skips elements that are
+            // not present.
+            foreach (var e in collection)
+                Items.Remove(e);
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, collection.ToList()));
+
+        }
+
+        /// <summary>
+        /// Clears the current collection and replaces it with the specified item.
+        /// </summary>
+        public void Replace(T item)
+        {
+            ReplaceRange(new[] { item });
+        }
+
+        public void ReplaceRange(IEnumerable<T> collection)
+        {
+            if (collection == null) throw new ArgumentNullException("collection");
+
+            Items.Clear();
+            foreach (var e in collection)
+                Items.Add(e);
+
+            // Reset carries no item list, so listeners have to reread the whole collection.
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+        }
+
+        public ObservableRangeCollection() { }
+        public ObservableRangeCollection(IEnumerable<T> collection) : base(collection) { }
+    }
+}
