@@ -1,0 +1,18 @@
+using System;
+
+namespace ZENVAREX.Contracts.Attributes
+{
+    /// <summary>
+    /// Marks an output event with the types it carries.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Event)]
+    public class OutputAttribute : Attribute
+    {
+        public Type[] Types { get; private set; }
+
+        public OutputAttribute(params Type[] types)
+        {
+            Types = types;
+        }
+    }
+}
