@@ -9,5 +9,6 @@ namespace ZENVAREX.BackEnd.Asynchronizers
     /// </summary>
     public class CatalogItemsAsynchronizer : Asynchronizer<IEnumerable<CatalogItem>>
     {
+        public CatalogItemsAsynchronizer() : base(ThreadOptions.IsBackgroundThread, LockOptions.UnlockedThread) { }
     }
 }

@@ -9,5 +9,6 @@ namespace ZENVAREX.BackEnd.Asynchronizers
     /// </summary>
     public class FileInfosAsynchronizer : Asynchronizer<IEnumerable<FileInfo>>
     {
+        public FileInfosAsynchronizer() : base(ThreadOptions.IsBackgroundThread, LockOptions.UnlockedThread) { }
     }
 }

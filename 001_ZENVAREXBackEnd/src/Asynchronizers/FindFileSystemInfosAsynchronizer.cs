@@ -9,7 +9,7 @@ namespace ZENVAREX.BackEnd.Asynchronizers
   public class FindFileSystemInfosAsynchronizer : Asynchronizer<DirectoryInfo>
   {
     public FindFileSystemInfosAsynchronizer()
-      : base(ThreadOptions.SingleThread, LockOptions.LongTime)
+      : base(ThreadOptions.IsBackgroundThread, LockOptions.LockedThread)
     { }
   }
 }

@@ -8,5 +8,6 @@ namespace ZENVAREX.BackEnd.Asynchronizers
     /// </summary>
     public class HistoryDateInfoAsynchronizer : Asynchronizer<DateTime>
     {
+        public HistoryDateInfoAsynchronizer() : base(ThreadOptions.IsBackgroundThread, LockOptions.UnlockedThread) { }
     }
 }

@@ -14,7 +14,7 @@ namespace ZENVAREX.BackEnd.Asynchronizers
         /// particular thread.
         /// </summary>
         public HistoryItemsAsynchronizer()
-            : base(ThreadOptions.NewThread, LockOptions.NoLock)
+            : base(ThreadOptions.IsBackgroundThread, LockOptions.UnlockedThread)
         {
         }
     }

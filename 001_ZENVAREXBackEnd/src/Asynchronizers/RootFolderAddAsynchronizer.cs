@@ -10,7 +10,7 @@ namespace ZENVAREX.BackEnd.Asynchronizers
     {
         #region Constructors
 
-        public RootFolderAddAsynchronizer() : base(ThreadOptions.BackgroundThread, LockOptions.Nothing) { }
+        public RootFolderAddAsynchronizer() : base(ThreadOptions.IsBackgroundThread, LockOptions.UnlockedThread) { }
 
         #endregion
     }

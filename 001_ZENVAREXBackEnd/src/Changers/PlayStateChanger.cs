@@ -43,7 +43,7 @@ namespace ZENVAREX.BackEnd.Changers
                             // Setting is in seconds, BASS slides take milliseconds; e.g. 2.5
                             // becomes 2500.
                             int crossFadeTime = System.Convert.ToInt32(AppConfig.Instance.GetValueAsDouble("PlayerCrossFadeTime") * 1000);
-                            if (trackInfo.CurrentFadingState == FadeStates.FadeIn)
+                            if (trackInfo.CurrentFadingState == FadeStates.FadingIn)
                             {
                                 // Volume must drop to zero before the slide, otherwise the fade
                                 // would start from the previous level.

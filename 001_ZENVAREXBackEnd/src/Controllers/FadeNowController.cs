@@ -1,6 +1,5 @@
 using ZENVAREX.Contracts.DataTypes;
 using ZENVAREX.Contracts.Enumerations;
-using ZENVAREX.Contracts.Types;
 using System;
 using System.ComponentModel;
 
@@ -88,10 +87,10 @@ namespace ZENVAREX.BackEnd.Controllers
             else if (_LeftPlayerTrackInfo.IsValid() && _RightPlayerTrackInfo.IsValid())
             {
                 // A deck already fading in or faded in means a crossfade is under way.
-                if (_LeftPlayerTrackInfo.CurrentFadingState == FadeStates.FadedIn || 
+                if (_LeftPlayerTrackInfo.CurrentFadingState == FadeStates.FadingOut || 
                     _LeftPlayerTrackInfo.CurrentFadingState == FadeStates.FadingIn)
                     Out_FadeNowIsPossible(false);
-                else if (_RightPlayerTrackInfo.CurrentFadingState == FadeStates.FadedIn ||
+                else if (_RightPlayerTrackInfo.CurrentFadingState == FadeStates.FadingOut ||
                          _RightPlayerTrackInfo.CurrentFadingState == FadeStates.FadingIn)
                     Out_FadeNowIsPossible(false);
                 else if (_LeftPlayerTrackInfo.CurrentPlayState == PlayStates.Playing && _RightPlayerTrackInfo.CurrentPlayState != PlayStates.Playing)

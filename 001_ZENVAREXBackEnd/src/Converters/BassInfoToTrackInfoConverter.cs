@@ -18,7 +18,7 @@ namespace ZENVAREX.BackEnd.Converters
             if (bassInfo != null)
             {
                 trackInfo = new TrackInfo(bassInfo);
-                trackInfo.CurrentPlayState = PlayStates.Not_Playing;
+                trackInfo.CurrentPlayState = PlayStates.Loaded;
             }
             Out_Output(trackInfo);
         }

@@ -70,11 +70,11 @@ namespace ZENVAREX.BackEnd.Faders
             {
                 // Only a track that is ready and not yet faded in is handled, so repeated calls do
                 // not restart the fade.
-                if (trackInfo.CurrentFadingState == FadeStates.ReadyToFadeInOrPlay && !trackInfo.FadeInDone)
+                if (trackInfo.CurrentFadingState == FadeStates.NoFading && !trackInfo.FadeInDone)
                 {
                     if (trackInfo.BassInfoInstance.SongInfoInstance.Duration.InSeconds > _MinimumLengthForFade)
                     {
-                        trackInfo.CurrentFadingState = FadeStates.FadeInInProgress;
+                        trackInfo.CurrentFadingState = FadeStates.FadingIn;
                         // The timer interval is the crossfade time times 100 ms; for example, a
                         // value of 5 gives 500 ms before the fade-in counts as finished.
                         _FadeInTimer.Interval = AppConfig.Instance.GetValueAsDouble("PlayerCrossFadeTime") * 100;
@@ -84,11 +84,11 @@ namespace ZENVAREX.BackEnd.Faders
                     {
                         // Short tracks are marked as faded in straight away; both branches then
                         // send the Start command.
-                        trackInfo.CurrentFadingState = FadeStates.ReadyToFadeInOrPlay;
+                        trackInfo.CurrentFadingState = FadeStates.NoFading;
                         trackInfo.FadeInDone = true;
                     }
 
-                    Out_ChangePlayState(PlayCommands.Start, trackInfo);
+                    Out_ChangePlayState(PlayCommands.Play, trackInfo);
                 }
             }
         }
@@ -103,7 +103,7 @@ namespace ZENVAREX.BackEnd.Faders
             // This is a one-shot timer: it is stopped and the track goes back to
             // ReadyToFadeInOrPlay with FadeInDone set.
             _FadeInTimer.Stop();
-            _TrackInfoCache.Value.CurrentFadingState = FadeStates.ReadyToFadeInOrPlay;
+            _TrackInfoCache.Value.CurrentFadingState = FadeStates.NoFading;
             _TrackInfoCache.Value.FadeInDone = true;
         }
 

@@ -49,7 +49,7 @@ namespace ZENVAREX.BackEnd.Faders
         public void In_FadeNow(TrackInfo trackInfo)
         {
             // A fade that is already running, or a track that is not ready, is ignored.
-            if (trackInfo.CurrentFadingState != FadeStates.ReadyToFadeInOrPlay)
+            if (trackInfo.CurrentFadingState != FadeStates.NoFading)
             {
                 return;
             }
@@ -64,7 +64,7 @@ namespace ZENVAREX.BackEnd.Faders
                 Bass.BASS_ChannelSlideAttribute(trackInfo.BassInfoInstance.Stream, BASSAttribute.BASS_ATTRIB_VOL, 0f, fadeTime);
                 // FadeInFinished marks the fade-out as running, so the out fader and later calls
                 // skip this track.
-                trackInfo.CurrentFadingState = FadeStates.FadeInFinished;
+                trackInfo.CurrentFadingState = FadeStates.FadingOut;
                 Out_FadeOutStarted();
 
                 long actualPosition1 = Bass.BASS_ChannelGetPosition(trackInfo.BassInfoInstance.Stream);
@@ -100,7 +100,7 @@ namespace ZENVAREX.BackEnd.Faders
                 throw new ArgumentException("NowFader._FadeNowFinishedElapsed: This is NOT my track! Something went wrong ...");
             }
 
-            if (_CurrentTrackInfo.CurrentFadingState == FadeStates.FadeInFinished)
+            if (_CurrentTrackInfo.CurrentFadingState == FadeStates.FadingOut)
             {
                 long actualPosition1 = Bass.BASS_ChannelGetPosition(_CurrentTrackInfo.BassInfoInstance.Stream);
                 double actualPosition2 = Bass.BASS_ChannelBytes2Seconds(_CurrentTrackInfo.BassInfoInstance.Stream, actualPosition1);

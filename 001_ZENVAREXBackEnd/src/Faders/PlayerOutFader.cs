@@ -165,7 +165,7 @@ namespace ZENVAREX.BackEnd.Faders
             var trackInfo = _TrackInfoCache.Value;
             // Two stages: from ReadyToFadeInOrPlay the fade starts, then from FadeInFinished the
             // end of the fade is waited for.
-            if (trackInfo.CurrentFadingState == FadeStates.ReadyToFadeInOrPlay && trackInfo.CurrentPlayState == PlayStates.Playing)
+            if (trackInfo.CurrentFadingState == FadeStates.NoFading && trackInfo.CurrentPlayState == PlayStates.Playing)
             {
                 var actualPositionInBytes = _BassWrapper.GetCurrentPositionInBytes("OutFader.FadeOutTimer_Elapsed", trackInfo.BassInfoInstance.Stream);
                 if (actualPositionInBytes < _StartToFadeOutTimeInBytes)
@@ -185,10 +185,10 @@ namespace ZENVAREX.BackEnd.Faders
                     _BassWrapper.SlideVolume("OutFader.FadeOutTimer_Elapsed", trackInfo.BassInfoInstance.Stream, 0f, fadingTime);
                 }
 
-                trackInfo.CurrentFadingState = FadeStates.FadeInFinished;
+                trackInfo.CurrentFadingState = FadeStates.FadingOut;
                 Out_FadeOutStarted();
             }
-            else if (trackInfo.CurrentFadingState == FadeStates.FadeInFinished && trackInfo.CurrentPlayState == PlayStates.Playing)
+            else if (trackInfo.CurrentFadingState == FadeStates.FadingOut && trackInfo.CurrentPlayState == PlayStates.Playing)
             {
                 var actualPositionInBytes = _BassWrapper.GetCurrentPositionInBytes("OutFader.FadeOutTimer_Elapsed", trackInfo.BassInfoInstance.Stream);
                 if (actualPositionInBytes < _FadeOutFinishedTimeInBytes)
@@ -208,7 +208,7 @@ namespace ZENVAREX.BackEnd.Faders
 
                 // The state returns to ready; the timer stays stopped until the play state changes
                 // again.
-                trackInfo.CurrentFadingState = FadeStates.ReadyToFadeInOrPlay;
+                trackInfo.CurrentFadingState = FadeStates.NoFading;
             }
         }
         /// <summary>

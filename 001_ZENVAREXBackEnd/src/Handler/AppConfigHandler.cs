@@ -9,7 +9,6 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Media.Imaging;
 using Un4seen.Bass;
-using Un4seen.Bass.AddOn.Mix;
 using Un4seen.Bass.Misc;
 
 namespace ZENVAREX.BackEnd.Handler

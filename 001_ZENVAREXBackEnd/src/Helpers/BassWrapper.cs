@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Un4seen.Bass;
-using Un4seen.Bass.AddOn.Mix;
 using Un4seen.Bass.Misc;
 using ZENVAREX.Contracts.DataTypes;
 using ZENVAREX.Contracts.Interfaces;
 using ZENVAREX.Contracts.Util;
 using ZENVAREX.Contracts.Enumerations;
-using ZENVAREX.Contracts.Extensions;
 
 namespace ZENVAREX.BackEnd.Helpers
 {

@@ -30,6 +30,11 @@ namespace ZENVAREX.BackEnd.Helpers
             // Cache is indexes and data pages (for faster access)
             _Connection = new SQLiteConnection(string.Format("data source='{0}'; Cache Size=200000;", dbPath));
             _Connection.Open();
+
+            // Creates the tables that are missing.
+            IDbCommand schemaCommand = GetCommand();
+            schemaCommand.CommandText = File.ReadAllText(Path.Combine(appDir.DirectoryName, "ZENVAREX.schema.sql"));
+            schemaCommand.ExecuteNonQuery();
         }
 
         public IDbCommand GetCommand()

@@ -18,7 +18,7 @@ namespace ZENVAREX.BackEnd.Observers
         private void AppConfig_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // Only a change to Latency triggers the work below.
-            if (e.PropertyName == nameof(AppConfig.Latency))
+            if (e.PropertyName == "Latency")
             {
                 var bassWrapper = new BassWrapper();
                 // The value is read back from the config, not from the event, and the first

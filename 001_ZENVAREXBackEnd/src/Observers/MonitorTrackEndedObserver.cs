@@ -109,7 +109,7 @@ namespace ZENVAREX.BackEnd.Observers
 
                 // ensure that channel is stopped ...
                 _BassWrapper.StopStream("MonitorTrackEndedObserver.SongEndedTimer_Elapsed (Monitor Channel Stop 2. Time)", _CurrentTrack.BassInfoInstance.Stream);
-                _CurrentTrack.CurrentPlayState = PlayStates.Ready;
+                _CurrentTrack.CurrentPlayState = PlayStates.Loaded;
             }
             _SongEndedTimer.Start();
         }

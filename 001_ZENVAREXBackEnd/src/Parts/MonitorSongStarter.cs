@@ -30,7 +30,7 @@ namespace ZENVAREX.BackEnd.Parts
             Out_NewTrack(_CurrentTrack);
             if (AppConfig.Instance.GetValueAsBoolean("MonitorStartImmediately"))
             {
-                Out_ChangePlayState(PlayCommands.Start, _CurrentTrack);
+                Out_ChangePlayState(PlayCommands.Play, _CurrentTrack);
             }
         }
 

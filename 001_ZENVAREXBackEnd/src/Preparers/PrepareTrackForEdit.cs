@@ -44,7 +44,7 @@ namespace ZENVAREX.BackEnd.Preparers
             
             // Marks the new BassInfo as built from song info, and copies image and pre-gain so the
             // monitor copy matches the edited track.
-            bassInfoInstance.BassInfoState = BassInfoState.SongInfo;
+            bassInfoInstance.BassInfoState = BassInfoState.IsFinished;
             bassInfoInstance.Bitmap = trackInfo.BassInfoInstance.Bitmap;
             bassInfoInstance.PreGainAmplifier = trackInfo.BassInfoInstance.PreGainAmplifier;
 
@@ -53,7 +53,7 @@ namespace ZENVAREX.BackEnd.Preparers
             // a monitor zenelejátszóhoz készen álló TrackInfo objektumot hoziunk létre
             _MonitorTrack = new TrackInfo(bassInfoInstance);
             // Starts stopped so editing does not begin playback automatically.
-            _MonitorTrack.CurrentPlayState = PlayStates.Stop;
+            _MonitorTrack.CurrentPlayState = PlayStates.Stopped;
 
 
             // továbbítjuk

@@ -4,7 +4,6 @@ using ZENVAREX.Contracts.DataTypes;
 using System;
 using System.ComponentModel;
 using Un4seen.Bass;
-using Un4seen.BassAsio;
 
 namespace ZENVAREX.BackEnd.Preparers
 {
@@ -44,7 +43,7 @@ namespace ZENVAREX.BackEnd.Preparers
             // a stream to move.
             if (trackInfo.BassInfoInstance.Stream != 0) _CurrentTrack = trackInfo;
 
-            trackInfo.PlaybackDevice = Contracts.Enumerations.PlaybackDevices.Monitor;
+            trackInfo.PlaybackDevice = Contracts.Enumerations.PlaybackDevices.MonitorPlaybackDevice;
 
             // Device and position calls need a valid stream handle; a zero handle skips them but
             // the track is still forwarded.

@@ -4,7 +4,6 @@ using ZENVAREX.Contracts.DataTypes;
 using System;
 using System.ComponentModel;
 using Un4seen.Bass;
-using Un4seen.BassAsio;
 
 namespace ZENVAREX.BackEnd.Preparers
 {
@@ -32,7 +31,7 @@ namespace ZENVAREX.BackEnd.Preparers
             
             if (trackInfo != null && trackInfo.IsValid())
             {
-                trackInfo.PlaybackDevice = Contracts.Enumerations.PlaybackDevices.Player;
+                trackInfo.PlaybackDevice = Contracts.Enumerations.PlaybackDevices.LeftOrRightPlayerPlaybackDevice;
 
                 // aktuális csatornához beállított hangeszköz lekérdezése
                 int device = Bass.BASS_ChannelGetDevice(trackInfo.BassInfoInstance.Stream);

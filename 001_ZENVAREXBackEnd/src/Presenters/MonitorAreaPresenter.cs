@@ -44,7 +44,7 @@ namespace ZENVAREX.BackEnd.Presenters
             TrackInfo trackInfo = _TrackInfoCache.Value;
             if (trackInfo != null && trackInfo.IsValid())
             {
-                Out_ChangePlayState(PlayCommands.StopPlay, trackInfo);
+                Out_ChangePlayState(PlayCommands.Stop, trackInfo);
             }
 
             _UIControls.MonitorAreaControls.MonitorGrid.Visibility = Visibility.Collapsed;

@@ -114,16 +114,16 @@ namespace ZENVAREX.BackEnd.Presenters
                 {
                     switch (_TrackInfoCache.Value.CurrentPlayState)
                     {
-                        case PlayStates.STOPPED:
+                        case PlayStates.Stopped:
                             _PlayPauseButton.IsEnabled = false;
                             _PlayPauseButton.Content = _PlayImage;
                             _StopButton.IsEnabled = false;
                             break;
 
-                        case PlayStates.PLAYING:
+                        case PlayStates.Playing:
                             // While the track is playing but still fading, the pause image is
                             // shown but both buttons stay disabled.
-                            if (_TrackInfoCache.Value.CurrentFadingState == FadeStates.PlayingAtNormalVolume)
+                            if (_TrackInfoCache.Value.CurrentFadingState == FadeStates.NoFading)
                             {
                                 _PlayPauseButton.IsEnabled = true;
                                 _PlayPauseButton.Content = _PauseImage;
@@ -137,19 +137,19 @@ namespace ZENVAREX.BackEnd.Presenters
                             }
                             break;
 
-                        case PlayStates.STALLED:
+                        case PlayStates.Stalled:
                             _PlayPauseButton.IsEnabled = true;
                             _PlayPauseButton.Content = _PlayImage;
                             _StopButton.IsEnabled = true;
                             break;
 
-                        case PlayStates.ENDED:
+                        case PlayStates.Ended:
                             _PlayPauseButton.IsEnabled = true;
                             _PlayPauseButton.Content = _PlayImage;
                             _StopButton.IsEnabled = false;
                             break;
 
-                        case PlayStates.PAUSED:
+                        case PlayStates.Paused:
                             _PlayPauseButton.IsEnabled = true;
                             _PlayPauseButton.Content = _PlayImage;
                             _StopButton.IsEnabled = false;
@@ -160,20 +160,20 @@ namespace ZENVAREX.BackEnd.Presenters
                 {
                     switch (_TrackInfoCache.Value.CurrentFadingState)
                     {
-                        case FadeStates.EndingPlay:
+                        case FadeStates.FadingOut:
                             _PlayPauseButton.IsEnabled = false;
                             _StopButton.IsEnabled = false;
                             break;
 
-                        case FadeStates.StartingPlay:
+                        case FadeStates.FadingIn:
                             _PlayPauseButton.IsEnabled = false;
                             _StopButton.IsEnabled = false;
                             break;
 
                         // Re-enables the buttons at the end of a fade only if the track is still
                         // playing.
-                        case FadeStates.PlayingAtNormalVolume:
-                            if (_TrackInfoCache.Value.CurrentPlayState == PlayStates.PLAYING)
+                        case FadeStates.NoFading:
+                            if (_TrackInfoCache.Value.CurrentPlayState == PlayStates.Playing)
                             {
                                 _PlayPauseButton.IsEnabled = true;
                                 _StopButton.IsEnabled = true;

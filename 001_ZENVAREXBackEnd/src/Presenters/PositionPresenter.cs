@@ -127,7 +127,7 @@ namespace ZENVAREX.BackEnd.Presenters
                     _PositionOptions.WaveFormControl.CueInInSeconds = _TrackInfoCache.Value.BassInfoInstance.SongInfoInstance.CueIn.InSeconds;
                     // Moving cue-in while the track is stopped or paused also moves the playhead
                     // to it. During playback only the marker moves.
-                    if (_TrackInfoCache.Value.CurrentPlayState != PlayStates.Play)
+                    if (_TrackInfoCache.Value.CurrentPlayState != PlayStates.Playing)
                         Out_ChangeElapsedSeconds(_TrackInfoCache.Value.BassInfoInstance.SongInfoInstance.CueIn.InSeconds, _TrackInfoCache.Value);
                 }
                 else if (e.PropertyName == "BassInfo.SongInfo.CueOut.InSeconds")

@@ -56,7 +56,7 @@ namespace ZENVAREX.BackEnd.Triggers
 
                 var trackInfo = (TrackInfo)sender;
 
-                if (trackInfo.CurrentPlayState == PlayStates.StopEOF)
+                if (trackInfo.CurrentPlayState == PlayStates.Ended)
                 {
                     // A file is reported again only after a different file has been recorded in
                     // between.

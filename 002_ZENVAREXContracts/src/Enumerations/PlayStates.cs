@@ -9,6 +9,14 @@ namespace ZENVAREX.Contracts.Enumerations
         Loaded,
         Playing,
         Paused,
-        Stopped
+        Stopped,
+        /// <summary>
+        /// Played to the end of the file by itself.
+        /// </summary>
+        Ended,
+        /// <summary>
+        /// Playback stalled.
+        /// </summary>
+        Stalled
     }
 }

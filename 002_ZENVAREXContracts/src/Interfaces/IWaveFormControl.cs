@@ -1,4 +1,5 @@
 using System;
+using System.Windows;
 using System.Windows.Media.Imaging;
 namespace ZENVAREX.Contracts.Interfaces
 {
@@ -16,6 +17,8 @@ namespace ZENVAREX.Contracts.Interfaces
         double ElapsedInSeconds { get; set; }
 
         double LengthInSeconds { get; set; }
+
+        Visibility Visibility { get; set; }
 
         /// <summary>
         /// Raised with the new elapsed position in seconds.

@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Xunit;
+using ZENVAREX.BackEnd.Converters;
+using ZENVAREX.BackEnd.Deleters;
+using ZENVAREX.BackEnd.Helpers;
+using ZENVAREX.BackEnd.Inserters;
+using ZENVAREX.BackEnd.Parts;
+using ZENVAREX.Contracts.DataTypes;
+
+namespace ZENVAREX.Tests
+{
+    public class HistoryTests
+    {
+        public static TrackInfo Track(string path)
+        {
+            var song = new SongInfo(path) { Artist = "Artist", Title = "Title" };
+            song.Duration.InSeconds = 61.5;
+            song.CueIn.InBytes = 3000000000L;
+            return new TrackInfo(new BassInfo(song, 1));
+        }
+
+        /// <summary>
+        /// Records the tracks as HistoryItemAddFlow does.
+        /// </summary>
+        private static List<HistoryItem> Record(params TrackInfo[] tracks)
+        {
+            var items = new List<HistoryItem>();
+            var converter = new TrackInfoToHistoryItemConverter();
+            var inserter = new HistoryItemInserter();
+            converter.Out_Output += inserter.In_Input;
+            converter.Out_Output += items.Add;
+            foreach (var track in tracks) converter.In_Input(track);
+            return items;
+        }
+
+        public static List<object[]> Rows(string sql, params object[] values)
+        {
+            IDbCommand command = Database.Instance.GetCommand();
+            command.CommandText = sql;
+            for (int i = 0; i < values.Length; i++)
+            {
+                var parameter = command.CreateParameter();
+                parameter.ParameterName = ":p" + i;
+                parameter.Value = values[i];
+                command.Parameters.Add(parameter);
+            }
+            var rows = new List<object[]>();
+            using (IDataReader reader = command.ExecuteReader())
+                while (reader.Read())
+                {
+                    var row = new object[reader.FieldCount];
+                    reader.GetValues(row);
+                    rows.Add(row);
+                }
+            return rows;
+        }
+
+        [Fact]
+        public void PlayedSong_IsRecordedUnderToday()
+        {
+            TestSupport.UseConfig();
+            var item = Record(Track("/music/played.wav"))[0];
+
+            var dates = new List<DateTime>();
+            var dateLoader = new HistoryDateInfoLoader();
+            dateLoader.Out_HistoryDateInfos += dates.AddRange;
+            dateLoader.In_Input();
+
+            Assert.Equal(new[] { DateTime.Today }, dates);
+            var row = Rows("SELECT TITLE, DURATION, CUEINBYTES FROM T_HISTORYITEM WHERE ID = :p0", item.ID)[0];
+            Assert.Equal(new object[] { "Title", 61.5, 3000000000L }, row);
+        }
+
+        [Fact]
+        public void DeletingSongsAndADate_RemovesThemFromTheHistory()
+        {
+            TestSupport.UseConfig();
+            var items = Record(Track("/music/a.wav"), Track("/music/b.wav"));
+
+            var deleter = new HistoryItemsDeleter();
+            deleter.Out_Output += _ => { };
+            deleter.In_Input(new[] { items[0] });
+            Assert.Empty(Rows("SELECT ID FROM T_HISTORYITEM WHERE ID = :p0", items[0].ID));
+            Assert.Single(Rows("SELECT ID FROM T_HISTORYITEM WHERE ID = :p0", items[1].ID));
+
+            var dateDeleter = new HistoryDateInfoDeleter();
+            dateDeleter.Out_Output += () => { };
+            dateDeleter.In_Input(DateTime.Today);
+            Assert.Empty(Rows("SELECT ID FROM T_HISTORYITEM"));
+        }
+    }
+}
