@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using Xunit;
 using ZENVAREX.BackEnd.Converters;
 using ZENVAREX.BackEnd.Deleters;
-using ZENVAREX.BackEnd.Helpers;
 using ZENVAREX.BackEnd.Inserters;
 using ZENVAREX.BackEnd.Parts;
 using ZENVAREX.Contracts.DataTypes;
@@ -35,28 +33,6 @@ namespace ZENVAREX.Tests
             return items;
         }
 
-        public static List<object[]> Rows(string sql, params object[] values)
-        {
-            IDbCommand command = Database.Instance.GetCommand();
-            command.CommandText = sql;
-            for (int i = 0; i < values.Length; i++)
-            {
-                var parameter = command.CreateParameter();
-                parameter.ParameterName = ":p" + i;
-                parameter.Value = values[i];
-                command.Parameters.Add(parameter);
-            }
-            var rows = new List<object[]>();
-            using (IDataReader reader = command.ExecuteReader())
-                while (reader.Read())
-                {
-                    var row = new object[reader.FieldCount];
-                    reader.GetValues(row);
-                    rows.Add(row);
-                }
-            return rows;
-        }
-
         [Fact]
         public void PlayedSong_IsRecordedUnderToday()
         {
@@ -69,7 +45,7 @@ namespace ZENVAREX.Tests
             dateLoader.In_Input();
 
             Assert.Equal(new[] { DateTime.Today }, dates);
-            var row = Rows("SELECT TITLE, DURATION, CUEINBYTES FROM T_HISTORYITEM WHERE ID = :p0", item.ID)[0];
+            var row = TestSupport.Rows("SELECT TITLE, DURATION, CUEINBYTES FROM T_HISTORYITEM WHERE ID = :p0", item.ID)[0];
             Assert.Equal(new object[] { "Title", 61.5, 3000000000L }, row);
         }
 
@@ -82,13 +58,13 @@ namespace ZENVAREX.Tests
             var deleter = new HistoryItemsDeleter();
             deleter.Out_Output += _ => { };
             deleter.In_Input(new[] { items[0] });
-            Assert.Empty(Rows("SELECT ID FROM T_HISTORYITEM WHERE ID = :p0", items[0].ID));
-            Assert.Single(Rows("SELECT ID FROM T_HISTORYITEM WHERE ID = :p0", items[1].ID));
+            Assert.Empty(TestSupport.Rows("SELECT ID FROM T_HISTORYITEM WHERE ID = :p0", items[0].ID));
+            Assert.Single(TestSupport.Rows("SELECT ID FROM T_HISTORYITEM WHERE ID = :p0", items[1].ID));
 
             var dateDeleter = new HistoryDateInfoDeleter();
             dateDeleter.Out_Output += () => { };
             dateDeleter.In_Input(DateTime.Today);
-            Assert.Empty(Rows("SELECT ID FROM T_HISTORYITEM"));
+            Assert.Empty(TestSupport.Rows("SELECT ID FROM T_HISTORYITEM"));
         }
     }
 }

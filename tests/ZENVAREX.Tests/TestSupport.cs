@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using Xunit;
+using ZENVAREX.BackEnd.Helpers;
 using ZENVAREX.Contracts.DataTypes;
 using ZENVAREX.Contracts.Interfaces;
 
@@ -48,6 +50,31 @@ namespace ZENVAREX.Tests
         }
 
         /// <summary>
+        /// Runs a query on the program's database, with :p0, :p1 ... bound to the values.
+        /// </summary>
+        public static List<object[]> Rows(string sql, params object[] values)
+        {
+            IDbCommand command = Database.Instance.GetCommand();
+            command.CommandText = sql;
+            for (int i = 0; i < values.Length; i++)
+            {
+                var parameter = command.CreateParameter();
+                parameter.ParameterName = ":p" + i;
+                parameter.Value = values[i];
+                command.Parameters.Add(parameter);
+            }
+            var rows = new List<object[]>();
+            using (IDataReader reader = command.ExecuteReader())
+                while (reader.Read())
+                {
+                    var row = new object[reader.FieldCount];
+                    reader.GetValues(row);
+                    rows.Add(row);
+                }
+            return rows;
+        }
+
+        /// <summary>
         /// Waits until the condition holds, at most five seconds.
         /// </summary>
         public static bool WaitFor(Func<bool> condition, int milliseconds = 5000)
@@ -59,6 +86,26 @@ namespace ZENVAREX.Tests
                 System.Threading.Thread.Sleep(20);
             }
             return true;
+        }
+
+        /// <summary>
+        /// Writes a 16-bit stereo WAV file of a sine tone at the given peak (0..1) and returns its path.
+        /// </summary>
+        public static string WriteWav(string name, double seconds, double peak = 0.5, int sampleRate = 8000)
+        {
+            string path = Path.Combine(AppDirectory, "wav", name);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            using (var writer = new NAudio.Wave.WaveFileWriter(path, new NAudio.Wave.WaveFormat(sampleRate, 16, 2)))
+            {
+                int frames = (int)(seconds * sampleRate);
+                for (int i = 0; i < frames; i++)
+                {
+                    float sample = (float)(peak * Math.Sin(2 * Math.PI * 440 * i / sampleRate));
+                    writer.WriteSample(sample);
+                    writer.WriteSample(sample);
+                }
+            }
+            return path;
         }
 
         private class ListLogger : ILogger
