@@ -3,40 +3,18 @@
 
 using System.Linq;
 using ZENVAREX.Contracts.Patterns;
-using ZENVAREX.Contracts.Parameter;
 using ZENVAREX.Contracts.Collections;
 using ZENVAREX.BackEnd;
 using ZENVAREX.BackEnd.Parts;
 using ZENVAREX.BackEnd.Controllers;
 using ZENVAREX.BackEnd.Finders;
-using ZENVAREX.BackEnd.Privates;
 using ZENVAREX.BackEnd.Enumerators;
 using ZENVAREX.BackEnd.Converters;
-using ZENVAREX.BackEnd.Selectors;
-using ZENVAREX.BackEnd.Tags;
 using ZENVAREX.BackEnd.Savers;
 using ZENVAREX.BackEnd.Loaders;
 using ZENVAREX.BackEnd.Handler;
-using ZENVAREX.BackEnd.Extractors;
-using ZENVAREX.BackEnd.Conditionals;
-using ZENVAREX.BackEnd.Comparators;
-using ZENVAREX.BackEnd.Checkers;
-using ZENVAREX.BackEnd.Validators;
 using ZENVAREX.BackEnd.Asynchronizers;
-using ZENVAREX.BackEnd.Tokenizers;
-using ZENVAREX.BackEnd.Builders;
-using ZENVAREX.BackEnd.Configurators;
-using ZENVAREX.BackEnd.Ripper;
-using ZENVAREX.BackEnd.Xml;
-using ZENVAREX.BackEnd.DataTypes;
-using ZENVAREX.BackEnd.Parameters;
-using ZENVAREX.BackEnd.Communication;
-using ZENVAREX.BackEnd.Ungrouped;
-using ZENVAREX.BackEnd.MediaPlayback;
 using ZENVAREX.Contracts.DataTypes;
-using ZENVAREX.Contracts.Delegates;
-using ZENVAREX.Contracts.Dependency;
-using ZENVAREX.Wpf.HelperLibrary.Collections;
 
 namespace ZENVAREX.WPFFrontEnd
 {

@@ -2,7 +2,6 @@ using System;
 using ZENVAREX.BackEnd.Asynchronizers;
 using ZENVAREX.BackEnd.Deleters;
 using ZENVAREX.BackEnd.Handler;
-using ZENVAREX.BackEnd.Instance;
 using ZENVAREX.BackEnd.Parts;
 using ZENVAREX.BackEnd.Presenters;
 

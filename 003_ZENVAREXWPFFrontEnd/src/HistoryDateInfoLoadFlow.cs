@@ -1,5 +1,4 @@
 using System;
-using ZENVAREX.BackEnd.Instance;
 using ZENVAREX.BackEnd.Parts;
 using ZENVAREX.BackEnd.Presenters;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Controls;
 using ZENVAREX.BackEnd.Controllers;
 using ZENVAREX.BackEnd.Handler;
-using ZENVAREX.BackEnd.Instance;
 using ZENVAREX.BackEnd.UIConfigurators;
 using ZENVAREX.Contracts.DataTypes;
 

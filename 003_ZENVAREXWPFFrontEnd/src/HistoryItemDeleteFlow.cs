@@ -3,7 +3,6 @@ using ZENVAREX.BackEnd.Asynchronizers;
 using ZENVAREX.BackEnd.Converters;
 using ZENVAREX.BackEnd.Deleters;
 using ZENVAREX.BackEnd.Handler;
-using ZENVAREX.BackEnd.Instance;
 using ZENVAREX.BackEnd.Parts;
 using ZENVAREX.BackEnd.Presenters;
 

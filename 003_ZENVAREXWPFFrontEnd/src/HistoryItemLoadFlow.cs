@@ -1,7 +1,6 @@
 using System;
 using ZENVAREX.BackEnd.Asynchronizers;
 using ZENVAREX.BackEnd.Handler;
-using ZENVAREX.BackEnd.Instance;
 using ZENVAREX.BackEnd.Parts;
 using ZENVAREX.BackEnd.Presenters;
 

@@ -1,7 +1,6 @@
 using System;
 using ZENVAREX.Contracts.DataTypes;
 using ZENVAREX.BackEnd.Enumerators;
-using ZENVAREX.BackEnd.Instance;
 using ZENVAREX.BackEnd.Savers;
 
 namespace ZENVAREX.WPFFrontEnd

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ZENVAREX.BackEnd.Asynchronizers;
 using ZENVAREX.BackEnd.Deciders;
-using ZENVAREX.BackEnd.Instance;
 using ZENVAREX.BackEnd.UIConfigurators;
 using ZENVAREX.Contracts.DataTypes;
 using Wpf.HelperLibrary.Handlers;

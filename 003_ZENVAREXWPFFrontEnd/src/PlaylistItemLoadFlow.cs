@@ -3,7 +3,6 @@ using System;
 using ZENVAREX.Contracts.DataTypes;
 using ZENVAREX.Contracts.Collections;
 using ZENVAREX.BackEnd.Parts;
-using ZENVAREX.BackEnd.Instance;
 using ZENVAREX.BackEnd.Loaders;
 
 namespace ZENVAREX.WPFFrontEnd

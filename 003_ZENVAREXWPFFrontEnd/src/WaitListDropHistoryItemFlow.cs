@@ -2,29 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Xaml;
-using System.Management;
-using System.Management.Instrumentation;
 using System.Windows.Threading;
 using Wpf.HelperLibrary;
 using ZENVAREX.Contracts.Patterns;
 using ZENVAREX.Contracts.DataTypes;
-using ZENVAREX.BackEnd.Clients;
-using ZENVAREX.BackEnd.Services;
-using ZENVAREX.BackEnd.ServiceApis;
-using ZENVAREX.BackEnd.ValidationStrategies;
-using ZENVAREX.BackEnd.Factories;
-using ZENVAREX.BackEnd.Repositories;
-using ZENVAREX.BackEnd.Adapters;
-using ZENVAREX.BackEnd.Versioner;
-using ZENVAREX.BackEnd.Accessor;
-using ZENVAREX.BackEnd.FileIo;
-using ZENVAREX.BackEnd.Workers;
 using ZENVAREX.BackEnd.Splitters;
 using ZENVAREX.BackEnd.Converters;
 using ZENVAREX.BackEnd.Joiners;
 using System.Windows.Controls;
 using Microsoft.Win32;
-using ZENVAREX.Contracts.Enums;
 
 
 namespace ZENVAREX.WPFFrontEnd
