@@ -31,13 +31,10 @@ namespace ZENVAREX.BackEnd.Caches
 
         public void In_InsertBeforeItem(IEnumerable<WaitListInfo> waitListInfos, WaitListInfo beforeItem)
         {
-            // A missing item gives -1 and a null item gives 0; both fall through to appending at
-            // the end.
-            int index = (beforeItem == null ? 0 : _WaitListItems.IndexOf(beforeItem));
+            // A missing or null item gives -1, which appends at the end.
+            int index = (beforeItem == null ? -1 : _WaitListItems.IndexOf(beforeItem));
 
-            // Index 0 also appends, so items can never be inserted before the first entry this
-            // way.
-            if (index > 0) _WaitListItems.InsertRange(index, waitListInfos);
+            if (index >= 0) _WaitListItems.InsertRange(index, waitListInfos);
             else _WaitListItems.AddRange(waitListInfos);
         }
 

@@ -4,7 +4,7 @@ using ZENVAREX.Contracts.Enumerations;
 namespace ZENVAREX.BackEnd.Changers
 {
     /// <summary>
-    /// Sets a stream's volume, but only for a track that is fading in.
+    /// Sets a stream's volume, but not for a track that is fading out.
     /// </summary>
     public class TrackInfoVolumeChanger : AD4.AppDesigner.Core.Interfaces.IInitialize
     {
@@ -16,9 +16,9 @@ namespace ZENVAREX.BackEnd.Changers
         {
             if(trackInfo != null)
             {
-                // Calls for tracks in any other fade state are ignored, so this cannot override a
-                // fade out.
-                if (trackInfo.CurrentFadingState == FadeStates.FadingIn)
+                // Calls for a track that is fading out are ignored, so this cannot override a fade
+                // out.
+                if (trackInfo.CurrentFadingState != FadeStates.FadingOut)
                 {
                     // Initialize must have run first, since the wrapper is created only there.
                     _BassWrapper.ChangeStreamVolume("TrackInfoVolumeChanger.In_Input", trackInfo.BassInfoInstance.Stream, value);

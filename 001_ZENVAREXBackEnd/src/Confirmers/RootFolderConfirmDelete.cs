@@ -18,7 +18,7 @@ namespace ZENVAREX.BackEnd.Confirmers
         public void In_Input(RootFolder rootFolder)
         {
             // message box üzenetében az aktuham tárolás kérdezése
-            String messageBoxText = String.Format("Are you sure to remote folder '{0}' from catalog?", rootFolder.Caption);
+            String messageBoxText = String.Format("Are you sure to remove folder '{0}' from catalog?", rootFolder.Caption);
 
             // megerősítő kérdés előugró ablakban
             MessageBoxResult confirmation = MessageBox.Show(

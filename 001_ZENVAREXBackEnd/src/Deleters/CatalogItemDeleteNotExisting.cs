@@ -19,7 +19,7 @@ namespace ZENVAREX.BackEnd.Deleters
     {
       var msg = new CatalogInfoMsg();
 
-      msg.Message = string.Format("Finding obsolete waitListInfos of catalog '{0}' (Current / Total)", rootFolder.Caption);
+      msg.Message = string.Format("Finding obsolete songs of catalog '{0}' (Current / Total)", rootFolder.Caption);
       Out_CatalogInfoMsg(msg);
 
       var db = Database.Instance;
@@ -73,7 +73,7 @@ namespace ZENVAREX.BackEnd.Deleters
 
       if (idsToDelete.Count != 0)
       {
-        msg.Message = string.Format("Deleting obsolete waitListInfos of catalog '{0}' (Current / Total)", rootFolder.Caption);
+        msg.Message = string.Format("Deleting obsolete songs of catalog '{0}' (Current / Total)", rootFolder.Caption);
         // From here the total is the number of missing items rather than all rows, so progress
         // restarts against a smaller total.
         msg.Total = idsToDelete.Count;
@@ -94,7 +94,7 @@ namespace ZENVAREX.BackEnd.Deleters
 
         for (i = 0; i < idsToDelete.Count; ++i)
         {
-          msg.Current = i;
+          msg.Current = i + 1;
           Out_CatalogInfoMsg(msg);
           p.Value = idsToDelete[i];
 

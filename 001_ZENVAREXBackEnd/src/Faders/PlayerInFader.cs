@@ -75,9 +75,9 @@ namespace ZENVAREX.BackEnd.Faders
                     if (trackInfo.BassInfoInstance.SongInfoInstance.Duration.InSeconds > _MinimumLengthForFade)
                     {
                         trackInfo.CurrentFadingState = FadeStates.FadingIn;
-                        // The timer interval is the crossfade time times 100 ms; for example, a
-                        // value of 5 gives 500 ms before the fade-in counts as finished.
-                        _FadeInTimer.Interval = AppConfig.Instance.GetValueAsDouble("PlayerCrossFadeTime") * 100;
+                        // The fade-in counts as finished after the crossfade time; for example, a
+                        // value of 5 gives 5000 ms, as long as the volume slide lasts.
+                        _FadeInTimer.Interval = AppConfig.Instance.GetValueAsDouble("PlayerCrossFadeTime") * 1000;
                         _FadeInTimer.Start();
                     }
                     else

@@ -179,9 +179,9 @@ namespace ZENVAREX.BackEnd.Faders
                 {
                     long lenght = _FadeOutFinishedTimeInBytes - _BassWrapper.GetCurrentPositionInBytes("OutFader.FadeOutTimer_Elapsed", trackInfo.BassInfoInstance.Stream);
                     double seconds = _BassWrapper.GetSeconds("OutFader.FadeOutTimer_Elasped", trackInfo.BassInfoInstance.Stream, lenght);
-                    // The seconds are rounded to whole seconds before being turned into
-                    // milliseconds; for example, 4.6 s gives 5000 ms.
-                    int fadingTime = Convert.ToInt32(seconds) * 1000;
+                    // The seconds are turned into milliseconds before rounding; for example,
+                    // 4.6 s gives 4600 ms.
+                    int fadingTime = Convert.ToInt32(seconds * 1000);
                     _BassWrapper.SlideVolume("OutFader.FadeOutTimer_Elapsed", trackInfo.BassInfoInstance.Stream, 0f, fadingTime);
                 }
 

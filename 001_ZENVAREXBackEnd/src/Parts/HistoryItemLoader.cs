@@ -81,9 +81,7 @@ namespace ZENVAREX.BackEnd.Parts
                     result.AlbumArtBytes = (byte[])reader[14];
                     result.AlbumArt = ByteToBitmapImage(result.PathFileName, result.AlbumArtBytes);
                 }
-                // The cue-in offset is read as Int32 although it is stored as Int64, so values
-                // above Int32.MaxValue overflow.
-                result.CueInInBytes = Convert.ToInt32(reader[15]);
+                result.CueInInBytes = Convert.ToInt64(reader[15]);
                 result.CueOutInBytes = Convert.ToInt64(reader[16]);
                 result.GainFactor = (float)Convert.ToDouble(reader[17]);
             }

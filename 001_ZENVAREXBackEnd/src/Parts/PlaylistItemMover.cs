@@ -26,19 +26,26 @@ namespace ZENVAREX.BackEnd.Parts
         public void In_Input(IEnumerable<PlaylistItem> playlistItems, PlaylistItem beforetItem)
         {
             ObservableRangeCollection<PlaylistItem> targetPlaylistItems = new ObservableRangeCollection<PlaylistItem>();
+            Playlist playlist = null;
+            // This runs on a worker thread; the list box's items are read on the list box's own
+            // thread.
+            _UIControls.PlaylistsAreaControls.PlaylistItemsListBox.Dispatcher.Invoke(new Action(() =>
+            {
             foreach (PlaylistItem playlistItem in _UIControls.PlaylistsAreaControls.PlaylistItemsListBox.Items)
             {
                 targetPlaylistItems.Add(playlistItem);
             }
+
+            // The playlist is taken from the first list box item, so this assumes the list box is
+            // not empty.
+            playlist = ((PlaylistItem)_UIControls.PlaylistsAreaControls.PlaylistItemsListBox.Items[0]).PlaylistReference;
+            }));
 
             if (beforetItem == null)
                 targetPlaylistItems.MoveRange(0, playlistItems);
             else
                 targetPlaylistItems.MoveRange(beforetItem, playlistItems);
 
-            // The playlist is taken from the first list box item, so this assumes the list box is
-            // not empty.
-            Playlist playlist = ((PlaylistItem)_UIControls.PlaylistsAreaControls.PlaylistItemsListBox.Items[0]).PlaylistReference;
             Out_PlaylistItems(playlist, targetPlaylistItems);
         }
         public event Action<Playlist, ObservableRangeCollection<PlaylistItem>> Out_PlaylistItems = delegate { };

@@ -1,0 +1,115 @@
+using System;
+using System.Threading;
+using Xunit;
+using Un4seen.Bass;
+using ZENVAREX.BackEnd.Caches;
+using ZENVAREX.BackEnd.Changers;
+using ZENVAREX.BackEnd.Faders;
+using ZENVAREX.BackEnd.Helpers;
+using ZENVAREX.Contracts.Collections;
+using ZENVAREX.Contracts.DataTypes;
+using ZENVAREX.Contracts.Enumerations;
+
+namespace ZENVAREX.Tests
+{
+    /// <summary>
+    /// Faults once written into the jobs' rules.
+    /// </summary>
+    public class SlipTests
+    {
+        /// <summary>
+        /// A track over the 30 s the faders need, opened on the stand-in's first output.
+        /// </summary>
+        private static TrackInfo OpenLongTrack()
+        {
+            var bassWrapper = new BassWrapper();
+            bassWrapper.InitPlaybackDevice("SlipTests", 1);
+            var song = new SongInfo(TestSupport.WriteWav("long.wav", 32, 0.5, 1000));
+            var bassInfo = new BassInfo(song, bassWrapper.GetStream("SlipTests", song));
+            song.Duration = bassWrapper.GetLength("SlipTests", bassInfo.Stream);
+            return new TrackInfo(bassInfo);
+        }
+
+        [Fact]
+        public void SongsDroppedOnTheFirstRow_GoBeforeIt()
+        {
+            var list = new ObservableRangeCollection<WaitListInfo> { new WaitListInfo(new SongInfo("/a.wav")) };
+            var cache = new WaitListCache();
+            cache.In_WaitListItems(list);
+            var dropped = new WaitListInfo(new SongInfo("/b.wav"));
+
+            cache.In_InsertBeforeItem(new[] { dropped }, list[0]);
+
+            Assert.Same(dropped, list[0]);
+        }
+
+        [Fact]
+        public void FadeIn_LastsTheCrossfadeTime()
+        {
+            TestSupport.UseConfig("PlayerCrossFadeTime", "60");
+            var track = OpenLongTrack();
+            var cache = new TrackInfoCache();
+            var fader = new PlayerInFader();
+            fader.In_TrackInfoCache(cache);
+            fader.Initialize(null);
+            fader.Out_ChangePlayState += new PlayStateChanger().In_ChangePlayState;
+            cache.In_TrackInfo(track);
+
+            fader.In_StartToFadeIn();
+            Thread.Sleep(250);
+
+            Assert.Equal(FadeStates.FadingIn, track.CurrentFadingState);
+            Assert.False(track.FadeInDone);
+            Assert.True(TestSupport.WaitFor(() => track.FadeInDone));
+            Assert.Equal(FadeStates.NoFading, track.CurrentFadingState);
+            Bass.BASS_ChannelStop(track.BassInfoInstance.Stream);
+        }
+
+        [Fact]
+        public void FadeOut_IsNotCutToWholeSeconds()
+        {
+            TestSupport.UseConfig("PlayerCrossFadeTime", "140", "PlayerAutoFade", "True", "PlayerCuePlay", "False");
+            var track = OpenLongTrack();
+            var cache = new TrackInfoCache();
+            var fader = new PlayerOutFader();
+            fader.In_TrackInfoCache(cache);
+            fader.Initialize(null);
+            DateTime started = DateTime.MinValue;
+            fader.Out_FadeOutStarted += () => started = DateTime.Now;
+            cache.In_TrackInfo(track);
+            Bass.BASS_ChannelSetPosition(track.BassInfoInstance.Stream, track.BassInfoInstance.SongInfoInstance.Duration.InSeconds - 1.5);
+
+            new PlayStateChanger().In_ChangePlayState(PlayCommands.Play, track);
+
+            Assert.True(TestSupport.WaitFor(() => started != DateTime.MinValue));
+            Assert.Equal(FadeStates.FadingOut, track.CurrentFadingState);
+            // About 1.4 s of fade remain: 1.15 s in, the song is still audible.
+            Thread.Sleep(started.AddMilliseconds(1150) - DateTime.Now);
+            Assert.True(Bass.BASS_ChannelGetLevel(track.BassInfoInstance.Stream) > 0);
+        }
+
+        [Fact]
+        public void StreamVolume_AppliesInNormalPlayButNotDuringAFadeOut()
+        {
+            TestSupport.UseConfig("PlayerCrossFadeTime", "100");
+            var track = OpenLongTrack();
+            var changer = new TrackInfoVolumeChanger();
+            changer.Initialize(null);
+            new PlayStateChanger().In_ChangePlayState(PlayCommands.Play, track);
+            Thread.Sleep(100);
+            int full = Utils.LowWord32(Bass.BASS_ChannelGetLevel(track.BassInfoInstance.Stream));
+
+            changer.In_Input(50, track);
+            Thread.Sleep(100);
+            int half = Utils.LowWord32(Bass.BASS_ChannelGetLevel(track.BassInfoInstance.Stream));
+            track.CurrentFadingState = FadeStates.FadingOut;
+            changer.In_Input(100, track);
+            Thread.Sleep(100);
+            int unchanged = Utils.LowWord32(Bass.BASS_ChannelGetLevel(track.BassInfoInstance.Stream));
+            Bass.BASS_ChannelStop(track.BassInfoInstance.Stream);
+
+            Assert.InRange(half, full * 0.4, full * 0.6);
+            Assert.InRange(unchanged, full * 0.4, full * 0.6);
+        }
+    }
+}
