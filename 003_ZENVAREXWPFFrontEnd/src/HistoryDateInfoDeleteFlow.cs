@@ -45,8 +45,9 @@ namespace ZENVAREX.WPFFrontEnd
         public void Initialize(Object value)
         {
             _HistoryDateInfoContextMenuHandler.Initialize(value);
-            _HistoryDateInfoLoader.Initialize(value);
+            // The presenter first: the loader sends the dates from a thread of its own.
             _HistoryDateInfoPresenter.Initialize(value);
+            _HistoryDateInfoLoader.Initialize(value);
         }
 
         private HistoryDateInfoContextMenuHandler _HistoryDateInfoContextMenuHandler = null;

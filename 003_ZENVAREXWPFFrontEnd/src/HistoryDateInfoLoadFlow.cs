@@ -31,8 +31,9 @@ namespace ZENVAREX.WPFFrontEnd
         /// </summary>
         public void Initialize(Object value)
         {
-            _HistoryDateInfoLoader.Initialize(value);
+            // The presenter first: the loader sends the dates from a thread of its own.
             _HistoryDateInfoPresenter.Initialize(value);
+            _HistoryDateInfoLoader.Initialize(value);
         }
 
         private HistoryDateInfoLoader _HistoryDateInfoLoader = null;

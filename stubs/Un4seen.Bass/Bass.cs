@@ -356,6 +356,19 @@ namespace Un4seen.Bass
             }
         }
 
+        /// <summary>Gives the volume as it is now (part way through a slide, too).</summary>
+        public static bool BASS_ChannelGetAttribute(int handle, BASSAttribute attrib, ref float value)
+        {
+            lock (_lock)
+            {
+                Channel channel = Find(handle);
+                if (channel == null) return false;
+                if (attrib != BASSAttribute.BASS_ATTRIB_VOL) return Fail(BASSError.BASS_ERROR_ILLTYPE);
+                value = channel.Volume(Channel.Now());
+                return Ok();
+            }
+        }
+
         /// <summary>Slides the volume linearly from its current value to the target (clamped to
         /// 0..1) over the given milliseconds (at once for 0 or less).</summary>
         public static bool BASS_ChannelSlideAttribute(int handle, BASSAttribute attrib, float value, int time)

@@ -18,8 +18,9 @@ namespace ZENVAREX.BackEnd.Changers
         /// </summary>
         public void In_ChangeElapsedSeconds(double elapsedSeconds, TrackInfo trackInfo)
         {
-            // Seeking is skipped when no stream exists.
-            if (trackInfo.BassInfoInstance.Stream != 0)
+            // Seeking is skipped when no track or no stream exists (the monitor's empty waveform
+            // still takes clicks).
+            if (trackInfo != null && trackInfo.BassInfoInstance.Stream != 0)
             {
 
                 if (!Bass.BASS_ChannelSetPosition(trackInfo.BassInfoInstance.Stream, elapsedSeconds))

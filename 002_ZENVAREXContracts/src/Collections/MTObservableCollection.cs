@@ -65,5 +65,12 @@ namespace ZENVAREX.Contracts.Collections
         {
         }
 
+        /// <summary>
+        /// Starts with a copy of the items; filling the collection this way raises no event.
+        /// </summary>
+        public MTObservableCollection(System.Collections.Generic.IEnumerable<T> collection) : base(collection)
+        {
+        }
+
     }
 }

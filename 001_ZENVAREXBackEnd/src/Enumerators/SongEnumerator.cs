@@ -1,0 +1,13 @@
+using ZENVAREX.Contracts.DataTypes;
+using ZENVAREX.Contracts.Patterns;
+
+namespace ZENVAREX.BackEnd.Enumerators
+{
+    /// <summary>
+    /// Wraps a single song into an enumerable.
+    /// </summary>
+    public class SongEnumerator : ConvertToEnumerable<SongInfo>
+    {
+
+    }
+}
