@@ -65,27 +65,50 @@ namespace ZENVAREX.Tests
             Bass.BASS_ChannelStop(track.BassInfoInstance.Stream);
         }
 
-        [Fact]
-        public void FadeOut_IsNotCutToWholeSeconds()
+        /// <summary>
+        /// Plays a long track from 1.5 s before its end on a deck's out fader; the time its
+        /// fade-out starts goes to the action.
+        /// </summary>
+        private static TrackInfo PlayNearTheEnd(string autoFade, Action<DateTime> fadeOutStarted)
         {
-            TestSupport.UseConfig("PlayerCrossFadeTime", "140", "PlayerAutoFade", "True", "PlayerCuePlay", "False");
+            TestSupport.UseConfig("PlayerCrossFadeTime", "140", "PlayerAutoFade", autoFade, "PlayerCuePlay", "False");
             var track = OpenLongTrack();
             var cache = new TrackInfoCache();
             var fader = new PlayerOutFader();
             fader.In_TrackInfoCache(cache);
             fader.Initialize(null);
-            DateTime started = DateTime.MinValue;
-            fader.Out_FadeOutStarted += () => started = DateTime.Now;
+            fader.Out_FadeOutStarted += () => fadeOutStarted(DateTime.Now);
             cache.In_TrackInfo(track);
             Bass.BASS_ChannelSetPosition(track.BassInfoInstance.Stream, track.BassInfoInstance.SongInfoInstance.Duration.InSeconds - 1.5);
-
             new PlayStateChanger().In_ChangePlayState(PlayCommands.Play, track);
+            return track;
+        }
+
+        [Fact]
+        public void FadeOut_IsNotCutToWholeSeconds()
+        {
+            DateTime started = DateTime.MinValue;
+            var track = PlayNearTheEnd("True", time => started = time);
 
             Assert.True(TestSupport.WaitFor(() => started != DateTime.MinValue));
             Assert.Equal(FadeStates.FadingOut, track.CurrentFadingState);
             // About 1.4 s of fade remain: 1.15 s in, the song is still audible.
             Thread.Sleep(started.AddMilliseconds(1150) - DateTime.Now);
             Assert.True(Bass.BASS_ChannelGetLevel(track.BassInfoInstance.Stream) > 0);
+        }
+
+        [Fact]
+        public void WithAutoFadeOff_APlayingDeckDoesNotFadeOut()
+        {
+            bool started = false;
+            var track = PlayNearTheEnd("False", time => started = true);
+
+            Thread.Sleep(400);
+
+            Assert.False(started);
+            Assert.Equal(FadeStates.NoFading, track.CurrentFadingState);
+            Assert.True(Bass.BASS_ChannelGetLevel(track.BassInfoInstance.Stream) > 0);
+            Bass.BASS_ChannelStop(track.BassInfoInstance.Stream);
         }
 
         [Fact]

@@ -101,7 +101,7 @@ namespace ZENVAREX.BackEnd.Faders
         private void FadeInTimer_Elapsed(Object sender, ElapsedEventArgs e)
         {
             // This is a one-shot timer: it is stopped and the track goes back to
-            // ReadyToFadeInOrPlay with FadeInDone set.
+            // NoFading with FadeInDone set.
             _FadeInTimer.Stop();
             _TrackInfoCache.Value.CurrentFadingState = FadeStates.NoFading;
             _TrackInfoCache.Value.FadeInDone = true;

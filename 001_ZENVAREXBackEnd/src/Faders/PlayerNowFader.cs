@@ -62,7 +62,7 @@ namespace ZENVAREX.BackEnd.Faders
                 // for example, 2.5 becomes 2500.
                 int fadeTime = Convert.ToInt32(AppConfig.Instance.GetValueAsDouble("PlayerCrossFadeTime") * 1000);
                 Bass.BASS_ChannelSlideAttribute(trackInfo.BassInfoInstance.Stream, BASSAttribute.BASS_ATTRIB_VOL, 0f, fadeTime);
-                // FadeInFinished marks the fade-out as running, so the out fader and later calls
+                // FadingOut marks the fade-out as running, so the out fader and later calls
                 // skip this track.
                 trackInfo.CurrentFadingState = FadeStates.FadingOut;
                 Out_FadeOutStarted();

@@ -123,9 +123,8 @@ namespace ZENVAREX.BackEnd.Faders
         private void CalculateFadeOutTimes()
         {
             var trackInfo = _TrackInfoCache.Value;
-            // With auto fade off or no valid track, the byte positions from the last calculation
-            // are kept.
-            if (AppConfig.Instance.GetValueAsBoolean("PlayerAutoFade") && trackInfo != null && trackInfo.IsValid())
+            // With no valid track, the byte positions from the last calculation are kept.
+            if (trackInfo != null && trackInfo.IsValid())
             {
                 double startTimeInSeconds;
                 // With cue play on and a nonzero CueOut, the fade ends at CueOut; otherwise it
@@ -163,9 +162,9 @@ namespace ZENVAREX.BackEnd.Faders
         private void FadeOutTimer_Elapsed(Object sender, ElapsedEventArgs e)
         {
             var trackInfo = _TrackInfoCache.Value;
-            // Two stages: from ReadyToFadeInOrPlay the fade starts, then from FadeInFinished the
+            // Two stages: from NoFading the fade starts (with auto fade on), then from FadingOut the
             // end of the fade is waited for.
-            if (trackInfo.CurrentFadingState == FadeStates.NoFading && trackInfo.CurrentPlayState == PlayStates.Playing)
+            if (trackInfo.CurrentFadingState == FadeStates.NoFading && trackInfo.CurrentPlayState == PlayStates.Playing && AppConfig.Instance.GetValueAsBoolean("PlayerAutoFade"))
             {
                 var actualPositionInBytes = _BassWrapper.GetCurrentPositionInBytes("OutFader.FadeOutTimer_Elapsed", trackInfo.BassInfoInstance.Stream);
                 if (actualPositionInBytes < _StartToFadeOutTimeInBytes)

@@ -101,7 +101,7 @@ namespace ZENVAREX.BackEnd.Observers
                 // stop channel ...
                 _BassWrapper.StopStream("MonitorTrackEndedObserver.SongEndedTimer_Elapsed (Monitor Channel Stop 1. Time)", _CurrentTrack.BassInfoInstance.Stream);
                 // The state passes through Stopped, then the position is rewound to 0 and the
-                // stream stopped again, so the track ends in Ready at its start.
+                // stream stopped again, so the track ends in Loaded at its start.
                 _CurrentTrack.CurrentPlayState = PlayStates.Stopped;
 
                 // set to zero

@@ -50,7 +50,7 @@ namespace ZENVAREX.BackEnd.Triggers
 
         private void trackInfo_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            // Only play-state changes matter, and only StopEOF, meaning playback reached the end.
+            // Only play-state changes matter, and only Ended, meaning playback reached the end.
             if (e.PropertyName == nameof(TrackInfo.CurrentPlayState))
             {
 
