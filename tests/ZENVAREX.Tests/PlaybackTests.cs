@@ -408,7 +408,7 @@ namespace ZENVAREX.Tests
             var output = new List<BassInfo>();
             converter.Out_Output += output.Add;
 
-            string notAudio = Path.Combine(TestSupport.AppDirectory, "wav", "not-audio.wav");
+            string notAudio = TestSupport.WriteWav("not-audio.wav", 0);
             File.WriteAllText(notAudio, "text");
             converter.In_Input(new SongInfo(notAudio));
             Assert.Empty(output);
