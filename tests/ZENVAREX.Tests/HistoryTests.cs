@@ -11,7 +11,7 @@ namespace ZENVAREX.Tests
 {
     public class HistoryTests
     {
-        public static TrackInfo Track(string path)
+        private static TrackInfo Track(string path)
         {
             var song = new SongInfo(path) { Artist = "Artist", Title = "Title" };
             song.Duration.InSeconds = 61.5;

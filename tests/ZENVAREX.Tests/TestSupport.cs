@@ -24,8 +24,6 @@ namespace ZENVAREX.Tests
         /// </summary>
         public static readonly string AppDirectory = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
 
-        public static readonly List<string> Errors = new List<string>();
-
         [ModuleInitializer]
         internal static void StartWithNewFiles()
         {
@@ -44,7 +42,7 @@ namespace ZENVAREX.Tests
                 values[keysAndValues[i]] = keysAndValues[i + 1];
             var appConfig = (AppConfig)RuntimeHelpers.GetUninitializedObject(typeof(AppConfig));
             typeof(AppConfig).GetField("_ConfigValues", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(appConfig, values);
-            typeof(AppConfig).GetField("<MessageLogger>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(appConfig, new ListLogger());
+            typeof(AppConfig).GetField("<MessageLogger>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(appConfig, new SilentLogger());
             AppConfig.Instance = appConfig;
             return appConfig;
         }
@@ -108,12 +106,12 @@ namespace ZENVAREX.Tests
             return path;
         }
 
-        private class ListLogger : ILogger
+        private class SilentLogger : ILogger
         {
-            public void Log(Category category, string message) { if (category == Category.Error) lock (Errors) Errors.Add(message); }
+            public void Log(Category category, string message) { }
             public void LogInfo(string message, params string[] args) { }
             public void LogWarning(string message, params string[] args) { }
-            public void LogError(string message, params string[] args) { lock (Errors) Errors.Add(string.Format(message, args)); }
+            public void LogError(string message, params string[] args) { }
         }
     }
 }

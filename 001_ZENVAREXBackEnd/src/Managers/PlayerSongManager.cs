@@ -75,10 +75,12 @@ namespace ZENVAREX.BackEnd.Managers
             _CurrentItem = null;
             if (playedItem != null)
             {
-                lock (_WaitListItems) { _WaitListItems.Remove(playedItem); }
-                playedItem.LoadedOnPlayer = false;
-                if (AppConfig.Instance.GetValueAsBoolean("ReplayWaitList"))
-                    lock (_WaitListItems) { _WaitListItems.Add(playedItem); }
+                lock (_WaitListItems)
+                {
+                    _WaitListItems.Remove(playedItem);
+                    playedItem.LoadedOnPlayer = false;
+                    if (AppConfig.Instance.GetValueAsBoolean("ReplayWaitList")) _WaitListItems.Add(playedItem);
+                }
             }
             _NeedsSong = true;
             LoadNextSong();
