@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Xunit;
 using ZENVAREX.BackEnd.Converters;
 using ZENVAREX.BackEnd.Deleters;
 using ZENVAREX.BackEnd.Inserters;
 using ZENVAREX.BackEnd.Parts;
+using ZENVAREX.BackEnd.Updaters;
 using ZENVAREX.Contracts.DataTypes;
 
 namespace ZENVAREX.Tests
@@ -47,6 +49,30 @@ namespace ZENVAREX.Tests
             Assert.Equal(new[] { DateTime.Today }, dates);
             var row = TestSupport.Rows("SELECT TITLE, DURATION, CUEINBYTES FROM T_HISTORYITEM WHERE ID = :p0", item.ID)[0];
             Assert.Equal(new object[] { "Title", 61.5, 3000000000L }, row);
+        }
+
+        [Fact]
+        public void Gain_IsStoredAsANumber_WhateverTheCulture()
+        {
+            TestSupport.UseConfig();
+            var track = Track("/music/gain.wav");
+            track.BassInfoInstance.SongInfoInstance.GainFactor = 1.25f;
+            TestSupport.Rows("INSERT INTO T_CATALOGITEM (PATHFILENAME) VALUES (:p0)", "/music/gain.wav");
+            var updater = new CatalogItemCuePointUpdater();
+            updater.Out_Output += (ids, t) => { };
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var item = Record(track)[0];
+                updater.In_Input(track);
+                Assert.Equal(1.25, TestSupport.Rows("SELECT GAINFACTOR FROM T_HISTORYITEM WHERE ID = :p0", item.ID)[0][0]);
+                Assert.Equal(1.25, TestSupport.Rows("SELECT GAINFACTOR FROM T_CATALOGITEM WHERE PATHFILENAME = :p0", "/music/gain.wav")[0][0]);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

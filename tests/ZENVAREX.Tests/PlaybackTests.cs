@@ -268,6 +268,21 @@ namespace ZENVAREX.Tests
         }
 
         [Fact]
+        public void FadeNow_OnASongWithNoCueOut_EndsItAfterTheFade()
+        {
+            Config();
+            using (var deck = new Deck())
+            {
+                deck.Manager.In_WaitListItems(WaitList(Entry("now-end.wav", 6)));
+                TrackInfo track = deck.Track;
+                deck.Play();
+                deck.NowFader.In_FadeNow(track);
+                // The fade lasts 1 s; the song's own end is 6 s away.
+                Assert.True(TestSupport.WaitFor(() => track.CurrentPlayState == PlayStates.Ended, 3000));
+            }
+        }
+
+        [Fact]
         public void SongPlayedToItsEnd_IsRecordedInTheHistory_AndTheNextSongFollows()
         {
             Config();

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading;
 using Xunit;
 using Un4seen.Bass;
@@ -41,6 +42,37 @@ namespace ZENVAREX.Tests
             cache.In_InsertBeforeItem(new[] { dropped }, list[0]);
 
             Assert.Same(dropped, list[0]);
+        }
+
+        private static ObservableRangeCollection<WaitListInfo> CachedWaitList(params string[] names)
+        {
+            var list = new ObservableRangeCollection<WaitListInfo>();
+            foreach (string name in names) list.Add(new WaitListInfo(new SongInfo("/" + name)));
+            new WaitListCache().In_WaitListItems(list);
+            return list;
+        }
+
+        [Fact]
+        public void SongsDroppedOnOneOfThemselves_StayWhereTheyAre()
+        {
+            var list = CachedWaitList("a", "b", "c", "d");
+            var before = list.ToArray();
+
+            new WaitListCache().In_MoveBeforeItem(new[] { list[1], list[2] }, list[1]);
+
+            Assert.Equal(before, list);
+        }
+
+        [Fact]
+        public void SongsMovedToTheFront_KeepTheirOrder()
+        {
+            var list = CachedWaitList("a", "b", "c", "d");
+            var (a, b, c, d) = (list[0], list[1], list[2], list[3]);
+
+            new WaitListCache().In_MoveBeforeItem(new[] { a, b }, null);
+            Assert.Equal(new[] { a, b, c, d }, list);
+            new WaitListCache().In_MoveBeforeItem(new[] { a, c }, null);
+            Assert.Equal(new[] { a, c, b, d }, list);
         }
 
         [Fact]

@@ -88,8 +88,9 @@ namespace ZENVAREX.BackEnd.Faders
         }
 
         /// <summary>
-        /// This runs on a BASS thread. If more than 1 s remains before CueOut, it jumps to 10 bytes
-        /// before CueOut so the track ends at its cue point.
+        /// This runs on a BASS thread. The track ends where PlayerOutFader ends its fade: at CueOut
+        /// with cue play on and a nonzero CueOut, otherwise at the track's end. If more than 1 s
+        /// remains before that point, it jumps to 10 bytes before it.
         /// </summary>
         private void _FadeNowFinishedElapsed(int handle, int channel, int data, IntPtr user)
         {
@@ -104,10 +105,12 @@ namespace ZENVAREX.BackEnd.Faders
             {
                 long actualPosition1 = Bass.BASS_ChannelGetPosition(_CurrentTrackInfo.BassInfoInstance.Stream);
                 double actualPosition2 = Bass.BASS_ChannelBytes2Seconds(_CurrentTrackInfo.BassInfoInstance.Stream, actualPosition1);
-                double timeDiff = _CurrentTrackInfo.BassInfoInstance.SongInfoInstance.CueOut.InSeconds - actualPosition2;
+                SongInfo songInfo = _CurrentTrackInfo.BassInfoInstance.SongInfoInstance;
+                var end = AppConfig.Instance.GetValueAsBoolean("PlayerCuePlay") && songInfo.CueOut.InSeconds != 0 ? songInfo.CueOut : songInfo.Duration;
+                double timeDiff = end.InSeconds - actualPosition2;
                 if (timeDiff > 1)
                 {
-                    Bass.BASS_ChannelSetPosition(_CurrentTrackInfo.BassInfoInstance.Stream, _CurrentTrackInfo.BassInfoInstance.SongInfoInstance.CueOut.InBytes - 10);
+                    Bass.BASS_ChannelSetPosition(_CurrentTrackInfo.BassInfoInstance.Stream, end.InBytes - 10);
                 }
             }
         }

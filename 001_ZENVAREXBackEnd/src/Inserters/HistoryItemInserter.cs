@@ -140,7 +140,7 @@ namespace ZENVAREX.BackEnd.Inserters
             var gainFactorParameter = historyInsertCommand.CreateParameter();
             // GainFactor is a float and is read back by HistoryItemLoader as a double, then
             // narrowed to float.
-            gainFactorParameter.DbType = DbType.VarNumeric;
+            gainFactorParameter.DbType = DbType.Single;
             gainFactorParameter.Direction = ParameterDirection.Input;
             gainFactorParameter.ParameterName = ":gainFactor";
             gainFactorParameter.Value = historyItem.GainFactor;

@@ -131,8 +131,10 @@ namespace ZENVAREX.BackEnd.Presenters
       // in selection order.
       if( _UIControls.PlaylistsAreaControls.PlaylistItemsListBox.SelectedItems.Count == 0 )
       {
-        // _PlaylistItems is only set once In_PlaylistItems has filled the list.
-        newWaitListPlaylistItems.AddRange( _PlaylistItems );
+        // _PlaylistItems is only set once In_PlaylistItems has filled the list; before that
+        // there is nothing to append.
+        if( _PlaylistItems != null )
+          newWaitListPlaylistItems.AddRange( _PlaylistItems );
       }
       else
       {

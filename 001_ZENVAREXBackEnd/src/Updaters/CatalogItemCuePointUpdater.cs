@@ -60,7 +60,7 @@ namespace ZENVAREX.BackEnd.Updaters
                 updateCommand.Parameters.Add(par2);
 
                 var par3 = updateCommand.CreateParameter();
-                par3.DbType = DbType.VarNumeric;
+                par3.DbType = DbType.Single;
                 par3.Direction = ParameterDirection.Input;
                 par3.ParameterName = ":gainFactor";
                 par3.Value = trackInfo.BassInfoInstance.SongInfoInstance.GainFactor;

@@ -57,9 +57,9 @@ namespace ZENVAREX.Contracts.Collections
             var newIndexMod = 0;
             foreach (var e in collection)
             {
-                // An item found after the slot moves the slot forward by one. An item found at or
+                // An item found at or after the slot moves the slot forward by one. An item found
                 // before it leaves the slot where it is.
-                if (IndexOf(e) > i) newIndexMod = 1;
+                if (IndexOf(e) >= i) newIndexMod = 1;
                 else newIndexMod = 0;
                 // MoveItem raises its own Move event for each item, in addition to the final one
                 // below.
@@ -73,13 +73,15 @@ namespace ZENVAREX.Contracts.Collections
         public void MoveRange(T item, IEnumerable<T> collection)
         {
             if (collection == null) throw new ArgumentNullException("collection");
+            // Items dropped on one of themselves stay where they are.
+            if (collection.Contains(item)) return;
 
             foreach (var e in collection)
                 Items.Remove(e);
 
             var i = IndexOf(item);
-            // When item is absent, including when it was in collection and has just been removed,
-            // the method returns with those items already removed and raises no event.
+            // When item is absent the method returns with those items already removed and raises
+            // no event.
             if (i < 0) return;
 
             foreach (var e in collection)
