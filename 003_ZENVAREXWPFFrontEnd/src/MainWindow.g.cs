@@ -26,7 +26,7 @@ namespace ZENVAREX.WPFFrontEnd {
         {
             App.SplashScreen.SetProgressMessage("Loading Components ...");
 
-            ZENVAREX.Contracts.Interfaces.ILogger _logToFile = new ZENVAREX.Contracts.Util.LogToFile(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location), "ZENVAREX.App.LOG"));
+            ZENVAREX.Contracts.Interfaces.ILogger _logToFile = new ZENVAREX.Contracts.Util.LogToFile("ZENVAREX.App.LOG");
 
 
             AppBuilder appBuilder = new AppBuilder();

@@ -59,13 +59,12 @@ namespace Un4seen.Bass
         }
 
         /// <summary>
-        /// Opens a device (-1 = the first output) and makes it the current one, on which new
-        /// streams are created. False with BASS_ERROR_DEVICE for an unknown number and
-        /// BASS_ERROR_ALREADY for a device already opened.
+        /// Opens a device and makes it the current one, on which new streams are created. False
+        /// with BASS_ERROR_DEVICE for an unknown number and BASS_ERROR_ALREADY for a device
+        /// already opened.
         /// </summary>
         public static bool BASS_Init(int device, int freq, BASSInit flags, IntPtr win)
         {
-            if (device == -1) device = 1;
             if (device < 0 || device >= _deviceNames.Length) return Fail(BASSError.BASS_ERROR_DEVICE);
             if (freq <= 0) return Fail(BASSError.BASS_ERROR_ILLPARAM);
             lock (_lock)
@@ -485,17 +484,7 @@ namespace Un4seen.Bass
 
                 due.Sort((a, b) => a.Key.Frame.CompareTo(b.Key.Frame));
                 foreach (KeyValuePair<PositionSync, int> entry in due)
-                {
-                    try
-                    {
-                        entry.Key.Proc(entry.Key.Handle, entry.Value, 0, entry.Key.User);
-                    }
-                    catch (Exception ex)
-                    {
-                        // A failing callback must not stop the clock for every other channel.
-                        System.Diagnostics.Trace.WriteLine("BASS stand-in: sync callback threw: " + ex);
-                    }
-                }
+                    entry.Key.Proc(entry.Key.Handle, entry.Value, 0, entry.Key.User);
                 due.Clear();
                 if (anyPlaying) Thread.Sleep(4);
             }

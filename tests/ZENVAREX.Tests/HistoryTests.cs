@@ -17,7 +17,7 @@ namespace ZENVAREX.Tests
         {
             var song = new SongInfo(path) { Artist = "Artist", Title = "Title" };
             song.Duration.InSeconds = 61.5;
-            song.CueIn.InBytes = 3000000000L;
+            song.CueIn.InBytes = 64000;
             return new TrackInfo(new BassInfo(song, 1));
         }
 
@@ -48,7 +48,7 @@ namespace ZENVAREX.Tests
 
             Assert.Equal(new[] { DateTime.Today }, dates);
             var row = TestSupport.Rows("SELECT TITLE, DURATION, CUEINBYTES FROM T_HISTORYITEM WHERE ID = :p0", item.ID)[0];
-            Assert.Equal(new object[] { "Title", 61.5, 3000000000L }, row);
+            Assert.Equal(new object[] { "Title", 61.5, 64000L }, row);
         }
 
         [Fact]

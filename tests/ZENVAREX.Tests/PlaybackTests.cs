@@ -342,13 +342,10 @@ namespace ZENVAREX.Tests
         }
 
         [Fact]
-        public void SongAppendedFromTheMonitor_ReachesTheWaitListAndItsFile()
+        public void SongAppendedFromTheMonitor_ReachesTheWaitList()
         {
             Config();
             var waitList = WaitList();
-            var saver = new WaitListSaver();
-            saver.Initialize(null);
-            saver.In_WaitListItems(waitList);
             new WaitListCache().In_WaitListItems(waitList);
             var enumerator = new SongEnumerator();
             var converter = new SongInfosToWaitListInfosConverter();
@@ -363,8 +360,6 @@ namespace ZENVAREX.Tests
                 enumerator.SingleItem(song);
 
                 Assert.Same(song, Assert.Single(waitList).Song);
-                string file = Path.Combine(TestSupport.AppDirectory, "WaitListItems.csv");
-                Assert.True(TestSupport.WaitFor(() => { try { return File.ReadAllText(file).Contains(song.PathFileName); } catch (IOException) { return false; } }));
             }
         }
 

@@ -78,7 +78,7 @@ namespace ZENVAREX.BackEnd.Controllers
 
         /// <summary>
         /// A fade is possible only with both decks loaded and valid, neither deck fading in or
-        /// faded in, and exactly one deck playing.
+        /// fading out, and exactly one deck playing.
         /// </summary>
         private void CheckIfFadeNowIsPossible()
         {
@@ -86,7 +86,7 @@ namespace ZENVAREX.BackEnd.Controllers
                 Out_FadeNowIsPossible(false);
             else if (_LeftPlayerTrackInfo.IsValid() && _RightPlayerTrackInfo.IsValid())
             {
-                // A deck already fading in or faded in means a crossfade is under way.
+                // A deck already fading in or fading out means a crossfade is under way.
                 if (_LeftPlayerTrackInfo.CurrentFadingState == FadeStates.FadingOut || 
                     _LeftPlayerTrackInfo.CurrentFadingState == FadeStates.FadingIn)
                     Out_FadeNowIsPossible(false);

@@ -83,7 +83,7 @@ namespace ZENVAREX.BackEnd.Faders
                     else
                     {
                         // Short tracks are marked as faded in straight away; both branches then
-                        // send the Start command.
+                        // send the Play command.
                         trackInfo.CurrentFadingState = FadeStates.NoFading;
                         trackInfo.FadeInDone = true;
                     }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using ZENVAREX.BackEnd.Helpers;
+using ZENVAREX.Contracts.Attributes;
 using ZENVAREX.Contracts.DataTypes;
 
 namespace ZENVAREX.BackEnd.Inserters
@@ -46,8 +47,10 @@ namespace ZENVAREX.BackEnd.Inserters
             Out_Output(rootFolder, fileInfos);
         }
 
+        [Output(typeof(CatalogInfoMsg))]
         public event Action<CatalogInfoMsg> Out_CatalogInfoMsg = delegate { };
 
+        [Output(typeof(RootFolder), typeof(Dictionary<FileInfo, int>))]
         public event Action<RootFolder, Dictionary<FileInfo, int>> Out_Output = delegate { };
     }
 }

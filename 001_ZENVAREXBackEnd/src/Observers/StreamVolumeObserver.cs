@@ -19,7 +19,6 @@ namespace ZENVAREX.BackEnd.Observers
 
         private TrackInfoCache _TrackInfoCache = null;
         private Timer _StreamVolumeTimer = null;
-        private readonly object _Lock = new object();
         private TrackInfo _LastTrack = null;
         private int _LastPercent = -1;
 
@@ -47,27 +46,19 @@ namespace ZENVAREX.BackEnd.Observers
         }
 
         /// <summary>
-        /// Runs on a thread-pool thread; a tick that finds the previous one still running is
-        /// skipped, so reports keep their order.
+        /// Runs on a thread-pool thread.
         /// </summary>
         private void StreamVolumeTimerElapsed(object state)
         {
-            if (_TrackInfoCache == null || !Monitor.TryEnter(_Lock)) return;
-            try
+            if (_TrackInfoCache == null) return;
+            TrackInfo trackInfo = _TrackInfoCache.Value;
+            if (!ReadStreamVolume(trackInfo)) return;
+            int percent = (int)Math.Round(trackInfo.CurrentStreamVolume * 100);
+            if (trackInfo != _LastTrack || percent != _LastPercent)
             {
-                TrackInfo trackInfo = _TrackInfoCache.Value;
-                if (!ReadStreamVolume(trackInfo)) return;
-                int percent = (int)Math.Round(trackInfo.CurrentStreamVolume * 100);
-                if (trackInfo != _LastTrack || percent != _LastPercent)
-                {
-                    _LastTrack = trackInfo;
-                    _LastPercent = percent;
-                    Out_StreamVolumeInfo(percent);
-                }
-            }
-            finally
-            {
-                Monitor.Exit(_Lock);
+                _LastTrack = trackInfo;
+                _LastPercent = percent;
+                Out_StreamVolumeInfo(percent);
             }
         }
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using ZENVAREX.BackEnd.Helpers;
+using ZENVAREX.Contracts.Attributes;
 using ZENVAREX.Contracts.DataTypes;
 
 namespace ZENVAREX.BackEnd.Parts
@@ -55,11 +56,13 @@ namespace ZENVAREX.BackEnd.Parts
             Out_Output(rootFolder, newFiles, changedFiles);
         }
 
+        [Output(typeof(CatalogInfoMsg))]
         public event Action<CatalogInfoMsg> Out_CatalogInfoMsg = delegate { };
 
         /// <summary>
         /// The folder, the files without a row, and the changed files with their row IDs.
         /// </summary>
+        [Output(typeof(RootFolder), typeof(List<FileInfo>), typeof(Dictionary<FileInfo, int>))]
         public event Action<RootFolder, List<FileInfo>, Dictionary<FileInfo, int>> Out_Output = delegate { };
     }
 }

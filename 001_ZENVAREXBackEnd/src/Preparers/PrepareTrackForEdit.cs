@@ -42,8 +42,8 @@ namespace ZENVAREX.BackEnd.Preparers
                 _BassWrapper.GetStream("PrepareTrackForEdit.In_EditTrack", trackInfo.BassInfoInstance.SongInfoInstance)
             );
             
-            // Marks the new BassInfo as built from song info, and copies image and pre-gain so the
-            // monitor copy matches the edited track.
+            // Marks the new BassInfo as finished, and copies image and pre-gain so the monitor
+            // copy matches the edited track.
             bassInfoInstance.BassInfoState = BassInfoState.IsFinished;
             bassInfoInstance.Bitmap = trackInfo.BassInfoInstance.Bitmap;
             bassInfoInstance.PreGainAmplifier = trackInfo.BassInfoInstance.PreGainAmplifier;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using ZENVAREX.BackEnd.AbstractBaseClasses;
 using ZENVAREX.BackEnd.Helpers;
+using ZENVAREX.Contracts.Attributes;
 using ZENVAREX.Contracts.DataTypes;
 
 namespace ZENVAREX.BackEnd.Updaters
@@ -66,8 +67,10 @@ namespace ZENVAREX.BackEnd.Updaters
             Out_Output(rootFolder, catalogItems);
         }
 
+        [Output(typeof(CatalogInfoMsg))]
         public event Action<CatalogInfoMsg> Out_CatalogInfoMsg = delegate { };
 
+        [Output(typeof(RootFolder), typeof(List<CatalogItem>))]
         public event Action<RootFolder, List<CatalogItem>> Out_Output = delegate { };
     }
 }

@@ -8,11 +8,8 @@ namespace ZENVAREX.Contracts.Attributes
     [AttributeUsage(AttributeTargets.Event)]
     public class OutputAttribute : Attribute
     {
-        public Type[] Types { get; private set; }
-
         public OutputAttribute(params Type[] types)
         {
-            Types = types;
         }
     }
 }
