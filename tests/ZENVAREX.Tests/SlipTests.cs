@@ -31,25 +31,23 @@ namespace ZENVAREX.Tests
             return new TrackInfo(bassInfo);
         }
 
-        [Fact]
-        public void SongsDroppedOnTheFirstRow_GoBeforeIt()
-        {
-            var list = new ObservableRangeCollection<WaitListInfo> { new WaitListInfo(new SongInfo("/a.wav")) };
-            var cache = new WaitListCache();
-            cache.In_WaitListItems(list);
-            var dropped = new WaitListInfo(new SongInfo("/b.wav"));
-
-            cache.In_InsertBeforeItem(new[] { dropped }, list[0]);
-
-            Assert.Same(dropped, list[0]);
-        }
-
         private static ObservableRangeCollection<WaitListInfo> CachedWaitList(params string[] names)
         {
             var list = new ObservableRangeCollection<WaitListInfo>();
             foreach (string name in names) list.Add(new WaitListInfo(new SongInfo("/" + name)));
             new WaitListCache().In_WaitListItems(list);
             return list;
+        }
+
+        [Fact]
+        public void SongsDroppedOnTheFirstRow_GoBeforeIt()
+        {
+            var list = CachedWaitList("a.wav");
+            var dropped = new WaitListInfo(new SongInfo("/b.wav"));
+
+            new WaitListCache().In_InsertBeforeItem(new[] { dropped }, list[0]);
+
+            Assert.Same(dropped, list[0]);
         }
 
         [Fact]
