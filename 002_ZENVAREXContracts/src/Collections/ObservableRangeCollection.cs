@@ -2,13 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.ComponentModel;
 using System.Linq;
 
 namespace ZENVAREX.Contracts.Collections
 {
     /// <summary>
     /// Batch methods write to Items directly, which raises no per-item events, and then raise one
-    /// CollectionChanged for the whole batch.
+    /// Reset for the whole batch, with the Count and indexer notices: list views take no change of
+    /// several items in one event.
     /// </summary>
     public class ObservableRangeCollection<T> : ObservableCollection<T>
     {
@@ -20,10 +22,9 @@ namespace ZENVAREX.Contracts.Collections
         {
             if (collection == null) throw new ArgumentNullException("collection");
 
-            // collection is enumerated twice, here and in ToList, so it must yield the same items
-            // both times. An empty collection still raises an Add event, with no items.
+            // An empty collection still raises a Reset.
             foreach (var i in collection) Items.Add(i);
-            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, collection.ToList()));
+            OnRangeChanged();
         }
 
         /// <summary>
@@ -42,7 +43,7 @@ namespace ZENVAREX.Contracts.Collections
                 i++;
             }
             // No event is raised when nothing was inserted.
-            if (i != index) OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, collection.ToList()));
+            if (i != index) OnRangeChanged();
 
         }
 
@@ -61,12 +62,12 @@ namespace ZENVAREX.Contracts.Collections
                 // before it leaves the slot where it is.
                 if (IndexOf(e) >= i) newIndexMod = 1;
                 else newIndexMod = 0;
-                // MoveItem raises its own Move event for each item, in addition to the final one
-                // below.
-                MoveItem(IndexOf(e), i);
+                // Moved through Items, as MoveItem would raise a Move event for each item.
+                Items.RemoveAt(IndexOf(e));
+                Items.Insert(i, e);
                 i = IndexOf(e) + newIndexMod;
             }
-            if (i != index) OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Move, collection.ToList(), i, index));
+            if (i != index) OnRangeChanged();
 
         }
 
@@ -89,7 +90,7 @@ namespace ZENVAREX.Contracts.Collections
                 Items.Insert(i, e);
                 i++;
             }
-            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Move, collection.ToList(), i, IndexOf(item)));
+            OnRangeChanged();
         }
 
         public void RemoveRange(IEnumerable<T> collection)
@@ -100,7 +101,7 @@ namespace ZENVAREX.Contracts.Collections
             // not present.
             foreach (var e in collection)
                 Items.Remove(e);
-            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, collection.ToList()));
+            OnRangeChanged();
 
         }
 
@@ -121,6 +122,13 @@ namespace ZENVAREX.Contracts.Collections
                 Items.Add(e);
 
             // Reset carries no item list, so listeners have to reread the whole collection.
+            OnRangeChanged();
+        }
+
+        private void OnRangeChanged()
+        {
+            OnPropertyChanged(new PropertyChangedEventArgs("Count"));
+            OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
             OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
 

@@ -22,7 +22,9 @@ namespace ZENVAREX.Contracts.DataTypes
             // Listeners must watch the name "SongInfo", not the property name.
             set 
             {   if (_SongInfo != value)
-                {   _SongInfo = value;
+                {   if (_SongInfo != null) _SongInfo.PropertyChanged -= SongInfo_PropertyChanged;
+                    _SongInfo = value;
+                    if (_SongInfo != null) _SongInfo.PropertyChanged += SongInfo_PropertyChanged;
                     NotifyPropertyChanged("SongInfo");
                 }
             }

@@ -157,7 +157,9 @@ namespace ZENVAREX.Contracts.DataTypes
 				// raises the event.
 				if (_Duration != value)
 				{
+					if (_Duration != null) _Duration.PropertyChanged -= Duration_PropertyChanged;
 					_Duration = value;
+					if (_Duration != null) _Duration.PropertyChanged += Duration_PropertyChanged;
 					NotifyPropertyChanged("Duration");
 				}
 			}
@@ -190,7 +192,9 @@ namespace ZENVAREX.Contracts.DataTypes
 			{
 				if (_CueIn != value)
 				{
+					if (_CueIn != null) _CueIn.PropertyChanged -= CueIn_PropertyChanged;
 					_CueIn = value;
+					if (_CueIn != null) _CueIn.PropertyChanged += CueIn_PropertyChanged;
 					NotifyPropertyChanged("CueIn");
 				}
 			}
@@ -205,7 +209,9 @@ namespace ZENVAREX.Contracts.DataTypes
 			{
 				if (_CueOut != value)
 				{
+					if (_CueOut != null) _CueOut.PropertyChanged -= CueOut_PropertyChanged;
 					_CueOut = value;
+					if (_CueOut != null) _CueOut.PropertyChanged += CueOut_PropertyChanged;
 					NotifyPropertyChanged("CueOut");
 				}
 			}
