@@ -45,11 +45,23 @@ namespace Wpf.HelperLibrary.Converters
               "HeaderToImageConverter.ConvertBack: Can't convert back!");
         }
 
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         private System.Windows.Media.Imaging.BitmapSource Bitmap2BitmapSource(System.Drawing.Bitmap bitmap)
         {
-            // Int32Rect.Empty takes the whole bitmap, and each call builds a new BitmapSource.
-            return Imaging.CreateBitmapSourceFromHBitmap(bitmap.GetHbitmap(), IntPtr.Zero, System.Windows.Int32Rect.Empty,
-             System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            // Int32Rect.Empty takes the whole bitmap, and each call builds a new BitmapSource. The
+            // source holds a copy, so the GDI handle is deleted at once.
+            IntPtr hBitmap = bitmap.GetHbitmap();
+            try
+            {
+                return Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, System.Windows.Int32Rect.Empty,
+                 System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+            }
         }
 
         #endregion

@@ -141,7 +141,7 @@ namespace Wpf.HelperLibrary.Handlers
 
             var oVal = ListBoxEx.GetCurrentItemUnderMouse<object>(_ListBox, e.GetPosition);
 
-            _Output(obj, oVal);
+            if (_Output != null) _Output(obj, oVal);
 
             if (_InsertionAdorner != null)
             {

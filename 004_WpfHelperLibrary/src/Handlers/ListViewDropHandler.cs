@@ -138,7 +138,7 @@ namespace Wpf.HelperLibrary.Handlers
 
             var ob = ListViewEx.GetCurrentItemUnderMouse<object>(_DropListView, e.GetPosition);
 
-            _Output(obj, ob);
+            if (_Output != null) _Output(obj, ob);
 
             if (_InsertionAdorner != null)
             {
