@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Globalization;
 using Xunit;
 using ZENVAREX.BackEnd.Converters;
 using ZENVAREX.BackEnd.Deleters;
+using ZENVAREX.BackEnd.Helpers;
 using ZENVAREX.BackEnd.Inserters;
 using ZENVAREX.BackEnd.Parts;
 using ZENVAREX.BackEnd.Updaters;
@@ -73,6 +75,24 @@ namespace ZENVAREX.Tests
             {
                 CultureInfo.CurrentCulture = culture;
             }
+        }
+
+        [Fact]
+        public void FailedRecord_IsRolledBack_AndTheNextSongIsCommitted()
+        {
+            TestSupport.UseConfig();
+            // A song with no path breaks the table's NOT NULL rule.
+            Assert.ThrowsAny<Exception>(() => new HistoryItemInserter().In_Input(new HistoryItem { NewDat = DateTime.Today }));
+            var item = Record(Track("/music/after-failure.wav"))[0];
+
+            using IDbConnection other = Database.Instance.OpenConnection();
+            IDbCommand command = other.CreateCommand();
+            command.CommandText = "SELECT COUNT(*) FROM T_HISTORYITEM WHERE ID = :id";
+            IDbDataParameter id = command.CreateParameter();
+            id.ParameterName = ":id";
+            id.Value = item.ID;
+            command.Parameters.Add(id);
+            Assert.Equal(1L, command.ExecuteScalar());
         }
 
         [Fact]

@@ -405,6 +405,25 @@ namespace ZENVAREX.Tests
             }
         }
 
+        [Fact]
+        public void PeakMeters_ShowThePlayingDecksLevels_AndWaitForItsCache()
+        {
+            Config();
+            var peaks = new List<(int Left, int Right)>();
+            var observer = new PeakLevelObserver();
+            observer.Out_PeakInfo += (left, right) => { lock (peaks) peaks.Add((left, right)); };
+            // The meters start ticking before any deck has handed its cache on.
+            observer.Initialize(null);
+            System.Threading.Thread.Sleep(600);
+            using (var deck = new Deck())
+            {
+                observer.In_TrackInfoCache(deck.Cache);
+                deck.Manager.In_WaitListItems(WaitList(Entry("peak.wav", 3)));
+                deck.Play();
+                Assert.True(TestSupport.WaitFor(() => { lock (peaks) return peaks.Any(peak => peak.Left > 0 && peak.Right > 0); }));
+            }
+        }
+
         #endregion
 
         #region rules the jobs rest on

@@ -142,6 +142,25 @@ namespace ZENVAREX.Tests
         }
 
         [Fact]
+        public void FadeNow_OnASecondTrack_EndsIt_ThoughTheFirstTracksSyncFiresToo()
+        {
+            TestSupport.UseConfig("PlayerCrossFadeTime", "50", "PlayerCuePlay", "False");
+            var first = OpenLongTrack();
+            var second = OpenLongTrack();
+            var fader = new PlayerNowFader();
+            fader.Out_FadeOutStarted += () => { };
+            new PlayStateChanger().In_ChangePlayState(PlayCommands.Play, first);
+            new PlayStateChanger().In_ChangePlayState(PlayCommands.Play, second);
+
+            fader.In_FadeNow(first);
+            fader.In_FadeNow(second);
+
+            // Both syncs fire about 1 s later; the first track's is no longer the fader's.
+            Assert.True(TestSupport.WaitFor(() => Bass.BASS_ChannelIsActive(second.BassInfoInstance.Stream) == BASSActive.BASS_ACTIVE_STOPPED, 3000));
+            Bass.BASS_ChannelStop(first.BassInfoInstance.Stream);
+        }
+
+        [Fact]
         public void StreamVolume_AppliesInNormalPlayButNotDuringAFadeOut()
         {
             TestSupport.UseConfig("PlayerCrossFadeTime", "100");

@@ -74,7 +74,8 @@ namespace ZENVAREX.BackEnd.AbstractBaseClasses
               // Art of four bytes or fewer is dropped; other art is shrunk to 60 by 60 and stored
               // as JPEG bytes.
               if (tag.Pictures.Length >= 1 && tag.Pictures[0].Data.Data.Length > 4)
-                  item.AlbumArtBytes = ImageToByte(ByteToImage(tag.Pictures[0].Data.Data));
+                  using (Image thumbnail = ByteToImage(tag.Pictures[0].Data.Data))
+                      item.AlbumArtBytes = ImageToByte(thumbnail);
               else
                   item.AlbumArtBytes = null;
 
@@ -114,6 +115,7 @@ namespace ZENVAREX.BackEnd.AbstractBaseClasses
               {
                   Image img = this.ByteToImage(tag.Pictures[0].Data.Data);
                   var source = this.ImageToBitmapSource(img);
+                  img.Dispose();
                   // Freezing lets a BitmapSource made here be used on the UI thread.
                   source.Freeze();
                   return source;
@@ -142,6 +144,10 @@ namespace ZENVAREX.BackEnd.AbstractBaseClasses
 
           return src;
       }
+
+      [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+      private static extern bool DeleteObject(IntPtr hObject);
+
       /// <summary>
       /// Returns null when the image can't be made from the handle; the result is sized 60 by 60.
       /// </summary>
@@ -159,6 +165,11 @@ namespace ZENVAREX.BackEnd.AbstractBaseClasses
           catch (Win32Exception )
           {
               source = null;
+          }
+          finally
+          {
+              // The source holds its own copy, so the GDI handle is deleted at once.
+              DeleteObject(hBitmap);
           }
 
           return source;
@@ -187,7 +198,7 @@ namespace ZENVAREX.BackEnd.AbstractBaseClasses
 
                   return image;
               }
-              catch (FileFormatException )
+              catch (Exception ex) when (ex is FileFormatException || ex is NotSupportedException)
               {
                   AppConfig.Instance.MessageLogger.LogError("AlbumArt of file '{0}' is damaged!",pathFileName);
                   return null;
@@ -204,9 +215,9 @@ namespace ZENVAREX.BackEnd.AbstractBaseClasses
           try
           {
               MemoryStream ms = new MemoryStream(imageBytes, 0, imageBytes.Length);
-              Image img = Image.FromStream(ms);
-              Image img2 = img.GetThumbnailImage(60, 60, null, IntPtr.Zero);
-              return img2;
+              // The full image is let go once the thumbnail, which holds its own copy, is made.
+              using (Image img = Image.FromStream(ms))
+                  return img.GetThumbnailImage(60, 60, null, IntPtr.Zero);
           }
           catch (ArgumentException )
           {

@@ -102,6 +102,13 @@ namespace ZENVAREX.BackEnd.AbstractBaseClasses
                      // it.
                      DragDropEffects de = DragDrop.DoDragDrop(_ListView, data, DragDropEffects.Move);
                      _IsDragging = false;
+                     // A cancelled drag, or a drop outside the window or one a target handled,
+                     // raises no drop on the window, so the label is taken off here.
+                     if (_DragAdorner != null)
+                     {
+                        _DragAdorner.Detach();
+                        _DragAdorner = null;
+                     }
 
 
                   } // if (outputType == typeof(TextBlock) || outputType == typeof(Rectangle) || outputType == typeof(Border))

@@ -86,11 +86,12 @@ namespace ZENVAREX.BackEnd.Adorners
         }
 
         /// <summary>
-        /// Removes the label from the layer; the DragOver subscription on the owner stays attached.
+        /// Removes the label from the layer and its DragOver subscription from the owner.
         /// </summary>
         public void Detach()
         {
             _AdorenerLayer.Remove(this);
+            AdornedElement.DragOver -= Owner_DragOver;
         }
     }
 }

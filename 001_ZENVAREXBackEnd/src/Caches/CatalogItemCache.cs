@@ -225,7 +225,7 @@ namespace ZENVAREX.BackEnd.Caches
                     if (!AppConfig.Instance.GetValueAsBoolean("UseCatalogCache"))
                     {
                         // cache ürítése
-                        _CatalogItems = new Dictionary<int, Dictionary<int, CatalogItem>>();
+                        lock (_Lock) _CatalogItems = new Dictionary<int, Dictionary<int, CatalogItem>>();
                     }
                     break;
             }

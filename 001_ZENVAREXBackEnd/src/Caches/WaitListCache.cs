@@ -31,18 +31,24 @@ namespace ZENVAREX.BackEnd.Caches
 
         public void In_InsertBeforeItem(IEnumerable<WaitListInfo> waitListInfos, WaitListInfo beforeItem)
         {
-            // A missing or null item gives -1, which appends at the end.
-            int index = (beforeItem == null ? -1 : _WaitListItems.IndexOf(beforeItem));
+            lock (_WaitListItems)
+            {
+                // A missing or null item gives -1, which appends at the end.
+                int index = (beforeItem == null ? -1 : _WaitListItems.IndexOf(beforeItem));
 
-            if (index >= 0) _WaitListItems.InsertRange(index, waitListInfos);
-            else _WaitListItems.AddRange(waitListInfos);
+                if (index >= 0) _WaitListItems.InsertRange(index, waitListInfos);
+                else _WaitListItems.AddRange(waitListInfos);
+            }
         }
 
         public void In_MoveBeforeItem(IEnumerable<WaitListInfo> waitListInfos, WaitListInfo beforeItem)
         {
-            // A null target moves the items to position 0.
-            if(beforeItem == null) _WaitListItems.MoveRange(0, waitListInfos);
-            else _WaitListItems.MoveRange(beforeItem, waitListInfos);
+            lock (_WaitListItems)
+            {
+                // A null target moves the items to position 0.
+                if(beforeItem == null) _WaitListItems.MoveRange(0, waitListInfos);
+                else _WaitListItems.MoveRange(beforeItem, waitListInfos);
+            }
         }
 
         public void In_RemoveSongInfo(SongInfo songInfo)

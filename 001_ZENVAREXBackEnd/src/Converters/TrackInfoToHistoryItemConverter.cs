@@ -50,7 +50,7 @@ namespace ZENVAREX.BackEnd.Converters
             else lResult.Title = trackInfo.BassInfoInstance.SongInfoInstance.Title;
 
 
-            IDbCommand lCmdSelectFromDB = ZENVAREX.BackEnd.Helpers.Database.Instance.GetCommand();
+            using IDbCommand lCmdSelectFromDB = ZENVAREX.BackEnd.Helpers.Database.Instance.GetCommand();
 
             lCmdSelectFromDB.CommandText = "SELECT " +
             "ID, " +
@@ -76,7 +76,7 @@ namespace ZENVAREX.BackEnd.Converters
             lValuePathFileName.Value = lResult.PathFileName;
             lCmdSelectFromDB.Parameters.Add(lValuePathFileName);
 
-            IDataReader lReader = lCmdSelectFromDB.ExecuteReader();
+            using IDataReader lReader = lCmdSelectFromDB.ExecuteReader();
 
             // Only the first matching row is read; the path match is an exact string comparison.
             if (lReader.Read())

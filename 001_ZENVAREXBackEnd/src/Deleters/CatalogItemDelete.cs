@@ -13,7 +13,7 @@ namespace ZENVAREX.BackEnd.Deleters
     {
         public void In_Input(CatalogItem catalogItem)
         {
-            var transaction = Database.Instance.BeginTransaction();
+            using var transaction = Database.Instance.BeginTransaction();
             IDbCommand updateCommand = Database.Instance.GetCommand();
             updateCommand.CommandText = "DELETE FROM T_CATALOGITEM WHERE (PATHFILENAME = :pathFileName);";
 

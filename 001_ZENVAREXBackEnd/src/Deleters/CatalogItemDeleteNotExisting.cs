@@ -79,7 +79,7 @@ namespace ZENVAREX.BackEnd.Deleters
         msg.Total = idsToDelete.Count;
 
         // Delete files from T_CATALOGITEM
-        IDbTransaction transaction = db.BeginTransaction();
+        using IDbTransaction transaction = db.BeginTransaction();
 
         cmd = db.GetCommand();
         cmd.CommandText = "DELETE FROM T_CATALOGITEM WHERE (ID = :id);";

@@ -15,7 +15,7 @@ namespace ZENVAREX.BackEnd.Deleters
         {
             // Both deletes share one transaction, so no playlist song is left pointing at a
             // removed row.
-            IDbTransaction transaction = Database.Instance.BeginTransaction();
+            using IDbTransaction transaction = Database.Instance.BeginTransaction();
 
             IDbCommand cmd = Database.Instance.GetCommand();
             cmd.CommandText = "DELETE FROM T_PLAYLISTITEM WHERE CATALOGITEM_ID IN (SELECT ID FROM T_CATALOGITEM WHERE (ROOTFOLDER_ID = :rootFolderID)); " +

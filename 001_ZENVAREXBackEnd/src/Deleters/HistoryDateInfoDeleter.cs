@@ -19,7 +19,7 @@ namespace ZENVAREX.BackEnd.Deleters
         {
             // The delete and its commit share one transaction, so all rows for the date are
             // removed together or none are.
-            var historyDateInfoTransaction = Database.Instance.BeginTransaction();
+            using var historyDateInfoTransaction = Database.Instance.BeginTransaction();
             var historyDateInfoCommand = Database.Instance.GetCommand();
             // Every history row stored with this NEWDAT value is removed, so the whole day's
             // history goes at once.

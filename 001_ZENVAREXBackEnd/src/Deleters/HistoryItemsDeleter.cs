@@ -20,7 +20,7 @@ namespace ZENVAREX.BackEnd.Deleters
         {
             // All deletes share one transaction, so either the whole selection is removed or none
             // of it is.
-            var historyDeleteTransaction = Database.Instance.BeginTransaction();
+            using var historyDeleteTransaction = Database.Instance.BeginTransaction();
             var historyDeleteCommand = Database.Instance.GetCommand();
             // One prepared command is reused, and only the ID value changes for each item.
             historyDeleteCommand.CommandText = "DELETE FROM T_HISTORYITEM WHERE (ID = :id);";

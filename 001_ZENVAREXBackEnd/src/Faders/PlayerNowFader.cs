@@ -96,9 +96,9 @@ namespace ZENVAREX.BackEnd.Faders
         {
             if (_CurrentTrackInfo.BassInfoInstance.Stream != channel)
             {
-                // An exception is thrown if the sync fires for a stream other than the one last
-                // passed to In_FadeNow.
-                throw new ArgumentException("NowFader._FadeNowFinishedElapsed: This is NOT my track! Something went wrong ...");
+                // A sync of a stream other than the one last passed to In_FadeNow belongs to a
+                // track this fader no longer handles; an exception here would end the process.
+                return;
             }
 
             if (_CurrentTrackInfo.CurrentFadingState == FadeStates.FadingOut)

@@ -20,6 +20,8 @@ namespace ZENVAREX.BackEnd.Faders
         public event Action Out_FadeOutStarted;
 
         private TrackInfoCache _TrackInfoCache = null;
+        // The track whose play state and cue-out the fader follows.
+        private TrackInfo _FollowedTrackInfo = null;
 
         private long _StartToFadeOutTimeInBytes;
         private long _FadeOutFinishedTimeInBytes;
@@ -69,10 +71,12 @@ namespace ZENVAREX.BackEnd.Faders
             // becomes Playing.
             _FadeOutTimer.Stop();
             CalculateFadeOutTimes();
+            // The handler moves from the previous track to the new one.
+            if (_FollowedTrackInfo != null)
+                _FollowedTrackInfo.PropertyChanged -= TrackInfo_PropertyChanged;
+            _FollowedTrackInfo = _TrackInfoCache.Value;
             if (trackInfo != null)
             {
-                // The handler is attached to each new track and never detached from the previous
-                // one.
                 _TrackInfoCache.Value.PropertyChanged += TrackInfo_PropertyChanged;
             }
         }

@@ -164,9 +164,9 @@ namespace ZENVAREX.BackEnd.Handler
             {
                 appConfig.MessageLogger.LogWarning("Can't identify Monitor Playback Device. Take default device instead!");
                 indexMonitor = 1;
-                // Throws if fewer than two devices were listed, including when loading BASS
-                // failed.
-                appConfig.SetValue("MonitorPlaybackDeviceName", sortedBassDeviceInfos[1].name);
+                // With fewer than two devices listed, as when loading BASS failed, the name is kept.
+                if (sortedBassDeviceInfos.ContainsKey(1))
+                    appConfig.SetValue("MonitorPlaybackDeviceName", sortedBassDeviceInfos[1].name);
                 bassWrapper.InitPlaybackDevice("AppConfigHandler.ConfigureBass (Default! MonitorPlaybackDevice)", indexMonitor);
             }
             // The chosen device numbers are added as runtime values for the rest of the
@@ -176,7 +176,8 @@ namespace ZENVAREX.BackEnd.Handler
             {
                 appConfig.MessageLogger.LogWarning("Can't identify Player Playback Device. Take default device instead!");
                 indexPlayer = 1;
-                appConfig.SetValue("PlayerPlaybackDeviceName", sortedBassDeviceInfos[1].name);
+                if (sortedBassDeviceInfos.ContainsKey(1))
+                    appConfig.SetValue("PlayerPlaybackDeviceName", sortedBassDeviceInfos[1].name);
                 bassWrapper.InitPlaybackDevice("AppConfigHandler.ConfigureBass (Default! MonitorPlaybackDevice)", indexPlayer);
             }
             appConfig.AddNewValue("PlayerPlaybackDeviceNumber", indexPlayer.ToString());

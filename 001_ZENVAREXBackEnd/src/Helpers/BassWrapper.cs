@@ -187,9 +187,9 @@ namespace ZENVAREX.BackEnd.Helpers
             }
             catch (Exception ex)
             {
-                // The message is built but not logged, so an exception here only shows up as
-                // false.
+                // The failure is logged and reported as not playing.
                 string message = string.Format("{0} (GetStreamIsPlaying): Stream = {1}, Message = '{2}'", caller, stream.ToString(), ex.Message);
+                AppConfig.Instance.MessageLogger.LogError(message);
                 return false;
             }
         }
@@ -261,7 +261,7 @@ namespace ZENVAREX.BackEnd.Helpers
             BASS_INFO info = Bass.BASS_GetInfo();
 
             var messageLogger = AppConfig.Instance.MessageLogger;
-            messageLogger.LogInfo("DirectSound version=0x{0:X}", info.dsver.ToString());
+            messageLogger.LogInfo("DirectSound version=0x{0}", info.dsver.ToString("X"));
             messageLogger.LogInfo("Enable EAX={0}", info.eax.ToString());
             messageLogger.LogInfo("Caps={0}", info.flags.ToString());
             messageLogger.LogInfo("Free 3D sample slots={0}", info.free3d.ToString());

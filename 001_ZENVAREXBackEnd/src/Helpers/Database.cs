@@ -42,6 +42,17 @@ namespace ZENVAREX.BackEnd.Helpers
             return _Connection.CreateCommand();
         }
 
+        /// <summary>
+        /// Opens a connection of its own to the same file, for a worker thread, as one connection
+        /// must not be used from several threads at once. The caller disposes it.
+        /// </summary>
+        public IDbConnection OpenConnection()
+        {
+            var connection = new SQLiteConnection(_Connection.ConnectionString);
+            connection.Open();
+            return connection;
+        }
+
         public IDbTransaction BeginTransaction()
         {
             return _Connection.BeginTransaction(IsolationLevel.ReadCommitted);

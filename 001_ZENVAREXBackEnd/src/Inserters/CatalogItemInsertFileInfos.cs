@@ -24,7 +24,7 @@ namespace ZENVAREX.BackEnd.Inserters
 
             // The modification date keeps its default until the tags are read, so a file whose
             // run was cut off counts as changed in the next one.
-            IDbTransaction transaction = Database.Instance.BeginTransaction();
+            using IDbTransaction transaction = Database.Instance.BeginTransaction();
             IDbCommand cmd = Database.Instance.GetCommand();
             cmd.CommandText = "INSERT INTO T_CATALOGITEM (ROOTFOLDER_ID, PATHFILENAME, TITLE) VALUES (:rootFolderID, :pathFileName, :pathFileName); " +
                               "SELECT last_insert_rowid() as ID;";

@@ -13,7 +13,7 @@ namespace ZENVAREX.BackEnd.Inserters
         {
             // The insert and the ID read run in one transaction, so a failure leaves no
             // half-written row.
-            var historyInsertTransaction = Database.Instance.BeginTransaction();
+            using var historyInsertTransaction = Database.Instance.BeginTransaction();
             var historyInsertCommand = Database.Instance.GetCommand();
             historyInsertCommand.CommandText = "INSERT INTO T_HISTORYITEM (NEWDAT, PATHFILENAME, ARTIST, ALBUM, TITLE, GENRE, TRACK, YEAR, BEATSPERMINUTE, SAMPLERATE, BITRATE, DURATION, MODDAT, ALBUMART, CUEINBYTES, CUEOUTBYTES, GAINFACTOR) ";
             // Both statements run as one command, and ExecuteScalar returns the first column of

@@ -79,7 +79,9 @@ namespace ZENVAREX.BackEnd.Loaders
     /// </summary>
     private void DoPlaylistsBackgroundWork(Playlist playlist, ObservableRangeCollection<PlaylistItem> playlistItems)
     {
-      IDbCommand cmd = Database.Instance.GetCommand();
+      // This worker runs beside the UI thread's queries, so it reads on a connection of its own.
+      using IDbConnection connection = Database.Instance.OpenConnection();
+      IDbCommand cmd = connection.CreateCommand();
       cmd.CommandText = "SELECT ID, ALBUMART FROM T_CATALOGITEM WHERE (ID = :id) AND (ALBUMART IS NOT NULL);";
       cmd.CommandType = CommandType.Text;
 
@@ -118,7 +120,9 @@ namespace ZENVAREX.BackEnd.Loaders
       //
       // Read ImageBytes now!
       //
-      IDbCommand cmd = Database.Instance.GetCommand();
+      // This worker runs beside the UI thread's queries, so it reads on a connection of its own.
+      using IDbConnection connection = Database.Instance.OpenConnection();
+      IDbCommand cmd = connection.CreateCommand();
       // An ID of -1 selects every catalog item; the parameter is still added below but is not
       // referenced by that query.
       if (rootFolder.ID == -1)
@@ -134,7 +138,7 @@ namespace ZENVAREX.BackEnd.Loaders
       param01.Value = rootFolder.ID;
       cmd.Parameters.Add(param01);
 
-      IDataReader dr = cmd.ExecuteReader();
+      using IDataReader dr = cmd.ExecuteReader();
       while (dr.Read())
       {
         int id = Convert.ToInt32(dr[0]);
@@ -175,10 +179,9 @@ namespace ZENVAREX.BackEnd.Loaders
           img.Freeze();
           return img;
         }
-        catch (FileFormatException)
+        catch (Exception ex) when (ex is FileFormatException || ex is NotSupportedException)
         {
-          // Only FileFormatException is caught; other decoding errors propagate and end the worker
-          // thread.
+          // A damaged picture or one in a format no decoder knows gives no picture.
           AppConfig.Instance.MessageLogger.LogError("AlbumArt of file '{0}' is damaged!", pathFileName);
           return null;
         }

@@ -83,6 +83,8 @@ namespace ZENVAREX.BackEnd.Observers
         /// </summary>
         private void SongEndedTimer_Elapsed(Object sender, ElapsedEventArgs e)
         {
+            // A tick that restarted the timer while In_NewTrack let the track go finds none.
+            if (_CurrentTrack == null) return;
             var pos = _BassWrapper.GetCurrentPositionInBytes("PlayerTrackEndedObser.SongEndedTimer_Elapsed", _CurrentTrack.BassInfoInstance.Stream);
             if (pos < _CurrentTrack.BassInfoInstance.SongInfoInstance.Duration.InBytes)
             {

@@ -54,7 +54,7 @@ namespace ZENVAREX.BackEnd.Observers
         /// </summary>
         private void PeakLevelTimerElapsed(object state)
         {
-            if (_TrackInfoCache.Value == null || _TrackInfoCache.Value.BassInfoInstance == null)
+            if (_TrackInfoCache == null || _TrackInfoCache.Value == null || _TrackInfoCache.Value.BassInfoInstance == null)
             {
                 return;
             }

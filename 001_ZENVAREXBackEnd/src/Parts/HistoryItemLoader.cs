@@ -26,7 +26,7 @@ namespace ZENVAREX.BackEnd.Parts
         /// </summary>
         public void In_HistoryDateInfo(DateTime historyDateInfo)
         {
-            var historyItemCommand = Database.Instance.GetCommand();
+            using var historyItemCommand = Database.Instance.GetCommand();
             historyItemCommand.CommandText = "SELECT ID, NEWDAT, PATHFILENAME, ARTIST, ALBUM, TITLE, GENRE, TRACK, YEAR, BEATSPERMINUTE, SAMPLERATE, BITRATE, DURATION, MODDAT, ALBUMART, CUEINBYTES, CUEOUTBYTES, GAINFACTOR FROM T_HISTORYITEM WHERE (NEWDAT = :newDat) ORDER BY ID";
             var historyDatParameter = historyItemCommand.CreateParameter();
             historyDatParameter.DbType = DbType.Date;
@@ -34,7 +34,7 @@ namespace ZENVAREX.BackEnd.Parts
             historyDatParameter.ParameterName = ":newDat";
             historyDatParameter.Value = historyDateInfo;
             historyItemCommand.Parameters.Add(historyDatParameter);
-            var reader = historyItemCommand.ExecuteReader();
+            using var reader = historyItemCommand.ExecuteReader();
             var historyItems = new List<HistoryItem>();
             while (reader.Read())
             {
@@ -118,7 +118,7 @@ namespace ZENVAREX.BackEnd.Parts
                     result.Freeze();
                     return result;
                 }
-                catch (FileFormatException)
+                catch (Exception ex) when (ex is FileFormatException || ex is NotSupportedException)
                 {
                     AppConfig.Instance.MessageLogger.LogError("AlbumArt of file '{0}' is damaged!", pathFileName);
                     return null;

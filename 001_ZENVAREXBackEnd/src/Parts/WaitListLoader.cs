@@ -66,6 +66,8 @@ namespace ZENVAREX.BackEnd.Parts
             // Fields are split on quote, semicolon, quote; the outer quotes are stripped from the
             // first and last fields below. A value holding that sequence would shift every column.
             var lItems = line.Split(new string[] { "\";\"" }, StringSplitOptions.None);
+            // A blank line or one with fewer than ten fields is skipped like a missing file.
+            if (lItems.Length < 10) return null;
 
             var lAlbum = lItems[0].Remove(0, 1);
             var lArtist = lItems[1];
@@ -76,7 +78,6 @@ namespace ZENVAREX.BackEnd.Parts
             var lGainFactor = lItems[6];
             var lCueInBytes = lItems[7];
             var lCueOutBytes = lItems[8];
-            // Fewer than ten fields makes this index throw and stops the whole load.
             var lPathFileName = lItems[9].Remove(lItems[9].Length - 1, 1);
 
             // Lines whose file no longer exists are skipped by returning null.

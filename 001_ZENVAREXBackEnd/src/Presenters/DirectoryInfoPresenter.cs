@@ -233,9 +233,10 @@ namespace ZENVAREX.BackEnd.Presenters
                 }
                 else
                 {
-                    // Returns null if the folder is no longer in the tree, in which case the calls
-                    // below fail.
+                    // Returns null if the folder is no longer in the tree; its listing is then
+                    // dropped.
                     TreeViewItem rootItem = GetTreeViewItemByDirectoryInfo(rootDirectory, _UIControls.ExplorerAreaControls.FoldersTreeView.Items);
+                    if (rootItem == null) return;
                     // Stays true while selection and child changes fire events, and is reset only
                     // after the loop; an exception here would leave it set and block further lazy
                     // loading.

@@ -21,6 +21,8 @@ namespace ZENVAREX.BackEnd.Presenters
         private Image _PauseImage;
 
         private TrackInfoCache _TrackInfoCache = null;
+        // The track whose state changes the buttons follow.
+        private TrackInfo _FollowedTrackInfo = null;
         #endregion  // fields
 
         #region properties
@@ -73,6 +75,9 @@ namespace ZENVAREX.BackEnd.Presenters
         {
             if (_PlayPauseButton.CheckAccess())
             {
+                if (_FollowedTrackInfo != null)
+                    _FollowedTrackInfo.PropertyChanged -= CurrentTrackInfo_PropertyChanged;
+                _FollowedTrackInfo = null;
                 if (trackInfo == null)
                     NoNormalTrackInfoReceived();
                 else if (!trackInfo.IsValid())
@@ -99,7 +104,8 @@ namespace ZENVAREX.BackEnd.Presenters
             _StopButton.IsEnabled = false;
 
             // react to Fading- and Playstate changes
-            _TrackInfoCache.Value.PropertyChanged +=CurrentTrackInfo_PropertyChanged;
+            _FollowedTrackInfo = _TrackInfoCache.Value;
+            _FollowedTrackInfo.PropertyChanged +=CurrentTrackInfo_PropertyChanged;
         }
 
         /// <summary>

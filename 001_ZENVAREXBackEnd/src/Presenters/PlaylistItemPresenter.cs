@@ -34,6 +34,22 @@ namespace ZENVAREX.BackEnd.Presenters
     {
       _UIControls.PlaylistsAreaControls.PlaylistItemsListBox.ItemsSource = null;
       _Playlist = playlist;
+      // The previous playlist's tracks are let go, so an append before the new ones arrive
+      // takes none of them.
+      DetachPlaylistItems();
+      _PlaylistItems = null;
+    }
+
+
+
+    /// <summary>
+    /// Takes the redraw handler off the shown tracks' catalog items.
+    /// </summary>
+    private void DetachPlaylistItems()
+    {
+      if( _PlaylistItems != null )
+        foreach( var playlistItem in _PlaylistItems )
+          playlistItem.CatalogItemReference.PropertyChanged -= tCatalogItem_PropertyChanged;
     }
 
 
@@ -50,6 +66,7 @@ namespace ZENVAREX.BackEnd.Presenters
         // can't overwrite the current view.
         if( ReferenceEquals( _Playlist, playlist ) )
         {
+          DetachPlaylistItems();
           _PlaylistItems = new ObservableCollection<PlaylistItem>();
           foreach( var playlistItem in playlistItems )
           {

@@ -17,6 +17,8 @@ namespace ZENVAREX.BackEnd.Presenters
     {
         private PositionOptions _PositionOptions;
         private TrackInfoCache _TrackInfoCache = null;
+        // The track whose changes the labels and the waveform follow.
+        private TrackInfo _FollowedTrackInfo = null;
 
         public event Action<double, TrackInfo> Out_ChangeElapsedSeconds;
 
@@ -45,6 +47,9 @@ namespace ZENVAREX.BackEnd.Presenters
             // label's dispatcher when it is off the UI thread.
             if (_PositionOptions.ElapsedLabel.CheckAccess() == true)
             {
+                if (_FollowedTrackInfo != null)
+                    _FollowedTrackInfo.PropertyChanged -= CurrentTrack_PropertyChanged;
+                _FollowedTrackInfo = null;
                 if (trackInfo != null && trackInfo.IsValid() == true)
                 {
                     _PositionOptions.ElapsedLabel.Content = GetSecondsToString(0);
@@ -62,9 +67,9 @@ namespace ZENVAREX.BackEnd.Presenters
                     if (trackInfo.BassInfoInstance.Bitmap != null)
                         _PositionOptions.WaveFormControl.BitmapOfTrack = trackInfo.BassInfoInstance.Bitmap;
 
-                    // A handler is added on every valid track change and is never removed here, so
-                    // earlier tracks keep calling it if they raise PropertyChanged again.
-                    _TrackInfoCache.Value.PropertyChanged += new PropertyChangedEventHandler(CurrentTrack_PropertyChanged);
+                    // The handler follows only this track; the next track change takes it off.
+                    _FollowedTrackInfo = _TrackInfoCache.Value;
+                    _FollowedTrackInfo.PropertyChanged += new PropertyChangedEventHandler(CurrentTrack_PropertyChanged);
                 }
                 else
                 {
@@ -99,14 +104,13 @@ namespace ZENVAREX.BackEnd.Presenters
 
         /// <summary>
         /// Adds the seconds to DateTime.MinValue and formats the result. For example, 75.5 gives
-        /// "01:15.50" and 3725 gives "01:02:05.00". Exactly 3600 still uses the short form and
-        /// shows "00:00.00", because the hours are dropped.
+        /// "01:15.50" and 3725 gives "01:02:05.00"; from exactly 3600 on the hours are shown.
         /// </summary>
         private string GetSecondsToString(double value)
         {
             DateTime date = new DateTime();
             date = date.AddSeconds(value);
-            if (value > 3600)
+            if (value >= 3600)
                 return date.ToString("HH:mm:ss.ff");
             else
                 return date.ToString("mm:ss.ff");

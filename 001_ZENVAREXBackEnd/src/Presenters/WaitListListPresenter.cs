@@ -63,9 +63,9 @@ namespace ZENVAREX.BackEnd.Presenters
 
                 DateTime date = new DateTime();
                 date = date.AddSeconds(duration);
-                // The hours appear only above one hour. For example, 3900 seconds shows "01:05:00"
+                // The hours appear from one hour on. For example, 3900 seconds shows "01:05:00"
                 // and 250 seconds shows "04:10".
-                if (duration > 3600)
+                if (duration >= 3600)
                     _UIControls.WaitlistAreaControls.DurationGridViewColumn.Header = date.ToString("HH:mm:ss");
                 else
                     _UIControls.WaitlistAreaControls.DurationGridViewColumn.Header = date.ToString("mm:ss");

@@ -12,14 +12,14 @@ namespace ZENVAREX.BackEnd.Savers
 {
     /// <summary>
     /// Inserts playlist rows inside one transaction. The transaction is committed only after the
-    /// whole loop, so a failing insert leaves it uncommitted.
+    /// whole loop, so a failing insert rolls back every row of the call.
     /// </summary>
     public class PlaylistItemSaver
     {
         public void In_PlaylistItems(Playlist playlist, IEnumerable<PlaylistItem> playlistItems)
         {
-            IDbTransaction transaction = Database.Instance.BeginTransaction();
-            IDbCommand command = Database.Instance.GetCommand();
+            using IDbTransaction transaction = Database.Instance.BeginTransaction();
+            using IDbCommand command = Database.Instance.GetCommand();
             // The second statement returns the rowid of the insert, and ExecuteScalar reads it
             // back as the new item ID.
             command.CommandText = "INSERT INTO T_PLAYLISTITEM (PLAYLIST_ID, CATALOGITEM_ID) VALUES (:playlistID, :catalogItemID); " +
@@ -54,8 +54,8 @@ namespace ZENVAREX.BackEnd.Savers
 
         public void In_CatalogItems(Playlist playlist, IEnumerable<CatalogItem> catalogItems)
         {
-            IDbTransaction transaction = Database.Instance.BeginTransaction();
-            IDbCommand command = Database.Instance.GetCommand();
+            using IDbTransaction transaction = Database.Instance.BeginTransaction();
+            using IDbCommand command = Database.Instance.GetCommand();
             // Plain insert; the new row IDs are not read back here, unlike In_PlaylistItems.
             command.CommandText = "INSERT INTO T_PLAYLISTITEM (PLAYLIST_ID, CATALOGITEM_ID) VALUES (:playlistID, :catalogItemID);";
 

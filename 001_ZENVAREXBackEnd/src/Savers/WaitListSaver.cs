@@ -30,11 +30,19 @@ namespace ZENVAREX.BackEnd.Savers
 
         /// <summary>
         /// Each change starts its own thread, so several saves can be queued up; _Lock makes them
-        /// run one at a time, and the last one to run wins.
+        /// run one at a time, and the last one to run wins. A folder that can't be written or a
+        /// locked file is logged, and the next change saves again.
         /// </summary>
         void WaitListItems_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
-            Thread saveThread = new Thread(new ThreadStart(() => SaveWaitListItemsToCSV()));
+            Thread saveThread = new Thread(new ThreadStart(() =>
+            {
+                try { SaveWaitListItemsToCSV(); }
+                catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+                {
+                    AppConfig.Instance.MessageLogger.LogError("WaitListSaver.SaveWaitListItems: {0}", ex.Message);
+                }
+            }));
             saveThread.Start();
         }
 

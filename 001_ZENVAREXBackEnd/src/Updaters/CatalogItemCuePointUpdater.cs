@@ -41,7 +41,7 @@ namespace ZENVAREX.BackEnd.Updaters
             // When no row matches, nothing is written and no output is raised.
             if (iDs.Count > 0)
             {
-                var transaction = Database.Instance.BeginTransaction();
+                using var transaction = Database.Instance.BeginTransaction();
                 IDbCommand updateCommand = Database.Instance.GetCommand();
                 updateCommand.CommandText = "UPDATE T_CATALOGITEM SET CUEINBYTES = :cueInInBytes, CUEOUTBYTES = :cueOutInBytes, GAINFACTOR = :gainFactor WHERE (ID = :id);";
 

@@ -23,7 +23,7 @@ namespace ZENVAREX.BackEnd.Updaters
       msg.Total = catalogItems.Count;
 
       // All updates share one transaction, so either every date is saved or none is.
-      IDbTransaction transaction = Database.Instance.BeginTransaction();
+      using IDbTransaction transaction = Database.Instance.BeginTransaction();
 
       IDbCommand cmd = Database.Instance.GetCommand();
       cmd.CommandText = "UPDATE T_CATALOGITEM SET MODDAT = :modDat WHERE (ID = :id);";

@@ -20,7 +20,7 @@ namespace ZENVAREX.BackEnd.Updaters
             msg.Message = string.Format("Reading tags of catalog '{0}' (Current / Total)", rootFolder.Caption);
             msg.Total = catalogItems.Count;
 
-            IDbTransaction transaction = Database.Instance.BeginTransaction();
+            using IDbTransaction transaction = Database.Instance.BeginTransaction();
             IDbCommand cmd = Database.Instance.GetCommand();
             cmd.CommandText = "UPDATE T_CATALOGITEM SET ARTIST = :artist, ALBUM = :album, TITLE = :title, DURATION = :duration, GENRE = :genre, " +
                               "TRACK = :track, YEAR = :year, BEATSPERMINUTE = :beatsPerMinute, BITRATE = :bitRate, SAMPLERATE = :sampleRate, " +
