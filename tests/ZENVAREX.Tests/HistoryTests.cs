@@ -86,13 +86,7 @@ namespace ZENVAREX.Tests
             var item = Record(Track("/music/after-failure.wav"))[0];
 
             using IDbConnection other = Database.Instance.OpenConnection();
-            IDbCommand command = other.CreateCommand();
-            command.CommandText = "SELECT COUNT(*) FROM T_HISTORYITEM WHERE ID = :id";
-            IDbDataParameter id = command.CreateParameter();
-            id.ParameterName = ":id";
-            id.Value = item.ID;
-            command.Parameters.Add(id);
-            Assert.Equal(1L, command.ExecuteScalar());
+            Assert.Equal(1L, TestSupport.Rows(other.CreateCommand(), "SELECT COUNT(*) FROM T_HISTORYITEM WHERE ID = :p0", item.ID)[0][0]);
         }
 
         [Fact]

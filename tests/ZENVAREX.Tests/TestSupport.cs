@@ -50,9 +50,13 @@ namespace ZENVAREX.Tests
         /// <summary>
         /// Runs a query on the program's database, with :p0, :p1 ... bound to the values.
         /// </summary>
-        public static List<object[]> Rows(string sql, params object[] values)
+        public static List<object[]> Rows(string sql, params object[] values) => Rows(Database.Instance.GetCommand(), sql, values);
+
+        /// <summary>
+        /// Runs a query through the command, with :p0, :p1 ... bound to the values.
+        /// </summary>
+        public static List<object[]> Rows(IDbCommand command, string sql, params object[] values)
         {
-            IDbCommand command = Database.Instance.GetCommand();
             command.CommandText = sql;
             for (int i = 0; i < values.Length; i++)
             {
