@@ -43,10 +43,10 @@ namespace Wpf.HelperLibrary.Handlers
         {
             _ListBox = listBox;
             _ListBox.AllowDrop = true;
-            _ListBox.Drop += ListView_Drop;
+            _ListBox.Drop += ListBox_Drop;
             _ListBox.DragEnter += ListBox_DragEnter;
-            _ListBox.DragOver += ListView_DragOver;
-            _ListBox.DragLeave += ListView_DragLeave;
+            _ListBox.DragOver += ListBox_DragOver;
+            _ListBox.DragLeave += ListBox_DragLeave;
         }
 
         #endregion
@@ -82,7 +82,7 @@ namespace Wpf.HelperLibrary.Handlers
             }
         }
 
-        private void ListView_DragOver(object sender, DragEventArgs e)
+        private void ListBox_DragOver(object sender, DragEventArgs e)
         {
             if (e.Data.GetFormats().Length != 0)
             {
@@ -112,7 +112,7 @@ namespace Wpf.HelperLibrary.Handlers
             }
         }
 
-        private void ListView_DragLeave(object sender, DragEventArgs e)
+        private void ListBox_DragLeave(object sender, DragEventArgs e)
         {
             if (_InsertionAdorner != null)
             {
@@ -121,7 +121,7 @@ namespace Wpf.HelperLibrary.Handlers
             }
         }
 
-        private void ListView_Drop(object sender, DragEventArgs e)
+        private void ListBox_Drop(object sender, DragEventArgs e)
         {
             var formats = e.Data.GetFormats();
 
