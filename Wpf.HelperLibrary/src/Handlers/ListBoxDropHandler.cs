@@ -137,11 +137,11 @@ namespace Wpf.HelperLibrary.Handlers
 
             // Only the data of the first format is passed on.
             var format = formats[0];
-            var obj = e.Data.GetData(format);
+            var droppedData = e.Data.GetData(format);
 
-            var oVal = ListBoxEx.GetCurrentItemUnderMouse<object>(_ListBox, e.GetPosition);
+            var itemUnderMouse = ListBoxEx.GetCurrentItemUnderMouse<object>(_ListBox, e.GetPosition);
 
-            if (_Output != null) _Output(obj, oVal);
+            if (_Output != null) _Output(droppedData, itemUnderMouse);
 
             if (_InsertionAdorner != null)
             {

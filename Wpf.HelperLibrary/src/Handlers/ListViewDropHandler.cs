@@ -134,11 +134,11 @@ namespace Wpf.HelperLibrary.Handlers
 
             // Only the data of the first format is passed on.
             var format = formats[0];
-            var obj = e.Data.GetData(format);
+            var droppedData = e.Data.GetData(format);
 
-            var ob = ListViewEx.GetCurrentItemUnderMouse<object>(_DropListView, e.GetPosition);
+            var itemUnderMouse = ListViewEx.GetCurrentItemUnderMouse<object>(_DropListView, e.GetPosition);
 
-            if (_Output != null) _Output(obj, ob);
+            if (_Output != null) _Output(droppedData, itemUnderMouse);
 
             if (_InsertionAdorner != null)
             {
