@@ -67,7 +67,7 @@ namespace ZENVAREX.BackEnd.Presenters
                 if (selectedTreeViewItem == null) return;
                 // Tag may hold a DirectoryInfo or some other object; only file system entries can
                 // be deleted.
-                object directoryInfoAsObject = ((TreeViewItem)selectedTreeViewItem).Tag;
+                object directoryInfoAsObject = selectedTreeViewItem.Tag;
 
                 // DirectoryInfo und PlayList sind möglich
 
@@ -107,9 +107,7 @@ namespace ZENVAREX.BackEnd.Presenters
         {
             if (_UIControls.ExplorerAreaControls.FoldersTreeView.SelectedItem != null)
             {
-                object selected =
-                    _UIControls.ExplorerAreaControls.FoldersTreeView.SelectedItem;
-                TreeViewItem selectedTreeViewItem = (TreeViewItem)selected;
+                TreeViewItem selectedTreeViewItem = (TreeViewItem)_UIControls.ExplorerAreaControls.FoldersTreeView.SelectedItem;
                 // Up is possible only when the selection has a parent item; top-level items sit
                 // directly in the TreeView.
                 if (selectedTreeViewItem.Parent is TreeViewItem) _UIControls.ExplorerAreaControls.DirectoryUpButton.IsEnabled = true;
@@ -141,8 +139,7 @@ namespace ZENVAREX.BackEnd.Presenters
                 // be a TreeViewItem.
                 if (selectedTreeViewItem.Parent != null)
                 {
-                    DependencyObject dependencyObject = selectedTreeViewItem.Parent;
-                    TreeViewItem parent = (TreeViewItem) dependencyObject;
+                    TreeViewItem parent = (TreeViewItem) selectedTreeViewItem.Parent;
                     parent.IsSelected = true;
                 }
 
