@@ -61,9 +61,9 @@ namespace ZENVAREX.BackEnd.Presenters
       playerWaveFormButtonContent.Height = 16;
 
       if( playerWaveFormIsActive )
-        playerWaveFormButtonContent.Source = (ImageSource)AppConfig.Instance.BitmapImages[ "WaveFormOn" ];
+        playerWaveFormButtonContent.Source = AppConfig.Instance.BitmapImages[ "WaveFormOn" ];
       else
-        playerWaveFormButtonContent.Source = (ImageSource)AppConfig.Instance.BitmapImages[ "WaveFormOff" ];
+        playerWaveFormButtonContent.Source = AppConfig.Instance.BitmapImages[ "WaveFormOff" ];
 
       _PlayersControls.WaveFormActiveButton.Content = playerWaveFormButtonContent;
     }

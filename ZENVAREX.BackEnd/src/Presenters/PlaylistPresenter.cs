@@ -157,9 +157,7 @@ namespace ZENVAREX.BackEnd.Presenters
       ContextMenu contextMenu = (ContextMenu)menuItem.Parent;
       ListBoxItem listBoxItem = (ListBoxItem)contextMenu.PlacementTarget;
 
-      var playlist = (Playlist)listBoxItem.Content;
-
-      return playlist;
+      return (Playlist)listBoxItem.Content;
     }
   }
 }

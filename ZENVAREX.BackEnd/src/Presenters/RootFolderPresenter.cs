@@ -103,8 +103,7 @@ namespace ZENVAREX.BackEnd.Presenters
             MenuItem mi = (MenuItem)sender;
             ContextMenu cm = (ContextMenu)mi.Parent;
             ListBoxItem clickedListItem = (ListBoxItem)cm.PlacementTarget;
-            RootFolder tRootFolder = (RootFolder)clickedListItem.Content;
-            return tRootFolder;
+            return (RootFolder)clickedListItem.Content;
         }
         #endregion
     }

@@ -48,8 +48,7 @@ namespace ZENVAREX.BackEnd.Presenters
             if (_StreamVolumeControls.StreamVolumeLabel.CheckAccess()) 
             {
                 _ChangeFromObserver = true;
-                String _Info = String.Format("{0} %" , streamVolumeInfo);
-                _StreamVolumeControls.StreamVolumeLabel.Content = _Info;
+                _StreamVolumeControls.StreamVolumeLabel.Content = String.Format("{0} %" , streamVolumeInfo);
                 _StreamVolumeControls.StreamVolumeSlider.Value = streamVolumeInfo;
                 _ChangeFromObserver = false;
             }
