@@ -34,15 +34,15 @@ namespace ZENVAREX.BackEnd.Presenters
             if (_SongInfoControls.SongInfoTextBox.CheckAccess())
             {
 
-                String _SongInfoString = _SongInfoControls.SongInfoTextBox.Text;
+                String songInfoString = _SongInfoControls.SongInfoTextBox.Text;
                 // An empty text has no first character, so the rotation is skipped.
-                if (_SongInfoString != String.Empty)
+                if (songInfoString != String.Empty)
                 {
                     // Moving the first character to the end rotates the text, e.g. "ABC - "
                     // becomes "BC - A", giving a marquee effect.
-                    String _Char = _SongInfoString.Substring(0, 1);
-                    _SongInfoString = _SongInfoString.Remove(0, 1) + _Char;
-                    _SongInfoControls.SongInfoTextBox.Text = _SongInfoString;
+                    String firstChar = songInfoString.Substring(0, 1);
+                    songInfoString = songInfoString.Remove(0, 1) + firstChar;
+                    _SongInfoControls.SongInfoTextBox.Text = songInfoString;
                 }
             }
             else { _SongInfoControls.SongInfoTextBox.Dispatcher.Invoke(new Action<object, ElapsedEventArgs>(SongInfoTextBoxTimer_Elapsed), sender, e); }
@@ -52,53 +52,53 @@ namespace ZENVAREX.BackEnd.Presenters
         {
             if (_SongInfoControls.SongInfoTextBox.CheckAccess())
             {
-                String _SongInfoString;
-                String _SongQualityString;
+                String songInfoString;
+                String songQualityString;
                 // A null track and an invalid track both show the same placeholder text and
                 // quality.
                 if (trackInfo == null)
                 {
-                    _SongInfoString = " NO SONG LOADED! ";
-                    _SongQualityString = "- Hz / - KBit";
+                    songInfoString = " NO SONG LOADED! ";
+                    songQualityString = "- Hz / - KBit";
                 }
                 else
                 {
                     if (!trackInfo.IsValid())
                     {
-                        _SongInfoString = " NO SONG LOADED! ";
-                        _SongQualityString = "- Hz / - KBit";
+                        songInfoString = " NO SONG LOADED! ";
+                        songQualityString = "- Hz / - KBit";
                     }
                     else
                     {
                         // The trailing " - " separates the end of the text from its start once
                         // rotation wraps it around.
-                        _SongInfoString = String.Format("{0} - {1} - {2} - ",
+                        songInfoString = String.Format("{0} - {1} - {2} - ",
                             trackInfo.BassInfoInstance.SongInfoInstance.Album,
                             trackInfo.BassInfoInstance.SongInfoInstance.Artist,
                             trackInfo.BassInfoInstance.SongInfoInstance.Title);
-                        _SongQualityString = String.Format("{0} Hz / {1} KBit",
+                        songQualityString = String.Format("{0} Hz / {1} KBit",
                             trackInfo.BassInfoInstance.SongInfoInstance.SampleRate.ToString(),
                             trackInfo.BassInfoInstance.SongInfoInstance.BitRate.ToString());
                     }
                 }
-                _SongInfoControls.SongInfoTextBox.Text = _SongInfoString;
-                _SongInfoControls.QualityLabel.Content = _SongQualityString;
-                Typeface _Typeface = new Typeface(_SongInfoControls.SongInfoTextBox.FontFamily,
+                _SongInfoControls.SongInfoTextBox.Text = songInfoString;
+                _SongInfoControls.QualityLabel.Content = songQualityString;
+                Typeface typeface = new Typeface(_SongInfoControls.SongInfoTextBox.FontFamily,
                     _SongInfoControls.SongInfoTextBox.FontStyle,
                     _SongInfoControls.SongInfoTextBox.FontWeight,
                     _SongInfoControls.SongInfoTextBox.FontStretch);
                 // Measures the new text with the box's own font so its width can be compared with
                 // the usable inner width.
-                FormattedText _FormattedText = new FormattedText(_SongInfoString,
+                FormattedText formattedText = new FormattedText(songInfoString,
                     CultureInfo.GetCultureInfo("en-us"),
                     FlowDirection.LeftToRight,
-                    _Typeface,
+                    typeface,
                     _SongInfoControls.SongInfoTextBox.FontSize,
                     _SongInfoControls.SongInfoTextBox.Foreground);
-                _FormattedText.TextAlignment = TextAlignment.Left;
+                formattedText.TextAlignment = TextAlignment.Left;
                 // Rotation runs only when the text is at least as wide as the box minus left and
                 // right padding; otherwise the timer is stopped.
-                if (_FormattedText.Width >= _SongInfoControls.SongInfoTextBox.ActualWidth - _SongInfoControls.SongInfoTextBox.Padding.Left - _SongInfoControls.SongInfoTextBox.Padding.Right)
+                if (formattedText.Width >= _SongInfoControls.SongInfoTextBox.ActualWidth - _SongInfoControls.SongInfoTextBox.Padding.Left - _SongInfoControls.SongInfoTextBox.Padding.Right)
                     _SongInfoTextBoxTimer.Start();
                 else
                     _SongInfoTextBoxTimer.Stop();
