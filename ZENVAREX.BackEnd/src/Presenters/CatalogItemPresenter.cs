@@ -151,7 +151,7 @@ namespace ZENVAREX.BackEnd.Presenters
             CatalogItem catalogItem = ListBoxEx.GetClickedListBoxItem<CatalogItem>(_CatalogItemsListBox, e);
             if (catalogItem != null)
             {
-                ListBoxItem prototypeItem = ListBoxEx.GetCurrentListBoxItemUnderMouse(_CatalogItemsListBox, e.GetPosition);
+                ListBoxItem currentItem = ListBoxEx.GetCurrentListBoxItemUnderMouse(_CatalogItemsListBox, e.GetPosition);
                 ContextMenu contextMenu = new ContextMenu();
 
                 MenuItem miCopyToBurnTemp = new MenuItem();
@@ -163,11 +163,11 @@ namespace ZENVAREX.BackEnd.Presenters
                 MenuItem menuItem;
                 // Each entry carries its playlist in Tag. The track comes later from the menu's
                 // DataContext, which the menu takes from the row it belongs to.
-                foreach (Playlist playList in _Playlists)
+                foreach (Playlist playlist in _Playlists)
                 {
                     menuItem = new MenuItem();
-                    menuItem.Header = string.Format("Add track to playlist '{0}'", playList.Caption);
-                    menuItem.Tag = playList;
+                    menuItem.Header = string.Format("Add track to playlist '{0}'", playlist.Caption);
+                    menuItem.Tag = playlist;
                     menuItem.Click += new RoutedEventHandler(AddToPlaylistMenu_Click);
                     contextMenu.Items.Add(menuItem);
                     menuItem.IsEnabled = true;
@@ -175,7 +175,7 @@ namespace ZENVAREX.BackEnd.Presenters
 
                 // The menu is attached to the row and not to the list box, so DataContext resolves
                 // to that row's CatalogItem.
-                prototypeItem.ContextMenu = contextMenu;
+                currentItem.ContextMenu = contextMenu;
             }
         }
 

@@ -48,9 +48,9 @@ namespace ZENVAREX.BackEnd.Presenters
         /// Matches on the short date string in the current culture, so the filter text has to use
         /// that culture's format.
         /// </summary>
-        public bool Contains(object listViewItem)
+        public bool Contains(object listBoxItem)
         {
-            DateTime info = (DateTime)listViewItem;
+            DateTime info = (DateTime)listBoxItem;
 
             if (string.IsNullOrEmpty(_UIControls.HistoryAreaControls.DateInfoFilterTextBox.Text))
                 return true;

@@ -17,8 +17,8 @@ namespace ZENVAREX.BackEnd.Presenters
             _UIControls = (UIControls)args;
 
             // Restores the date list column width that was saved when the window last closed.
-            GridLength lgl = new GridLength(AppConfig.Instance.GetValueAsDouble("HistoryDateInfosListBoxWidth"));
-            _UIControls.HistoryAreaControls.GridColumnDefinition.Width = lgl;
+            GridLength savedWidth = new GridLength(AppConfig.Instance.GetValueAsDouble("HistoryDateInfosListBoxWidth"));
+            _UIControls.HistoryAreaControls.GridColumnDefinition.Width = savedWidth;
 
             // Assumes the column sits inside a Window; saving happens on its Closing event.
             Window mw = _UIControls.HistoryAreaControls.GridColumnDefinition.GetParentOfT<Window>();

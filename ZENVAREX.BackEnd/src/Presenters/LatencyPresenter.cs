@@ -61,9 +61,9 @@ namespace ZENVAREX.BackEnd.Presenters
 
         public void Initialize(object args)
         {
-            UIControls uIControls = (UIControls)args;
-            _LatencySlider = uIControls.LatencyTimeSlider;
-            _LatencyTextBlock = uIControls.LatencyTimeTextBlock;
+            UIControls uiControls = (UIControls)args;
+            _LatencySlider = uiControls.LatencyTimeSlider;
+            _LatencyTextBlock = uiControls.LatencyTimeTextBlock;
 
             _LatencyTextBlock.IsVisibleChanged += labelAudioSettingsLatency_IsVisibleChanged;
             _LatencySlider.ValueChanged += sliderAudioSettingsLatency_ValueChanged;

@@ -30,9 +30,9 @@ namespace ZENVAREX.BackEnd.Presenters
             _PositionOptions.WaveFormControl.OnElapsedInSecondsChanged += new Action<double>(_WaveFormControl_OnElapsedInSecondsChanged);
         }
 
-        private void _WaveFormControl_OnElapsedInSecondsChanged(double obj)
+        private void _WaveFormControl_OnElapsedInSecondsChanged(double elapsedInSeconds)
         {
-            Out_ChangeElapsedSeconds(obj, _TrackInfoCache.Value);
+            Out_ChangeElapsedSeconds(elapsedInSeconds, _TrackInfoCache.Value);
         }
 
         public void In_TrackInfoCache(TrackInfoCache trackInfoCache)

@@ -86,9 +86,9 @@ namespace ZENVAREX.BackEnd.Presenters
 
         private void ListViewWaitList_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            WaitListInfo selectedWaitListitem = Wpf.HelperLibrary.Utils.ListViewEx.GetClickedListViewItem<WaitListInfo>(_UIControls.WaitlistAreaControls.WaitlistItemsListView, e);
-            if (selectedWaitListitem != null)
-                Out_PlaySongOnMonitor(selectedWaitListitem.Song);
+            WaitListInfo selectedWaitListItem = Wpf.HelperLibrary.Utils.ListViewEx.GetClickedListViewItem<WaitListInfo>(_UIControls.WaitlistAreaControls.WaitlistItemsListView, e);
+            if (selectedWaitListItem != null)
+                Out_PlaySongOnMonitor(selectedWaitListItem.Song);
         }
 
         private void ListViewWaitList_KeyDown(object sender, KeyEventArgs e)
