@@ -15,11 +15,11 @@ namespace ZENVAREX.WPFFrontEnd
     private PlayerAreaPresenter _PlayerAreaPresenter = null;
     private ConfigureUIControls _ConfigureUIControls = null;
 
-    private PlayerFlow _LevtPlayerFlowInstance;
-    public PlayerFlow LevtPlayerFlowInstance
+    private PlayerFlow _LeftPlayerFlowInstance;
+    public PlayerFlow LeftPlayerFlowInstance
     {
-      get => _LevtPlayerFlowInstance;
-      private set => _LevtPlayerFlowInstance = value;
+      get => _LeftPlayerFlowInstance;
+      private set => _LeftPlayerFlowInstance = value;
     }
 
     private PlayerFlow _RightPlayerFlowInstance;
@@ -60,7 +60,7 @@ namespace ZENVAREX.WPFFrontEnd
 
     public MainFlow()
     {
-      LevtPlayerFlowInstance = new PlayerFlow();
+      LeftPlayerFlowInstance = new PlayerFlow();
       RightPlayerFlowInstance = new PlayerFlow();
       WaitListFlowInstance = new WaitListFlow();
       MonitorPlayerFlowInstance = new MonitorPlayerFlow();
@@ -77,7 +77,7 @@ namespace ZENVAREX.WPFFrontEnd
       _PlayerAreaPresenter = new PlayerAreaPresenter();
       _ConfigureUIControls = appBuilder.SingleInstances.ConfigureUIControlsInstance;
 
-      LevtPlayerFlowInstance.BuildInstances(appBuilder);
+      LeftPlayerFlowInstance.BuildInstances(appBuilder);
       RightPlayerFlowInstance.BuildInstances(appBuilder);
       WaitListFlowInstance.BuildInstances(appBuilder);
       MonitorPlayerFlowInstance.BuildInstances(appBuilder);
@@ -95,34 +95,34 @@ namespace ZENVAREX.WPFFrontEnd
       MonitorPlayerFlowInstance.Out_AppendSongToWaitList += WaitListFlowInstance.In_AppendSongToWaitList;
       SongLibraryFlowInstance.Out_SongInfo += MonitorPlayerFlowInstance.In_LoadSong;
       SongLibraryFlowInstance.Out_AppendSongInfosToWaitList += WaitListFlowInstance.In_AppendSongInfosToWaitList;
-      WaitListFlowInstance.Out_WaitListItems += LevtPlayerFlowInstance.WaitListItems;
+      WaitListFlowInstance.Out_WaitListItems += LeftPlayerFlowInstance.WaitListItems;
       WaitListFlowInstance.Out_WaitListItems += RightPlayerFlowInstance.WaitListItems;
 
       // Each deck gets only its own side's options. Swapping these would drive the left deck with
       // the right deck's settings.
-      _ConfigureUIControls.LeftPlayerOptions += LevtPlayerFlowInstance.SinglePlayerOptions;
+      _ConfigureUIControls.LeftPlayerOptions += LeftPlayerFlowInstance.SinglePlayerOptions;
       _ConfigureUIControls.RightPlayerOptions += RightPlayerFlowInstance.SinglePlayerOptions;
       // Crossfade handshake: when one deck starts fading out, the other starts fading in. The
       // wiring is symmetric, so either deck can lead.
-      LevtPlayerFlowInstance.FadeOutStarted += RightPlayerFlowInstance.StartToFadeIn;
-      RightPlayerFlowInstance.FadeOutStarted += LevtPlayerFlowInstance.StartToFadeIn;
+      LeftPlayerFlowInstance.FadeOutStarted += RightPlayerFlowInstance.StartToFadeIn;
+      RightPlayerFlowInstance.FadeOutStarted += LeftPlayerFlowInstance.StartToFadeIn;
 
-      LevtPlayerFlowInstance.EditTrack += MonitorPlayerFlowInstance.In_EditTrack;
+      LeftPlayerFlowInstance.EditTrack += MonitorPlayerFlowInstance.In_EditTrack;
       RightPlayerFlowInstance.EditTrack += MonitorPlayerFlowInstance.In_EditTrack;
 
       // When either deck loads a track, the wait list is told, and so is the fade-now control for
       // that side. Fade-now then knows which track each deck holds when it asks that deck to fade.
-      LevtPlayerFlowInstance.NewTrack += WaitListFlowInstance.In_PlayerLoadedTrack;
+      LeftPlayerFlowInstance.NewTrack += WaitListFlowInstance.In_PlayerLoadedTrack;
       RightPlayerFlowInstance.NewTrack += WaitListFlowInstance.In_PlayerLoadedTrack;
       FadeNowFlowInstance.Out_RightPlayerFadeNow += RightPlayerFlowInstance.FadeNow;
-      FadeNowFlowInstance.Out_LeftPlayerFadeNow += LevtPlayerFlowInstance.FadeNow;
+      FadeNowFlowInstance.Out_LeftPlayerFadeNow += LeftPlayerFlowInstance.FadeNow;
 
-      LevtPlayerFlowInstance.NewTrack += FadeNowFlowInstance.In_LeftPlayerLoadedTrack;
+      LeftPlayerFlowInstance.NewTrack += FadeNowFlowInstance.In_LeftPlayerLoadedTrack;
       RightPlayerFlowInstance.NewTrack += FadeNowFlowInstance.In_RightPlayerLoadedTrack;
 
       // The child flows are wired after this level's subscriptions. All wiring is complete before
       // Configure runs.
-      LevtPlayerFlowInstance.BuildFlows();
+      LeftPlayerFlowInstance.BuildFlows();
       RightPlayerFlowInstance.BuildFlows();
       WaitListFlowInstance.BuildFlows();
       MonitorPlayerFlowInstance.BuildFlows();
@@ -132,7 +132,7 @@ namespace ZENVAREX.WPFFrontEnd
 
     public void Configure(object value)
     {
-      LevtPlayerFlowInstance.Configure(value);
+      LeftPlayerFlowInstance.Configure(value);
       RightPlayerFlowInstance.Configure(value);
       WaitListFlowInstance.Configure(value);
       MonitorPlayerFlowInstance.Configure(value);
@@ -144,7 +144,7 @@ namespace ZENVAREX.WPFFrontEnd
     {
       // The player area presenter is initialized before any deck.
       _PlayerAreaPresenter.Initialize(value);
-      LevtPlayerFlowInstance.Initialize(value);
+      LeftPlayerFlowInstance.Initialize(value);
       RightPlayerFlowInstance.Initialize(value);
       WaitListFlowInstance.Initialize(value);
       MonitorPlayerFlowInstance.Initialize(value);
