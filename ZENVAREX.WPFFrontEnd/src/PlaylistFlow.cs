@@ -103,9 +103,9 @@ namespace ZENVAREX.WPFFrontEnd
             {
                 Out_AppendPlaylistItemsToWaitList(playlistItems);
             });
-            _PlaylistItemPresenter.Out_PlaylistItemDoubleClicked += ((wrapper) =>
+            _PlaylistItemPresenter.Out_PlaylistItemDoubleClicked += ((playlistItem) =>
             {
-                Out_PlaylistItemDoubleClicked(wrapper);
+                Out_PlaylistItemDoubleClicked(playlistItem);
             });
             // playlist
             _PlaylistPresenter.Out_PlaylistSelected += _PlaylistItemPresenter.In_PlaylistSelected;

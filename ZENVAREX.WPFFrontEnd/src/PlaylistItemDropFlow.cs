@@ -33,7 +33,7 @@ namespace ZENVAREX.WPFFrontEnd
             _ObjectObjectAsynchronizer.Out_Output += _PlaylistItemDropDecider.In_Input;
             // Forwarded through a lambda so Out_MoveBeforeItem is read when the move fires; it
             // must have a subscriber by then or the call throws.
-            _PlaylistItemDropDecider.Out_MoveBeforeItem += (songInfos, songInfo) => Out_MoveBeforeItem(songInfos, songInfo);
+            _PlaylistItemDropDecider.Out_MoveBeforeItem += (playlistItems, beforeItem) => Out_MoveBeforeItem(playlistItems, beforeItem);
         }
 
         public void Configure(Object value)
