@@ -36,7 +36,7 @@ namespace ZENVAREX.WPFFrontEnd
 
     public void BuildFlows()
     {
-      _CuePointPresenter.Out_ChangeElapsedSeconds += (a0, a1) => Out_ChangeElapsedSeconds(a0, a1);
+      _CuePointPresenter.Out_ChangeElapsedSeconds += (elapsedSeconds, trackInfo) => Out_ChangeElapsedSeconds(elapsedSeconds, trackInfo);
       _CuePointPresenter.Out_SetCueOut += _SongInfoCuePointChanger.In_SetCueOut;
       // Changed track info passes through the asynchronizer before the catalog and wait-list
       // updates.

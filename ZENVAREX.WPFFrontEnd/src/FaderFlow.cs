@@ -22,7 +22,7 @@ namespace ZENVAREX.WPFFrontEnd
 		{
 			// Only the in-fader drives play state; both out-faders report just the start of a
 			// fade.
-			_PlayerInFader.Out_ChangePlayState += delegate (PlayCommands __arg0, TrackInfo __arg1) { Out_ChangePlayState(__arg0, __arg1); };
+			_PlayerInFader.Out_ChangePlayState += delegate (PlayCommands playCommand, TrackInfo trackInfo) { Out_ChangePlayState(playCommand, trackInfo); };
 			_PlayerOutFader.Out_FadeOutStarted += delegate () { Out_FadeOutStarted(); };
 			// Fading now and a normal fade-out raise the same event, so listeners cannot tell them
 			// apart.

@@ -91,7 +91,7 @@ namespace ZENVAREX.WPFFrontEnd
       _MonitorAreaPresenter.Out_ChangePlayState += this.PlayStateFlowInstance.In_ChangePlayState;
       // Forwards through a lambda rather than the event itself, so subscribers added to
       // Out_AppendSongToWaitList after BuildFlows still receive songs.
-      _SongToWaitListPresenter.Out_AppendSongToWaitList += (a0) => Out_AppendSongToWaitList(a0);
+      _SongToWaitListPresenter.Out_AppendSongToWaitList += (songInfo) => Out_AppendSongToWaitList(songInfo);
       _TrackInfoCache.Out_TrackInfoCache += this.PeakLevelFlowInstance.In_TrackInfoCache;
       _ConvertToStreamVolumeOptions.DefaultOutputPin += this.StreamVolumeFlowInstance.StreamVolumeOptions;
       _TrackInfoCache.Out_TrackInfoCache += this.StreamVolumeFlowInstance.In_TrackInfoCache;

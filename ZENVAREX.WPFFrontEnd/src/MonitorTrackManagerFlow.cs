@@ -40,8 +40,8 @@ namespace ZENVAREX.WPFFrontEnd
       // track first.
       _MonitorSongStarter.Out_NewTrack += _MonitorTrackEndedObserver.In_NewTrack;
       
-      _MonitorSongStarter.Out_NewTrack += (a0) => Out_NewTrack(a0);
-      _MonitorSongStarter.Out_ChangePlayState += (a0, a1) => Out_ChangePlayState(a0, a1);
+      _MonitorSongStarter.Out_NewTrack += (trackInfo) => Out_NewTrack(trackInfo);
+      _MonitorSongStarter.Out_ChangePlayState += (playCommand, trackInfo) => Out_ChangePlayState(playCommand, trackInfo);
     }
 
     private SongInfoToBassInfoConverter _SongInfoToBassInfoConverter = null;

@@ -28,13 +28,13 @@ namespace ZENVAREX.WPFFrontEnd
 		{
 			// Raising Out_SongInfo with no subscriber throws, so a consumer must subscribe before
 			// the first drop.
-			_PlayerDropPresenter.Out_SongInfo += delegate (SongInfo __arg0) { Out_SongInfo(__arg0); };
+			_PlayerDropPresenter.Out_SongInfo += delegate (SongInfo songInfo) { Out_SongInfo(songInfo); };
 			_PlayerDropPresenter.Out_FileInfo += _FileInfoToSongInfoConverter.In_Input;
-			_FileInfoToSongInfoConverter.Out_Output += delegate (SongInfo __arg0) { Out_SongInfo(__arg0); };
+			_FileInfoToSongInfoConverter.Out_Output += delegate (SongInfo songInfo) { Out_SongInfo(songInfo); };
 			_PlayerDropPresenter.Out_CatalogItem += _CatalogItemToSongInfoConverter.In_Input;
-			_CatalogItemToSongInfoConverter.Out_Output += delegate (SongInfo __arg0) { Out_SongInfo(__arg0); };
+			_CatalogItemToSongInfoConverter.Out_Output += delegate (SongInfo songInfo) { Out_SongInfo(songInfo); };
 			_PlayerDropPresenter.Out_HistoryItem += _HistoryItemToSongInfoConverter.In_Input;
-			_HistoryItemToSongInfoConverter.Out_Output += delegate (SongInfo __arg0) { Out_SongInfo(__arg0); };
+			_HistoryItemToSongInfoConverter.Out_Output += delegate (SongInfo songInfo) { Out_SongInfo(songInfo); };
 		}
 
 		public void Configure(object value)

@@ -60,7 +60,7 @@ namespace ZENVAREX.WPFFrontEnd
 			_PrepareTrackForPlayer.Out_NewTrack += _TrackInfoPlayFilter.In_TrackInfo;
 			// Throws if nothing subscribed to Out_NewTrack when a track arrives, since the event
 			// is raised without a null check.
-			_PrepareTrackForPlayer.Out_NewTrack += delegate(ZENVAREX.Contracts.DataTypes.TrackInfo __arg0) { Out_NewTrack(__arg0); };
+			_PrepareTrackForPlayer.Out_NewTrack += delegate(ZENVAREX.Contracts.DataTypes.TrackInfo trackInfo) { Out_NewTrack(trackInfo); };
 			// Closes the loop: a finished track makes the song manager push the next song through
 			// the same chain.
 			_TrackInfoEndedObserver.Out_TrackEnded += _PlayerSongManager.In_TrackEnded;

@@ -72,25 +72,25 @@ namespace ZENVAREX.WPFFrontEnd
 			_ObjectObjectAsynchronizer.Out_Output +=
 				_WaitListDropDecider.In_Input;
 			_WaitListDropDecider.Out_MoveBeforeItem +=
-				(a0,a1) => Out_MoveBeforeItem(a0,a1);
+				(waitListInfos, beforeItem) => Out_MoveBeforeItem(waitListInfos, beforeItem);
 			_WaitListDropDecider.Out_InsertFileInfos +=
 				WaitListDropFileInfoFlowInstance.DefaultInputPin;
 			// All four sub flows end in the same Out_InsertBeforeItem, so a listener cannot tell
 			// the source from the event alone.
 			WaitListDropFileInfoFlowInstance.DefaultOutputPin +=
-				(a0,a1) => Out_InsertBeforeItem(a0,a1);
+				(waitListInfos, beforeItem) => Out_InsertBeforeItem(waitListInfos, beforeItem);
 			_WaitListDropDecider.Out_InsertCatalogItems +=
 				WaitListDropCatalogItemFlowInstance.DefaultInputPin;
 			WaitListDropCatalogItemFlowInstance.DefaultOutputPin +=
-				(a0,a1) => Out_InsertBeforeItem(a0,a1);
+				(waitListInfos, beforeItem) => Out_InsertBeforeItem(waitListInfos, beforeItem);
 			_WaitListDropDecider.Out_InsertPlaylistItems +=
 				WaitListDropPlaylistItemFlowInstance.DefaultInputPin;
 			WaitListDropPlaylistItemFlowInstance.DefaultOutputPin +=
-				(a0,a1) => Out_InsertBeforeItem(a0,a1);
+				(waitListInfos, beforeItem) => Out_InsertBeforeItem(waitListInfos, beforeItem);
 			_WaitListDropDecider.Out_InsertHistoryItems +=
 				WaitListDropHistoryItemFlowInstance.DefaultInputPin;
 			WaitListDropHistoryItemFlowInstance.DefaultOutputPin +=
-				(a0,a1) => Out_InsertBeforeItem(a0,a1);
+				(waitListInfos, beforeItem) => Out_InsertBeforeItem(waitListInfos, beforeItem);
 			// Each sub flow wires itself only after its inputs and outputs are connected here.
 			WaitListDropFileInfoFlowInstance.BuildFlows();
 			WaitListDropCatalogItemFlowInstance.BuildFlows();

@@ -55,7 +55,7 @@ namespace ZENVAREX.WPFFrontEnd
             // The lambda reads _DefaultOutputPin at call time, so handlers added after BuildFlows
             // still receive output. With no subscriber the field is null and invoking it throws
             // NullReferenceException.
-            _WaitListInfosWaitListInfoJoiner.Out_Output += (a0,a1) => _DefaultOutputPin(a0,a1);
+            _WaitListInfosWaitListInfoJoiner.Out_Output += (waitListInfos, beforeItem) => _DefaultOutputPin(waitListInfos, beforeItem);
         }
 
         #endregion

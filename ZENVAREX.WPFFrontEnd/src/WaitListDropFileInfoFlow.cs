@@ -46,7 +46,7 @@ namespace ZENVAREX.WPFFrontEnd
 			_SongInfosToWaitListInfosConverter.Out_Output +=
 				_WaitListInfosWaitListInfoJoiner.In_Input1;
 			_WaitListInfosWaitListInfoJoiner.Out_Output +=
-				(a0,a1) => DefaultOutputPin(a0,a1);
+				(waitListInfos, beforeItem) => DefaultOutputPin(waitListInfos, beforeItem);
 		}
 
 

@@ -54,7 +54,7 @@ namespace ZENVAREX.WPFFrontEnd
             _SongInfosToWaitListInfosConverter.Out_Output += new Action<IEnumerable<WaitListInfo>>(_WaitListInfosWaitListInfoJoiner.In_Input1);
             // The lambda looks up _DefaultOutputPin when it runs, so subscribers added after
             // wiring are reached; if none are subscribed the call throws NullReferenceException.
-            _WaitListInfosWaitListInfoJoiner.Out_Output += (a0,a1) => _DefaultOutputPin(a0,a1);
+            _WaitListInfosWaitListInfoJoiner.Out_Output += (waitListInfos, beforeItem) => _DefaultOutputPin(waitListInfos, beforeItem);
         }
 
         #endregion

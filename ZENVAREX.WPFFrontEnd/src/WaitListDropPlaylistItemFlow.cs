@@ -60,7 +60,7 @@ namespace ZENVAREX.WPFFrontEnd
             // _DefaultOutputPin is read when the joiner fires, not when wiring, so later
             // subscribers are included; without any subscriber the call throws
             // NullReferenceException.
-            _WaitListInfosWaitListInfoJoiner.Out_Output += (a0,a1) => _DefaultOutputPin(a0,a1);
+            _WaitListInfosWaitListInfoJoiner.Out_Output += (waitListInfos, beforeItem) => _DefaultOutputPin(waitListInfos, beforeItem);
         }
 
         #endregion

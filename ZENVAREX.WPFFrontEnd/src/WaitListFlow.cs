@@ -78,7 +78,7 @@ namespace ZENVAREX.WPFFrontEnd
 			_ConfigureUIControls.WaitListColumnOrderOption +=
 				_WaitListColumnOrderController.Options;
 			_WaitListListPresenter.Out_PlaySongOnMonitor +=
-				(a0) => Out_PlaySongOnMonitor(a0);
+				(songInfo) => Out_PlaySongOnMonitor(songInfo);
 			_SongEnumerator.Enumerable +=
 				_SongInfosToWaitListInfosConverter.In_Input;
 			_SongInfosToWaitListInfosConverter.Out_Output +=
@@ -86,7 +86,7 @@ namespace ZENVAREX.WPFFrontEnd
 			// One loaded list feeds four handlers, called in subscription order: external
 			// subscribers, the presenter, the cache and the saver.
 			_WaitListLoader.Out_WaitListItems +=
-				(a0) => Out_WaitListItems(a0);
+				(waitListItems) => Out_WaitListItems(waitListItems);
 			_WaitListLoader.Out_WaitListItems +=
 				_WaitListListPresenter.In_WaitListItems;
 			_WaitListLoader.Out_WaitListItems +=
