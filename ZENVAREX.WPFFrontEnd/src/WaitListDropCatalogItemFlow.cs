@@ -80,25 +80,25 @@ namespace ZENVAREX.WPFFrontEnd
                 // Compare-and-swap loop: if another thread changed the delegate between the read
                 // and the exchange, CompareExchange returns that newer value and the combine is
                 // retried against it, so no concurrent subscription is lost.
-                Action<IEnumerable<WaitListInfo>, WaitListInfo> _Action =  this._DefaultOutputPin;
-                Action<IEnumerable<WaitListInfo>, WaitListInfo> _Action2;
+                Action<IEnumerable<WaitListInfo>, WaitListInfo> current =  this._DefaultOutputPin;
+                Action<IEnumerable<WaitListInfo>, WaitListInfo> expected;
                 do
                 {
-                   _Action2 = _Action;
-                   _Action = System.Threading.Interlocked.CompareExchange<Action<IEnumerable<WaitListInfo>, WaitListInfo>>(ref this._DefaultOutputPin, (Action<IEnumerable<WaitListInfo>, WaitListInfo>)Delegate.Combine(_Action2, value), _Action2);
-                }    while(_Action != _Action2);
+                   expected = current;
+                   current = System.Threading.Interlocked.CompareExchange<Action<IEnumerable<WaitListInfo>, WaitListInfo>>(ref this._DefaultOutputPin, (Action<IEnumerable<WaitListInfo>, WaitListInfo>)Delegate.Combine(expected, value), expected);
+                }    while(current != expected);
             }
             remove
             {
                 // Same retry loop as add, using Delegate.Remove; removing a handler that was never
                 // added leaves the list unchanged.
-                Action<IEnumerable<WaitListInfo>, WaitListInfo> _Action =  this._DefaultOutputPin;
-                Action<IEnumerable<WaitListInfo>, WaitListInfo> _Action2;
+                Action<IEnumerable<WaitListInfo>, WaitListInfo> current =  this._DefaultOutputPin;
+                Action<IEnumerable<WaitListInfo>, WaitListInfo> expected;
                 do
                 {
-                   _Action2 = _Action;
-                   _Action = System.Threading.Interlocked.CompareExchange<Action<IEnumerable<WaitListInfo>, WaitListInfo>>(ref this._DefaultOutputPin, (Action<IEnumerable<WaitListInfo>, WaitListInfo>)Delegate.Remove(_Action2, value), _Action2);
-                }    while(_Action != _Action2);
+                   expected = current;
+                   current = System.Threading.Interlocked.CompareExchange<Action<IEnumerable<WaitListInfo>, WaitListInfo>>(ref this._DefaultOutputPin, (Action<IEnumerable<WaitListInfo>, WaitListInfo>)Delegate.Remove(expected, value), expected);
+                }    while(current != expected);
             }
         }
 

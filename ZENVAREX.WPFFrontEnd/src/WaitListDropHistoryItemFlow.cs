@@ -78,25 +78,25 @@ namespace ZENVAREX.WPFFrontEnd
             {
                 // Retries the combine until no other thread has replaced the delegate in between,
                 // so concurrent subscriptions are all kept.
-                Action<IEnumerable<WaitListInfo>, WaitListInfo> _Action =  this._DefaultOutputPin;
-                Action<IEnumerable<WaitListInfo>, WaitListInfo> _Action2;
+                Action<IEnumerable<WaitListInfo>, WaitListInfo> current =  this._DefaultOutputPin;
+                Action<IEnumerable<WaitListInfo>, WaitListInfo> expected;
                 do
                 {
-                   _Action2 = _Action;
-                   _Action = System.Threading.Interlocked.CompareExchange<Action<IEnumerable<WaitListInfo>, WaitListInfo>>(ref this._DefaultOutputPin, (Action<IEnumerable<WaitListInfo>, WaitListInfo>)Delegate.Combine(_Action2, value), _Action2);
-                }    while(_Action != _Action2);
+                   expected = current;
+                   current = System.Threading.Interlocked.CompareExchange<Action<IEnumerable<WaitListInfo>, WaitListInfo>>(ref this._DefaultOutputPin, (Action<IEnumerable<WaitListInfo>, WaitListInfo>)Delegate.Combine(expected, value), expected);
+                }    while(current != expected);
             }
             remove
             {
                 // Unsubscribe loop matching add; removing an unknown handler leaves the field as
                 // it was.
-                Action<IEnumerable<WaitListInfo>, WaitListInfo> _Action =  this._DefaultOutputPin;
-                Action<IEnumerable<WaitListInfo>, WaitListInfo> _Action2;
+                Action<IEnumerable<WaitListInfo>, WaitListInfo> current =  this._DefaultOutputPin;
+                Action<IEnumerable<WaitListInfo>, WaitListInfo> expected;
                 do
                 {
-                   _Action2 = _Action;
-                   _Action = System.Threading.Interlocked.CompareExchange<Action<IEnumerable<WaitListInfo>, WaitListInfo>>(ref this._DefaultOutputPin, (Action<IEnumerable<WaitListInfo>, WaitListInfo>)Delegate.Remove(_Action2, value), _Action2);
-                }    while(_Action != _Action2);
+                   expected = current;
+                   current = System.Threading.Interlocked.CompareExchange<Action<IEnumerable<WaitListInfo>, WaitListInfo>>(ref this._DefaultOutputPin, (Action<IEnumerable<WaitListInfo>, WaitListInfo>)Delegate.Remove(expected, value), expected);
+                }    while(current != expected);
             }
         }
 

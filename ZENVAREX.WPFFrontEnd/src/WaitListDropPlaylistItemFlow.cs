@@ -84,24 +84,24 @@ namespace ZENVAREX.WPFFrontEnd
             {
                 // Lock-free subscribe: retries until CompareExchange sees the same delegate it
                 // combined from, so a racing add or remove is not overwritten.
-                Action<IEnumerable<WaitListInfo>, WaitListInfo> _Action =  this._DefaultOutputPin;
-                Action<IEnumerable<WaitListInfo>, WaitListInfo> _Action2;
+                Action<IEnumerable<WaitListInfo>, WaitListInfo> current =  this._DefaultOutputPin;
+                Action<IEnumerable<WaitListInfo>, WaitListInfo> expected;
                 do
                 {
-                   _Action2 = _Action;
-                   _Action = System.Threading.Interlocked.CompareExchange<Action<IEnumerable<WaitListInfo>, WaitListInfo>>(ref this._DefaultOutputPin, (Action<IEnumerable<WaitListInfo>, WaitListInfo>)Delegate.Combine(_Action2, value), _Action2);
-                }    while(_Action != _Action2);
+                   expected = current;
+                   current = System.Threading.Interlocked.CompareExchange<Action<IEnumerable<WaitListInfo>, WaitListInfo>>(ref this._DefaultOutputPin, (Action<IEnumerable<WaitListInfo>, WaitListInfo>)Delegate.Combine(expected, value), expected);
+                }    while(current != expected);
             }
             remove
             {
                 // Lock-free unsubscribe with the same retry rule as add.
-                Action<IEnumerable<WaitListInfo>, WaitListInfo> _Action =  this._DefaultOutputPin;
-                Action<IEnumerable<WaitListInfo>, WaitListInfo> _Action2;
+                Action<IEnumerable<WaitListInfo>, WaitListInfo> current =  this._DefaultOutputPin;
+                Action<IEnumerable<WaitListInfo>, WaitListInfo> expected;
                 do
                 {
-                   _Action2 = _Action;
-                   _Action = System.Threading.Interlocked.CompareExchange<Action<IEnumerable<WaitListInfo>, WaitListInfo>>(ref this._DefaultOutputPin, (Action<IEnumerable<WaitListInfo>, WaitListInfo>)Delegate.Remove(_Action2, value), _Action2);
-                }    while(_Action != _Action2);
+                   expected = current;
+                   current = System.Threading.Interlocked.CompareExchange<Action<IEnumerable<WaitListInfo>, WaitListInfo>>(ref this._DefaultOutputPin, (Action<IEnumerable<WaitListInfo>, WaitListInfo>)Delegate.Remove(expected, value), expected);
+                }    while(current != expected);
             }
         }
 
