@@ -27,10 +27,10 @@ namespace ZENVAREX.BackEnd.Changers
             switch (playCommand)
             {
                 case PlayCommands.Play:
-                    BASSActive actibeState = Bass.BASS_ChannelIsActive(trackInfo.BassInfoInstance.Stream);
+                    BASSActive activeState = Bass.BASS_ChannelIsActive(trackInfo.BassInfoInstance.Stream);
                     // A paused track whose fade-in already finished resumes at full volume without
                     // fading again.
-                    if (actibeState == BASSActive.BASS_ACTIVE_PAUSED && trackInfo.FadeInDone)
+                    if (activeState == BASSActive.BASS_ACTIVE_PAUSED && trackInfo.FadeInDone)
                     {
                         Bass.BASS_ChannelPlay(trackInfo.BassInfoInstance.Stream, false);
                         trackInfo.CurrentPlayState = PlayStates.Playing;

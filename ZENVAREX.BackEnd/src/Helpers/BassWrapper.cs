@@ -182,8 +182,8 @@ namespace ZENVAREX.BackEnd.Helpers
             try
             {
                 // Only the playing state counts; paused, stalled and stopped all give false.
-                BASSActive bASSActive = Bass.BASS_ChannelIsActive(stream);
-                if (bASSActive == BASSActive.BASS_ACTIVE_PLAYING) return true; else return false;
+                BASSActive activeState = Bass.BASS_ChannelIsActive(stream);
+                if (activeState == BASSActive.BASS_ACTIVE_PLAYING) return true; else return false;
             }
             catch (Exception ex)
             {
