@@ -67,16 +67,16 @@ namespace ZENVAREX.BackEnd.Faders
                 trackInfo.CurrentFadingState = FadeStates.FadingOut;
                 Out_FadeOutStarted();
 
-                long actualPosition1 = Bass.BASS_ChannelGetPosition(trackInfo.BassInfoInstance.Stream);
-                double actualPosition2 = Bass.BASS_ChannelBytes2Seconds(trackInfo.BassInfoInstance.Stream, actualPosition1);
+                long actualPositionInBytes = Bass.BASS_ChannelGetPosition(trackInfo.BassInfoInstance.Stream);
+                double actualPositionInSeconds = Bass.BASS_ChannelBytes2Seconds(trackInfo.BassInfoInstance.Stream, actualPositionInBytes);
                 // The sync fires 0.5 s after the fade should end; for example, position 60 s with
                 // a 3 s crossfade gives 63.5 s.
-                double timeSync = actualPosition2 + AppConfig.Instance.GetValueAsDouble("PlayerCrossFadeTime") + 0.5;
+                double timeSync = actualPositionInSeconds + AppConfig.Instance.GetValueAsDouble("PlayerCrossFadeTime") + 0.5;
                 long timeSyncInBytes = Bass.BASS_ChannelSeconds2Bytes(trackInfo.BassInfoInstance.Stream, timeSync);
 
-                int useBass2 = Bass.BASS_ChannelSetSync(trackInfo.BassInfoInstance.Stream, BASSSync.BASS_SYNC_POS, timeSyncInBytes, _FadeNowFinishedSync, IntPtr.Zero);
+                int syncHandle = Bass.BASS_ChannelSetSync(trackInfo.BassInfoInstance.Stream, BASSSync.BASS_SYNC_POS, timeSyncInBytes, _FadeNowFinishedSync, IntPtr.Zero);
                 // A zero handle means the sync was not set; the error code is logged.
-                if (useBass2 == 0)
+                if (syncHandle == 0)
                 {
                     BASSError bassError = Bass.BASS_ErrorGetCode();
                     if (bassError != BASSError.BASS_OK)
@@ -103,11 +103,11 @@ namespace ZENVAREX.BackEnd.Faders
 
             if (_CurrentTrackInfo.CurrentFadingState == FadeStates.FadingOut)
             {
-                long actualPosition1 = Bass.BASS_ChannelGetPosition(_CurrentTrackInfo.BassInfoInstance.Stream);
-                double actualPosition2 = Bass.BASS_ChannelBytes2Seconds(_CurrentTrackInfo.BassInfoInstance.Stream, actualPosition1);
+                long actualPositionInBytes = Bass.BASS_ChannelGetPosition(_CurrentTrackInfo.BassInfoInstance.Stream);
+                double actualPositionInSeconds = Bass.BASS_ChannelBytes2Seconds(_CurrentTrackInfo.BassInfoInstance.Stream, actualPositionInBytes);
                 SongInfo songInfo = _CurrentTrackInfo.BassInfoInstance.SongInfoInstance;
                 var end = AppConfig.Instance.GetValueAsBoolean("PlayerCuePlay") && songInfo.CueOut.InSeconds != 0 ? songInfo.CueOut : songInfo.Duration;
-                double timeDiff = end.InSeconds - actualPosition2;
+                double timeDiff = end.InSeconds - actualPositionInSeconds;
                 if (timeDiff > 1)
                 {
                     Bass.BASS_ChannelSetPosition(_CurrentTrackInfo.BassInfoInstance.Stream, end.InBytes - 10);

@@ -180,8 +180,8 @@ namespace ZENVAREX.BackEnd.Faders
                 // stage and raise the event.
                 if (trackInfo.BassInfoInstance.SongInfoInstance.Duration.InSeconds > _MinimumLengthForFade)
                 {
-                    long lenght = _FadeOutFinishedTimeInBytes - _BassWrapper.GetCurrentPositionInBytes("OutFader.FadeOutTimer_Elapsed", trackInfo.BassInfoInstance.Stream);
-                    double seconds = _BassWrapper.GetSeconds("OutFader.FadeOutTimer_Elasped", trackInfo.BassInfoInstance.Stream, lenght);
+                    long length = _FadeOutFinishedTimeInBytes - _BassWrapper.GetCurrentPositionInBytes("OutFader.FadeOutTimer_Elapsed", trackInfo.BassInfoInstance.Stream);
+                    double seconds = _BassWrapper.GetSeconds("OutFader.FadeOutTimer_Elasped", trackInfo.BassInfoInstance.Stream, length);
                     // The seconds are turned into milliseconds before rounding; for example,
                     // 4.6 s gives 4600 ms.
                     int fadingTime = Convert.ToInt32(seconds * 1000);
@@ -200,10 +200,10 @@ namespace ZENVAREX.BackEnd.Faders
                 }
 
                 _FadeOutTimer.Stop();
-                var actualPositionInSeconds1 = _BassWrapper.GetSeconds("OutFader.FadeOutTime_Elapsed", trackInfo.BassInfoInstance.Stream, actualPositionInBytes);
+                var actualPositionInSeconds = _BassWrapper.GetSeconds("OutFader.FadeOutTime_Elapsed", trackInfo.BassInfoInstance.Stream, actualPositionInBytes);
                 // If more than 2 s of the track are left when the fade ends, the track jumps to 1
                 // s before its end so it finishes quickly.
-                if (trackInfo.BassInfoInstance.SongInfoInstance.Duration.InSeconds - actualPositionInSeconds1 > 2)
+                if (trackInfo.BassInfoInstance.SongInfoInstance.Duration.InSeconds - actualPositionInSeconds > 2)
                 {
                     var timeToSet = trackInfo.BassInfoInstance.SongInfoInstance.Duration.InSeconds - 1D;
                     _BassWrapper.SetPosition("OutFader.FadeOutTimer_Elapsed", trackInfo.BassInfoInstance.Stream, timeToSet);
