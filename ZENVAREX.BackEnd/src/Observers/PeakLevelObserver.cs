@@ -59,8 +59,8 @@ namespace ZENVAREX.BackEnd.Observers
                 return;
             }
 
-            int leftvolume = 0;
-            int rightvolume = 0;
+            int leftVolume = 0;
+            int rightVolume = 0;
             // A zero stream or one that is not playing reports 0/0, so the meters drop to silence.
             if(_TrackInfoCache.Value.BassInfoInstance.Stream != 0)
             {
@@ -69,18 +69,18 @@ namespace ZENVAREX.BackEnd.Observers
                     var level = Bass.BASS_ChannelGetLevel(_TrackInfoCache.Value.BassInfoInstance.Stream);
                     // BASS_ChannelGetLevel packs the left level in the low word and the right
                     // level in the high word.
-                    leftvolume = Utils.LowWord32(level);
-                    rightvolume = Utils.HighWord32(level);
+                    leftVolume = Utils.LowWord32(level);
+                    rightVolume = Utils.HighWord32(level);
                 }
             }
 
             // The event is raised only when a level changes, which keeps repeated identical values
             // from reaching subscribers.
-            if (_LastLeftPeakVolume != leftvolume || _LastRightPeakVolume != rightvolume)
+            if (_LastLeftPeakVolume != leftVolume || _LastRightPeakVolume != rightVolume)
             {
-                _LastLeftPeakVolume = leftvolume;
-                _LastRightPeakVolume = rightvolume;
-                Out_PeakInfo(leftvolume, rightvolume);
+                _LastLeftPeakVolume = leftVolume;
+                _LastRightPeakVolume = rightVolume;
+                Out_PeakInfo(leftVolume, rightVolume);
             }
         }
 
