@@ -126,14 +126,14 @@ namespace ZENVAREX.BackEnd.Handler
             {
                 appConfig.MessageLogger.LogInfo("Bass.Net: '{0}'", BassNet.InternalName);
                 //Now lets list all devices
-                int z = 0;
+                int deviceNumber = 0;
                 foreach (BASS_DEVICEINFO device in Bass.BASS_GetDeviceInfos())
                 {
-                    appConfig.MessageLogger.LogInfo("Device-Nr.: {0}, Name '{1}', is enabled: {2}", z.ToString(), device.name, device.IsEnabled.ToString());
+                    appConfig.MessageLogger.LogInfo("Device-Nr.: {0}, Name '{1}', is enabled: {2}", deviceNumber.ToString(), device.name, device.IsEnabled.ToString());
                     // Device numbers follow enumeration order, and the device lookup below depends
                     // on that order.
-                    sortedBassDeviceInfos.Add(z, device);
-                    z += 1;
+                    sortedBassDeviceInfos.Add(deviceNumber, device);
+                    deviceNumber += 1;
                 }
             }
             #endregion Load Devices

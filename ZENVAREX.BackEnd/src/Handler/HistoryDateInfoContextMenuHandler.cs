@@ -41,14 +41,14 @@ namespace ZENVAREX.BackEnd.Handler
 
             // The date is shown in the current culture's default format.
             menuItemDelete.Header = "Delete history of date '" + historyDateInfo + "'";
-            menuItemDelete.Click += tMenuItem_Click;
+            menuItemDelete.Click += menuItemDelete_Click;
 
             contextMenuHistoryDateInfo.Items.Add(menuItemDelete);
 
             listBoxItem.ContextMenu = contextMenuHistoryDateInfo;
         }
 
-        private void tMenuItem_Click(object sender, RoutedEventArgs e)
+        private void menuItemDelete_Click(object sender, RoutedEventArgs e)
         {
             MenuItem menuItem = sender as MenuItem;
 
