@@ -28,14 +28,12 @@ namespace ZENVAREX.Contracts.Controllers
       {
          if (e.Action == NotifyCollectionChangedAction.Move)
          {
-            List<int> myListOfInts = new List<int>();
-            int i;
+            List<int> columnIndexes = new List<int>();
             foreach (GridViewColumn child in _GridView.Columns)
             {
-               i = _InitialGridViewColumnOrder.IndexOf(child);
-               myListOfInts.Add(i);
+               columnIndexes.Add(_InitialGridViewColumnOrder.IndexOf(child));
             }
-            string myOrderString = string.Join(",", myListOfInts);
+            string myOrderString = string.Join(",", columnIndexes);
 
             AppConfig.Instance.SetValue(_AppConfigParameterName, myOrderString);
          }
@@ -69,9 +67,7 @@ namespace ZENVAREX.Contracts.Controllers
          for (int i = 0; i < myOrder.Length; i++)
          {
             int j = Int32.Parse(myOrder[i]);
-            GridViewColumn gridViewColumn;
-            gridViewColumn = _InitialGridViewColumnOrder[j];
-            _GridView.Columns.Add(gridViewColumn);
+            _GridView.Columns.Add(_InitialGridViewColumnOrder[j]);
          }
 
          // The handler is attached after the restore, so the rebuilding itself is not saved.
