@@ -32,29 +32,29 @@ namespace ZENVAREX.Contracts.Patterns
                 // Lock-free add: combine onto a snapshot and publish it only if the field still
                 // holds that snapshot, otherwise retry with the newer value so no concurrent
                 // subscription is lost.
-                Action<S> handler = output1;
-                Action<S> handler2;
+                Action<S> current = output1;
+                Action<S> snapshot;
                 do
                 {
-                    handler2 = handler;
-                    Action<S> value2 = (Action<S>)System.Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref output1, value2, handler2);
+                    snapshot = current;
+                    Action<S> updated = (Action<S>)System.Delegate.Combine(snapshot, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref output1, updated, snapshot);
                 }
-                while ((object)handler != handler2);
+                while ((object)current != snapshot);
             }
             remove
             {
                 // Same compare-and-swap loop as add; removing a handler that is not attached
                 // leaves the chain unchanged and the loop ends after one pass.
-                Action<S> handler = output1;
-                Action<S> handler2;
+                Action<S> current = output1;
+                Action<S> snapshot;
                 do
                 {
-                    handler2 = handler;
-                    Action<S> value2 = (Action<S>)System.Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref output1, value2, handler2);
+                    snapshot = current;
+                    Action<S> updated = (Action<S>)System.Delegate.Remove(snapshot, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref output1, updated, snapshot);
                 }
-                while ((object)handler != handler2);
+                while ((object)current != snapshot);
             }
         }
 
@@ -62,27 +62,27 @@ namespace ZENVAREX.Contracts.Patterns
         {
             add
             {
-                Action<T> handler = output2;
-                Action<T> handler2;
+                Action<T> current = output2;
+                Action<T> snapshot;
                 do
                 {
-                    handler2 = handler;
-                    Action<T> value2 = (Action<T>)System.Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref output2, value2, handler2);
+                    snapshot = current;
+                    Action<T> updated = (Action<T>)System.Delegate.Combine(snapshot, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref output2, updated, snapshot);
                 }
-                while ((object)handler != handler2);
+                while ((object)current != snapshot);
             }
             remove
             {
-                Action<T> handler2 = output2;
-                Action<T> handler3;
+                Action<T> current = output2;
+                Action<T> snapshot;
                 do
                 {
-                    handler3 = handler2;
-                    Action<T> value2 = (Action<T>)System.Delegate.Remove(handler3, value);
-                    handler2 = System.Threading.Interlocked.CompareExchange(ref output2, value2, handler3);
+                    snapshot = current;
+                    Action<T> updated = (Action<T>)System.Delegate.Remove(snapshot, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref output2, updated, snapshot);
                 }
-                while ((object)handler2 != handler3);
+                while ((object)current != snapshot);
             }
         }
     }
@@ -113,27 +113,27 @@ namespace ZENVAREX.Contracts.Patterns
         {
             add
             {
-                Action<R> handler = output1;
-                Action<R> handler2;
+                Action<R> current = output1;
+                Action<R> snapshot;
                 do
                 {
-                    handler2 = handler;
-                    Action<R> value2 = (Action<R>)System.Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref output1, value2, handler2);
+                    snapshot = current;
+                    Action<R> updated = (Action<R>)System.Delegate.Combine(snapshot, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref output1, updated, snapshot);
                 }
-                while ((object)handler != handler2);
+                while ((object)current != snapshot);
             }
             remove
             {
-                Action<R> handler3 = output1;
-                Action<R> handler;
+                Action<R> current = output1;
+                Action<R> snapshot;
                 do
                 {
-                    handler = handler3;
-                    Action<R> value2 = (Action<R>)System.Delegate.Remove(handler, value);
-                    handler3 = System.Threading.Interlocked.CompareExchange(ref output1, value2, handler);
+                    snapshot = current;
+                    Action<R> updated = (Action<R>)System.Delegate.Remove(snapshot, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref output1, updated, snapshot);
                 }
-                while ((object)handler3 != handler);
+                while ((object)current != snapshot);
             }
         }
 
@@ -141,27 +141,27 @@ namespace ZENVAREX.Contracts.Patterns
         {
             add
             {
-                Action<S> handler = output2;
-                Action<S> handler2;
+                Action<S> current = output2;
+                Action<S> snapshot;
                 do
                 {
-                    handler2 = handler;
-                    Action<S> value2 = (Action<S>)System.Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref output2, value2, handler2);
+                    snapshot = current;
+                    Action<S> updated = (Action<S>)System.Delegate.Combine(snapshot, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref output2, updated, snapshot);
                 }
-                while ((object)handler != handler2);
+                while ((object)current != snapshot);
             }
             remove
             {
-                Action<S> handler2 = output2;
-                Action<S> handler3;
+                Action<S> current = output2;
+                Action<S> snapshot;
                 do
                 {
-                    handler3 = handler2;
-                    Action<S> value2 = (Action<S>)System.Delegate.Remove(handler3, value);
-                    handler2 = System.Threading.Interlocked.CompareExchange(ref output2, value2, handler3);
+                    snapshot = current;
+                    Action<S> updated = (Action<S>)System.Delegate.Remove(snapshot, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref output2, updated, snapshot);
                 }
-                while ((object)handler2 != handler3);
+                while ((object)current != snapshot);
             }
         }
 
@@ -169,29 +169,29 @@ namespace ZENVAREX.Contracts.Patterns
         {
             add
             {
-                Action<T> handler = output3;
-                Action<T> handler2;
+                Action<T> current = output3;
+                Action<T> snapshot;
                 do
                 {
-                    handler2 = handler;
-                    Action<T> value2 = (Action<T>)System.Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref output3, value2, handler2);
+                    snapshot = current;
+                    Action<T> updated = (Action<T>)System.Delegate.Combine(snapshot, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref output3, updated, snapshot);
                 }
-                while ((object)handler != handler2);
+                while ((object)current != snapshot);
             }
             remove
             {
-                // Works on the same snapshot as handler3, since both hold the field value read
+                // Removes from current rather than snapshot; both hold the field value read
                 // before the swap.
-                Action<T> handler23 = output3;
-                Action<T> handler3;
+                Action<T> current = output3;
+                Action<T> snapshot;
                 do
                 {
-                    handler3 = handler23;
-                    Action<T> value2 = (Action<T>)System.Delegate.Remove(handler23, value);
-                    handler23 = System.Threading.Interlocked.CompareExchange(ref output3, value2, handler3);
+                    snapshot = current;
+                    Action<T> updated = (Action<T>)System.Delegate.Remove(current, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref output3, updated, snapshot);
                 }
-                while ((object)handler23 != handler3);
+                while ((object)current != snapshot);
             }
         }
     }
@@ -286,27 +286,27 @@ namespace ZENVAREX.Contracts.Patterns
         {
             add
             {
-                Action<T> handler = output;
-                Action<T> handler2;
+                Action<T> current = output;
+                Action<T> snapshot;
                 do
                 {
-                    handler2 = handler;
-                    Action<T> value2 = (Action<T>)System.Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref output, value2, handler2);
+                    snapshot = current;
+                    Action<T> updated = (Action<T>)System.Delegate.Combine(snapshot, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref output, updated, snapshot);
                 }
-                while ((object)handler != handler2);
+                while ((object)current != snapshot);
             }
             remove
             {
-                Action<T> handler2 = output;
-                Action<T> handler3;
+                Action<T> current = output;
+                Action<T> snapshot;
                 do
                 {
-                    handler3 = handler2;
-                    Action<T> value2 = (Action<T>)System.Delegate.Remove(handler3, value);
-                    handler2 = System.Threading.Interlocked.CompareExchange(ref output, value2, handler3);
+                    snapshot = current;
+                    Action<T> updated = (Action<T>)System.Delegate.Remove(snapshot, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref output, updated, snapshot);
                 }
-                while ((object)handler2 != handler3);
+                while ((object)current != snapshot);
             }
         }
     }
@@ -327,27 +327,27 @@ namespace ZENVAREX.Contracts.Patterns
         {
             add
             {
-                Action<S, T> handler = output;
-                Action<S, T> handler2;
+                Action<S, T> current = output;
+                Action<S, T> snapshot;
                 do
                 {
-                    handler2 = handler;
-                    Action<S, T> value2 = (Action<S, T>)System.Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref output, value2, handler2);
+                    snapshot = current;
+                    Action<S, T> updated = (Action<S, T>)System.Delegate.Combine(snapshot, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref output, updated, snapshot);
                 }
-                while ((object)handler != handler2);
+                while ((object)current != snapshot);
             }
             remove
             {
-                Action<S, T> handler2 = output;
-                Action<S, T> handler3;
+                Action<S, T> current = output;
+                Action<S, T> snapshot;
                 do
                 {
-                    handler3 = handler2;
-                    Action<S, T> value2 = (Action<S, T>)System.Delegate.Remove(handler3, value);
-                    handler2 = System.Threading.Interlocked.CompareExchange(ref output, value2, handler3);
+                    snapshot = current;
+                    Action<S, T> updated = (Action<S, T>)System.Delegate.Remove(snapshot, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref output, updated, snapshot);
                 }
-                while ((object)handler2 != handler3);
+                while ((object)current != snapshot);
             }
         }
 
