@@ -281,41 +281,35 @@ namespace ZENVAREX.Contracts.DataTypes
 		/// </summary>
 		public override string ToString()
 		{
-			bool flag = true;
+			bool isEmpty = true;
 			string text = string.Empty;
-			bool flag2 = !string.IsNullOrEmpty(this._Artist);
-			if (flag2)
+			if (!string.IsNullOrEmpty(this._Artist))
 			{
 				text = this.Artist;
-				flag = false;
+				isEmpty = false;
 			}
-			bool flag3 = !string.IsNullOrEmpty(this._Title);
-			if (flag3)
+			if (!string.IsNullOrEmpty(this._Title))
 			{
-				bool flag4 = flag;
-				if (flag4)
+				if (isEmpty)
 				{
 					text = this.Title;
-					flag = false;
+					isEmpty = false;
 				}
 				else
 				{
 					text = text + " - " + this.Title;
 				}
 			}
-			bool flag5 = !string.IsNullOrEmpty(this._Album);
-			if (flag5)
+			if (!string.IsNullOrEmpty(this._Album))
 			{
-				bool flag6 = flag;
-				if (flag6)
+				if (isEmpty)
 				{
 					text = this.Album;
-					flag = false;
+					isEmpty = false;
 				}
 				else text = text + " - " + this.Album;
 			}
-			bool flag7 = flag;
-			if (flag7) text = this.PathFileName;
+			if (isEmpty) text = this.PathFileName;
 			return text;
 		}
 	}
