@@ -42,7 +42,7 @@ namespace ZENVAREX.Contracts.DataTypes
         private Dictionary<string, string> _ConfigValues;
         
         #endregion
-        #region - Helper Methods - Read Atributtes
+        #region - Helper Methods - Read Attributes
 
         /// <summary>Returns the value of the attribute as a string</summary>
         public string GetValueAsString(string parameter)

@@ -87,7 +87,7 @@ namespace ZENVAREX.Contracts.DataTypes
         }
         #endregion 
 
-        #region - Handle PoratChanged Event from Song Info-
+        #region - Handle PropertyChanged Event from Song Info-
         /// <summary>
         /// Prefixes forwarded names, so a change to "X" on the song arrives as "SongInfo.X".
         /// </summary>
