@@ -11,14 +11,12 @@ namespace ZENVAREX.Contracts.Util
          /// </summary>
          public static Image GetBitmapImage(string name, Double width, Double height)
         {
-            var result = new Image()
+            return new Image()
             {
                 Width = width,
                 Height = height,
                 Source = AppConfig.Instance.BitmapImages[name]
             };
-
-            return result;
         }
     }
 }

@@ -71,8 +71,8 @@ namespace ZENVAREX.Contracts.Util
                 this.Log(Category.Info, message);
             else
             {
-                string formatedmessage = string.Format(message, args);
-                Log(Category.Info, formatedmessage);
+                string formattedMessage = string.Format(message, args);
+                Log(Category.Info, formattedMessage);
             }
         }
 
@@ -82,8 +82,8 @@ namespace ZENVAREX.Contracts.Util
                 this.Log(Category.Warning, message);
             else
             {
-                string formatedmessage = string.Format(message, args);
-                Log(Category.Warning, formatedmessage);
+                string formattedMessage = string.Format(message, args);
+                Log(Category.Warning, formattedMessage);
             }
         }
 
@@ -93,8 +93,8 @@ namespace ZENVAREX.Contracts.Util
                 this.Log(Category.Error, message);
             else
             {
-                string formatedmessage = string.Format(message, args);
-                Log(Category.Error, formatedmessage);
+                string formattedMessage = string.Format(message, args);
+                Log(Category.Error, formattedMessage);
             }
         }
     }
