@@ -254,7 +254,7 @@ namespace ZENVAREX.WPFFrontEnd {
                 PlaylistsAreaControls = playlistsControlsOptions,
                 PreAmplifierGainToggleButton = this.toggleButtonAudioSettingsPreAmplifiedGain,
                 ReplayWaitlistToggleButton = this.toggleButtonWaitListReplay,
-                SettingsAreacontrols = settingsControlsOptions,
+                SettingsAreaControls = settingsControlsOptions,
                 SilenceLevelSlider = this.sliderAudioSettingsSilenceLevel,
                 SilenceLevelTextBlock = this.labelAudioSettingsSilenceLevel,
                 SkinComboBox = this.comboBoxSkin,

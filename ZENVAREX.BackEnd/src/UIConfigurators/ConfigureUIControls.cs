@@ -58,19 +58,19 @@ namespace ZENVAREX.BackEnd.UIConfigurators
             MonitorCuePointControls(_UIControls.MonitorAreaControls);
             // The last two strings are the settings keys for the chosen device's name and its
             // number; the first string is passed along with the image control.
-            MonitorPlaybackDeviceOptions(_UIControls.SettingsAreacontrols.MonitorDeviceImageControl,
-                _UIControls.SettingsAreacontrols.MonitorDeviceComboBox,
+            MonitorPlaybackDeviceOptions(_UIControls.SettingsAreaControls.MonitorDeviceImageControl,
+                _UIControls.SettingsAreaControls.MonitorDeviceComboBox,
                 "Headphone",
                 "MonitorPlaybackDeviceName",
                 "MonitorPlaybackDeviceNumber");
             // Uses the same argument order as the monitor device call, so subscribers to either
             // event take name key before number key.
-            PlayerPlaybackDeviceOptions(_UIControls.SettingsAreacontrols.PlayerDeviceImageControl,
-                _UIControls.SettingsAreacontrols.PlayerDeviceComboBox,
+            PlayerPlaybackDeviceOptions(_UIControls.SettingsAreaControls.PlayerDeviceImageControl,
+                _UIControls.SettingsAreaControls.PlayerDeviceComboBox,
                 "Speaker",
                 "PlayerPlaybackDeviceName",
                 "PlayerPlaybackDeviceNumber");
-            StartSongImmediatelyAtMonitorOption(_UIControls.SettingsAreacontrols.StartSongImmediatelyAtMonitorToggleButton,
+            StartSongImmediatelyAtMonitorOption(_UIControls.SettingsAreaControls.StartSongImmediatelyAtMonitorToggleButton,
                 "MonitorStartImmediately");
             ReplaySongAtMonitorOption(_UIControls.MonitorReplayToggleButton,
                 "MonitorReplayPlay");

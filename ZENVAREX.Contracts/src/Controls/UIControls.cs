@@ -98,12 +98,9 @@ namespace ZENVAREX.Contracts.Controls {
         public MonitorOptions MonitorAreaControls { get; set; }
 
         #endregion
-        #region SettingsAreacontrols member
+        #region SettingsAreaControls member
 
-        /// <summary>
-        /// Name keeps lower-case "controls"; renaming breaks every assignment to it.
-        /// </summary>
-        public SettingsControls SettingsAreacontrols { get; set; }
+        public SettingsControls SettingsAreaControls { get; set; }
 
         #endregion
         #region MonitorReplayToggleButton member
