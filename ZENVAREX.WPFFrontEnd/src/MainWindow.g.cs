@@ -180,7 +180,7 @@ namespace ZENVAREX.WPFFrontEnd {
                 CatalogSortByNextButton = this.buttonCatalogSortNext,
                 CatalogSortOrderButton = this.buttonCatalogSortOrder,
                 GridColumnDefinition = this.gridCatalogColumn1,
-                RootfolderListBox = this.listRootFolder
+                RootFolderListBox = this.listRootFolder
             };
 
             //  EXPLORER!

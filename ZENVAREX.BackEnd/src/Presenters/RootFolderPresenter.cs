@@ -36,9 +36,9 @@ namespace ZENVAREX.BackEnd.Presenters
         private void listRootFolder_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
             // SelectionChanged also fires on deselection, so a null selection raises nothing.
-            if (_UIControls.CatalogAreaControls.RootfolderListBox.SelectedItem != null)
+            if (_UIControls.CatalogAreaControls.RootFolderListBox.SelectedItem != null)
             {
-                RootFolder selectedRootFolder = _UIControls.CatalogAreaControls.RootfolderListBox.SelectedItem as RootFolder;
+                RootFolder selectedRootFolder = _UIControls.CatalogAreaControls.RootFolderListBox.SelectedItem as RootFolder;
                 if (selectedRootFolder != null)
                 {
                     Out_RootFolderSelected(selectedRootFolder);
@@ -48,14 +48,14 @@ namespace ZENVAREX.BackEnd.Presenters
 
         public void In_RootFolders(MTObservableCollection<RootFolder> rootFolders)
         {
-            if (_UIControls.CatalogAreaControls.RootfolderListBox.CheckAccess() == true)
+            if (_UIControls.CatalogAreaControls.RootFolderListBox.CheckAccess() == true)
             {
                 // Binding the collection itself lets later additions and removals show up without
                 // being set again.
-                _UIControls.CatalogAreaControls.RootfolderListBox.ItemsSource = rootFolders;
+                _UIControls.CatalogAreaControls.RootFolderListBox.ItemsSource = rootFolders;
             }
             else
-                _UIControls.CatalogAreaControls.RootfolderListBox.Dispatcher.Invoke(new Action<MTObservableCollection<RootFolder>>(In_RootFolders), rootFolders);
+                _UIControls.CatalogAreaControls.RootFolderListBox.Dispatcher.Invoke(new Action<MTObservableCollection<RootFolder>>(In_RootFolders), rootFolders);
         }
 
         #region IInitialize Members
@@ -63,20 +63,20 @@ namespace ZENVAREX.BackEnd.Presenters
         public void Initialize(object args)
         {
             _UIControls = (UIControls)args;
-            _UIControls.CatalogAreaControls.RootfolderListBox.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(listRootFolder_SelectionChanged);
+            _UIControls.CatalogAreaControls.RootFolderListBox.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(listRootFolder_SelectionChanged);
             // The preview event fires before the item opens its ContextMenu, so the menu assigned
             // here is the one that appears on this click.
-            _UIControls.CatalogAreaControls.RootfolderListBox.PreviewMouseRightButtonDown += new MouseButtonEventHandler(listRootFolder_PreviewMouseRightButtonDown);
+            _UIControls.CatalogAreaControls.RootFolderListBox.PreviewMouseRightButtonDown += new MouseButtonEventHandler(listRootFolder_PreviewMouseRightButtonDown);
         }
 
         private void listRootFolder_PreviewMouseRightButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            RootFolder tRootFolder = Wpf.HelperLibrary.Utils.ListBoxEx.GetClickedListBoxItem<RootFolder>(_UIControls.CatalogAreaControls.RootfolderListBox, e);
+            RootFolder tRootFolder = Wpf.HelperLibrary.Utils.ListBoxEx.GetClickedListBoxItem<RootFolder>(_UIControls.CatalogAreaControls.RootFolderListBox, e);
             // Entries with ID -1 get no menu, so they cannot be deleted or synchronized from the
             // list.
             if (tRootFolder != null && tRootFolder.ID != -1)
             {
-                ListBoxItem currentItem = Wpf.HelperLibrary.Utils.ListBoxEx.GetCurrentListBoxItemUnderMouse(_UIControls.CatalogAreaControls.RootfolderListBox, new ListBoxEx.GetPositionDelegate(e.GetPosition)); ;
+                ListBoxItem currentItem = Wpf.HelperLibrary.Utils.ListBoxEx.GetCurrentListBoxItemUnderMouse(_UIControls.CatalogAreaControls.RootFolderListBox, new ListBoxEx.GetPositionDelegate(e.GetPosition)); ;
                 MenuItem tDeleteContextMenuItem = new MenuItem();
                 tDeleteContextMenuItem.Header = "Delete this folder from catalog";
                 tDeleteContextMenuItem.Click += new System.Windows.RoutedEventHandler(tDeleteContextMenuItem_Click);

@@ -36,7 +36,7 @@ namespace ZENVAREX.Contracts.Controls
         /// </summary>
         private ColumnDefinition _gridColumnDefinition;
 
-        private ListBox _rootfolderListBox;
+        private ListBox _rootFolderListBox;
 
         #endregion Private label fields
 
@@ -110,12 +110,12 @@ namespace ZENVAREX.Contracts.Controls
             }
         }
 
-        public ListBox RootfolderListBox
+        public ListBox RootFolderListBox
         {
-            get { return _rootfolderListBox; }
+            get { return _rootFolderListBox; }
             set
             {
-                _rootfolderListBox = value;
+                _rootFolderListBox = value;
             }
         }
 
