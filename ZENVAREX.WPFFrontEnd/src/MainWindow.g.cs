@@ -67,7 +67,7 @@ namespace ZENVAREX.WPFFrontEnd {
                 PositionOptionsInstance = monitorPositionOptions,
                 SetCueInPointButton = this.buttonSetCueIn,
                 SetCueOutPointButton = this.buttonSetCueOut,
-                StreamVolumeOptionInstance = new ZENVAREX.Contracts.Controls.StreamVolumeOptions()
+                StreamVolumeOptionsInstance = new ZENVAREX.Contracts.Controls.StreamVolumeOptions()
                 {
                     StreamVolumeLabel = this.labelMonitorPlayerStreamVolume,
                     StreamVolumeSlider = this.sliderMonitorPlayerStreamVolume

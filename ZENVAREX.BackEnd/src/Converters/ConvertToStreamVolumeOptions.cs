@@ -14,7 +14,7 @@ namespace ZENVAREX.BackEnd.Converters
       public void MonitorOptionsInstance(MonitorOptions options)
       {
          // An unhandled event throws here, so a listener must be attached first.
-         this.DefaultOutputPin(options.StreamVolumeOptionInstance);
+         this.DefaultOutputPin(options.StreamVolumeOptionsInstance);
       }
       public void SinglePlayerOptionsInstance(SinglePlayerOptions options)
       {

@@ -20,7 +20,7 @@ namespace ZENVAREX.Contracts.Controls
         public PeakLevelOptions PeakLevelOptionsInstance { get; set; }
         public PlayStateOptions PlayStateOptionsInstance { get; set; }
         public PositionOptions PositionOptionsInstance { get; set; }
-        public StreamVolumeOptions StreamVolumeOptionInstance { get; set; }
+        public StreamVolumeOptions StreamVolumeOptionsInstance { get; set; }
         public SongInfoOptions SongInfoAreaControls { get; set; }
     }
 }
