@@ -81,24 +81,24 @@ namespace ZENVAREX.WPFFrontEnd
                 // and the exchange, CompareExchange returns that newer value and the combine is
                 // retried against it, so no concurrent subscription is lost.
                 Action<IEnumerable<WaitListInfo>, WaitListInfo> current =  this._DefaultOutputPin;
-                Action<IEnumerable<WaitListInfo>, WaitListInfo> expected;
+                Action<IEnumerable<WaitListInfo>, WaitListInfo> snapshot;
                 do
                 {
-                   expected = current;
-                   current = System.Threading.Interlocked.CompareExchange<Action<IEnumerable<WaitListInfo>, WaitListInfo>>(ref this._DefaultOutputPin, (Action<IEnumerable<WaitListInfo>, WaitListInfo>)Delegate.Combine(expected, value), expected);
-                }    while(current != expected);
+                   snapshot = current;
+                   current = System.Threading.Interlocked.CompareExchange<Action<IEnumerable<WaitListInfo>, WaitListInfo>>(ref this._DefaultOutputPin, (Action<IEnumerable<WaitListInfo>, WaitListInfo>)Delegate.Combine(snapshot, value), snapshot);
+                }    while(current != snapshot);
             }
             remove
             {
                 // Same retry loop as add, using Delegate.Remove; removing a handler that was never
                 // added leaves the list unchanged.
                 Action<IEnumerable<WaitListInfo>, WaitListInfo> current =  this._DefaultOutputPin;
-                Action<IEnumerable<WaitListInfo>, WaitListInfo> expected;
+                Action<IEnumerable<WaitListInfo>, WaitListInfo> snapshot;
                 do
                 {
-                   expected = current;
-                   current = System.Threading.Interlocked.CompareExchange<Action<IEnumerable<WaitListInfo>, WaitListInfo>>(ref this._DefaultOutputPin, (Action<IEnumerable<WaitListInfo>, WaitListInfo>)Delegate.Remove(expected, value), expected);
-                }    while(current != expected);
+                   snapshot = current;
+                   current = System.Threading.Interlocked.CompareExchange<Action<IEnumerable<WaitListInfo>, WaitListInfo>>(ref this._DefaultOutputPin, (Action<IEnumerable<WaitListInfo>, WaitListInfo>)Delegate.Remove(snapshot, value), snapshot);
+                }    while(current != snapshot);
             }
         }
 

@@ -79,24 +79,24 @@ namespace ZENVAREX.WPFFrontEnd
                 // Retries the combine until no other thread has replaced the delegate in between,
                 // so concurrent subscriptions are all kept.
                 Action<IEnumerable<WaitListInfo>, WaitListInfo> current =  this._DefaultOutputPin;
-                Action<IEnumerable<WaitListInfo>, WaitListInfo> expected;
+                Action<IEnumerable<WaitListInfo>, WaitListInfo> snapshot;
                 do
                 {
-                   expected = current;
-                   current = System.Threading.Interlocked.CompareExchange<Action<IEnumerable<WaitListInfo>, WaitListInfo>>(ref this._DefaultOutputPin, (Action<IEnumerable<WaitListInfo>, WaitListInfo>)Delegate.Combine(expected, value), expected);
-                }    while(current != expected);
+                   snapshot = current;
+                   current = System.Threading.Interlocked.CompareExchange<Action<IEnumerable<WaitListInfo>, WaitListInfo>>(ref this._DefaultOutputPin, (Action<IEnumerable<WaitListInfo>, WaitListInfo>)Delegate.Combine(snapshot, value), snapshot);
+                }    while(current != snapshot);
             }
             remove
             {
                 // Unsubscribe loop matching add; removing an unknown handler leaves the field as
                 // it was.
                 Action<IEnumerable<WaitListInfo>, WaitListInfo> current =  this._DefaultOutputPin;
-                Action<IEnumerable<WaitListInfo>, WaitListInfo> expected;
+                Action<IEnumerable<WaitListInfo>, WaitListInfo> snapshot;
                 do
                 {
-                   expected = current;
-                   current = System.Threading.Interlocked.CompareExchange<Action<IEnumerable<WaitListInfo>, WaitListInfo>>(ref this._DefaultOutputPin, (Action<IEnumerable<WaitListInfo>, WaitListInfo>)Delegate.Remove(expected, value), expected);
-                }    while(current != expected);
+                   snapshot = current;
+                   current = System.Threading.Interlocked.CompareExchange<Action<IEnumerable<WaitListInfo>, WaitListInfo>>(ref this._DefaultOutputPin, (Action<IEnumerable<WaitListInfo>, WaitListInfo>)Delegate.Remove(snapshot, value), snapshot);
+                }    while(current != snapshot);
             }
         }
 

@@ -85,23 +85,23 @@ namespace ZENVAREX.WPFFrontEnd
                 // Lock-free subscribe: retries until CompareExchange sees the same delegate it
                 // combined from, so a racing add or remove is not overwritten.
                 Action<IEnumerable<WaitListInfo>, WaitListInfo> current =  this._DefaultOutputPin;
-                Action<IEnumerable<WaitListInfo>, WaitListInfo> expected;
+                Action<IEnumerable<WaitListInfo>, WaitListInfo> snapshot;
                 do
                 {
-                   expected = current;
-                   current = System.Threading.Interlocked.CompareExchange<Action<IEnumerable<WaitListInfo>, WaitListInfo>>(ref this._DefaultOutputPin, (Action<IEnumerable<WaitListInfo>, WaitListInfo>)Delegate.Combine(expected, value), expected);
-                }    while(current != expected);
+                   snapshot = current;
+                   current = System.Threading.Interlocked.CompareExchange<Action<IEnumerable<WaitListInfo>, WaitListInfo>>(ref this._DefaultOutputPin, (Action<IEnumerable<WaitListInfo>, WaitListInfo>)Delegate.Combine(snapshot, value), snapshot);
+                }    while(current != snapshot);
             }
             remove
             {
                 // Lock-free unsubscribe with the same retry rule as add.
                 Action<IEnumerable<WaitListInfo>, WaitListInfo> current =  this._DefaultOutputPin;
-                Action<IEnumerable<WaitListInfo>, WaitListInfo> expected;
+                Action<IEnumerable<WaitListInfo>, WaitListInfo> snapshot;
                 do
                 {
-                   expected = current;
-                   current = System.Threading.Interlocked.CompareExchange<Action<IEnumerable<WaitListInfo>, WaitListInfo>>(ref this._DefaultOutputPin, (Action<IEnumerable<WaitListInfo>, WaitListInfo>)Delegate.Remove(expected, value), expected);
-                }    while(current != expected);
+                   snapshot = current;
+                   current = System.Threading.Interlocked.CompareExchange<Action<IEnumerable<WaitListInfo>, WaitListInfo>>(ref this._DefaultOutputPin, (Action<IEnumerable<WaitListInfo>, WaitListInfo>)Delegate.Remove(snapshot, value), snapshot);
+                }    while(current != snapshot);
             }
         }
 
