@@ -9,7 +9,7 @@ namespace ZENVAREX.BackEnd.Adorners
 {
     public class DragAdorner : Adorner
     {
-        private AdornerLayer _AdorenerLayer;
+        private AdornerLayer _AdornerLayer;
 
         private Point _Position;
 
@@ -32,8 +32,8 @@ namespace ZENVAREX.BackEnd.Adorners
                     _Texts.Add(shortenedText);
             }
 
-            _AdorenerLayer = AdornerLayer.GetAdornerLayer(owner);
-            _AdorenerLayer.Add(this);
+            _AdornerLayer = AdornerLayer.GetAdornerLayer(owner);
+            _AdornerLayer.Add(this);
             owner.DragOver += Owner_DragOver;
         }
 
@@ -90,7 +90,7 @@ namespace ZENVAREX.BackEnd.Adorners
         /// </summary>
         public void Detach()
         {
-            _AdorenerLayer.Remove(this);
+            _AdornerLayer.Remove(this);
             AdornedElement.DragOver -= Owner_DragOver;
         }
     }
