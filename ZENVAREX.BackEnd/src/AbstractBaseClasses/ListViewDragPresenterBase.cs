@@ -70,12 +70,12 @@ namespace ZENVAREX.BackEnd.AbstractBaseClasses
                // No drag starts with nothing selected.
                if (_ListView.SelectedItems.Count > 0)
                {
-                  UIElement ue = e.MouseDevice.DirectlyOver as UIElement;
-                  Type outputType = ue.GetType();
+                  UIElement elementUnderMouse = e.MouseDevice.DirectlyOver as UIElement;
+                  Type elementType = elementUnderMouse.GetType();
 
                   // Only presses on these element types start a drag, so other controls inside a
                   // row keep their mouse input.
-                  if (outputType == typeof(TextBlock) || outputType == typeof(Rectangle) || outputType == typeof(Border))
+                  if (elementType == typeof(TextBlock) || elementType == typeof(Rectangle) || elementType == typeof(Border))
                   {
                      List<T> selectedItems = new List<T>();
                      foreach (object item in _ListView.SelectedItems)
@@ -100,7 +100,7 @@ namespace ZENVAREX.BackEnd.AbstractBaseClasses
                      DataObject data = new DataObject(typeof(T).ToString(), selectedItems);
                      // DoDragDrop blocks until the drop ends, so the flag is cleared only after
                      // it.
-                     DragDropEffects de = DragDrop.DoDragDrop(_ListView, data, DragDropEffects.Move);
+                     DragDrop.DoDragDrop(_ListView, data, DragDropEffects.Move);
                      _IsDragging = false;
                      // A cancelled drag, or a drop outside the window or one a target handled,
                      // raises no drop on the window, so the label is taken off here.
@@ -111,7 +111,7 @@ namespace ZENVAREX.BackEnd.AbstractBaseClasses
                      }
 
 
-                  } // if (outputType == typeof(TextBlock) || outputType == typeof(Rectangle) || outputType == typeof(Border))
+                  } // if (elementType == typeof(TextBlock) || elementType == typeof(Rectangle) || elementType == typeof(Border))
                } // if (_ListView.SelectedItems.Count > 0)
             } // if (Math.Abs(point.X - _StartPoint.X) > ...
          } // if (e.LeftButton == MouseButtonState.Pressed)
