@@ -120,9 +120,9 @@ namespace ZENVAREX.BackEnd.AbstractBaseClasses
                   source.Freeze();
                   return source;
               }
-              var source2 = new BitmapImage();
-              source2.Freeze();
-              return source2;
+              var emptyImage = new BitmapImage();
+              emptyImage.Freeze();
+              return emptyImage;
           }
           catch (Exception )
           {

@@ -10,7 +10,7 @@ namespace ZENVAREX.BackEnd.AbstractBaseClasses
       protected SongInfo GetSongInfoFromHistoryItem(HistoryItem historyItem)
       {
           // Cue points and duration are set inside the nested objects the SongInfo already holds.
-          var songInfo2 = new SongInfo(historyItem.PathFileName)
+          var songInfo = new SongInfo(historyItem.PathFileName)
           {
               Album = historyItem.Album,
               Artist = historyItem.Artist,
@@ -23,7 +23,7 @@ namespace ZENVAREX.BackEnd.AbstractBaseClasses
               Title = historyItem.Title,
           };
 
-      return songInfo2;
+      return songInfo;
       }
    }
 }
