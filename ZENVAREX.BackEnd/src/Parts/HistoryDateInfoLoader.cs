@@ -35,11 +35,11 @@ namespace ZENVAREX.BackEnd.Parts
         public void In_Input()
         {
             var database = Database.Instance;
-            var mySqlCommand = database.GetCommand();
+            var command = database.GetCommand();
             // DISTINCT with ORDER BY gives each stored date once, oldest first.
-            mySqlCommand.CommandText = "SELECT DISTINCT NEWDAT FROM T_HISTORYITEM ORDER BY NEWDAT;";
-            mySqlCommand.CommandType = CommandType.Text;
-            var reader = mySqlCommand.ExecuteReader();
+            command.CommandText = "SELECT DISTINCT NEWDAT FROM T_HISTORYITEM ORDER BY NEWDAT;";
+            command.CommandType = CommandType.Text;
+            var reader = command.ExecuteReader();
 
             var historyDatInfos = new List<DateTime>();
             while (reader.Read())

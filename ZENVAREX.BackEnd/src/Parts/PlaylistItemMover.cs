@@ -23,7 +23,7 @@ namespace ZENVAREX.BackEnd.Parts
         /// Copies the list box items into a new collection and moves the given items in the copy; a
         /// null target moves them to the front, otherwise before that item.
         /// </summary>
-        public void In_Input(IEnumerable<PlaylistItem> playlistItems, PlaylistItem beforetItem)
+        public void In_Input(IEnumerable<PlaylistItem> playlistItems, PlaylistItem beforeItem)
         {
             ObservableRangeCollection<PlaylistItem> targetPlaylistItems = new ObservableRangeCollection<PlaylistItem>();
             Playlist playlist = null;
@@ -41,10 +41,10 @@ namespace ZENVAREX.BackEnd.Parts
             playlist = ((PlaylistItem)_UIControls.PlaylistsAreaControls.PlaylistItemsListBox.Items[0]).PlaylistReference;
             }));
 
-            if (beforetItem == null)
+            if (beforeItem == null)
                 targetPlaylistItems.MoveRange(0, playlistItems);
             else
-                targetPlaylistItems.MoveRange(beforetItem, playlistItems);
+                targetPlaylistItems.MoveRange(beforeItem, playlistItems);
 
             Out_PlaylistItems(playlist, targetPlaylistItems);
         }
