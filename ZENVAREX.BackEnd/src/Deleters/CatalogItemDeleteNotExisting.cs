@@ -34,11 +34,11 @@ namespace ZENVAREX.BackEnd.Deleters
       p.ParameterName = ":rootFolderID";
       p.Value = rootFolder.ID;
       cmd.Parameters.Add(p);
-      object obj = cmd.ExecuteScalar();
+      object rowCount = cmd.ExecuteScalar();
 
       // The count only sets the progress total for the scan below; rows added between the two
       // queries are not reflected in it.
-      msg.Total = Convert.ToInt32(obj);
+      msg.Total = Convert.ToInt32(rowCount);
 
       cmd = db.GetCommand();
 

@@ -33,18 +33,18 @@ namespace ZENVAREX.BackEnd.Savers
             param.Value = playlist.ID;
             command.Parameters.Add(param);
 
-            IDbDataParameter param2 = command.CreateParameter();
-            param2.DbType = DbType.Int32;
-            param2.Direction = ParameterDirection.Input;
-            param2.ParameterName = ":catalogItemID";
-            command.Parameters.Add(param2);
+            IDbDataParameter catalogItemIdParam = command.CreateParameter();
+            catalogItemIdParam.DbType = DbType.Int32;
+            catalogItemIdParam.Direction = ParameterDirection.Input;
+            catalogItemIdParam.ParameterName = ":catalogItemID";
+            command.Parameters.Add(catalogItemIdParam);
 
             foreach (PlaylistItem item in playlistItems)
             {
                 // Items without a catalog reference are skipped, and their ID is left unchanged.
                 if (item.CatalogItemReference != null)
                 {
-                    param2.Value = item.CatalogItemID;
+                    catalogItemIdParam.Value = item.CatalogItemID;
                     object result = command.ExecuteScalar();
                     item.ID = Convert.ToInt32(result);
                 }
@@ -66,15 +66,15 @@ namespace ZENVAREX.BackEnd.Savers
             param.Value = playlist.ID;
             command.Parameters.Add(param);
 
-            IDbDataParameter param2 = command.CreateParameter();
-            param2.DbType = DbType.Int32;
-            param2.Direction = ParameterDirection.Input;
-            param2.ParameterName = ":catalogItemID";
-            command.Parameters.Add(param2);
+            IDbDataParameter catalogItemIdParam = command.CreateParameter();
+            catalogItemIdParam.DbType = DbType.Int32;
+            catalogItemIdParam.Direction = ParameterDirection.Input;
+            catalogItemIdParam.ParameterName = ":catalogItemID";
+            command.Parameters.Add(catalogItemIdParam);
 
             foreach (CatalogItem item in catalogItems)
             {
-                param2.Value = item.ID;
+                catalogItemIdParam.Value = item.ID;
                 command.ExecuteNonQuery();
             }
             transaction.Commit();

@@ -29,17 +29,17 @@ namespace ZENVAREX.BackEnd.Updaters
             IDataReader dataReader = selectCommand.ExecuteReader();
 
             // More than one row can share a path, so every matching ID is collected and updated.
-            List<int> iDs = new List<int>();
+            List<int> ids = new List<int>();
 
             while (dataReader.Read())
             {
-                iDs.Add(Convert.ToInt32(dataReader[0]) );
+                ids.Add(Convert.ToInt32(dataReader[0]) );
             }
 
             dataReader.Close();
 
             // When no row matches, nothing is written and no output is raised.
-            if (iDs.Count > 0)
+            if (ids.Count > 0)
             {
                 using var transaction = Database.Instance.BeginTransaction();
                 IDbCommand updateCommand = Database.Instance.GetCommand();
@@ -76,7 +76,7 @@ namespace ZENVAREX.BackEnd.Updaters
 
                 int rowsAffected;
 
-                foreach (var id in iDs)
+                foreach (var id in ids)
                 {
                     par4.Value = id;
                     rowsAffected = updateCommand.ExecuteNonQuery();
@@ -91,7 +91,7 @@ namespace ZENVAREX.BackEnd.Updaters
                 transaction.Commit();
 
                 // Raised after the commit, so listeners see the new values already stored.
-                Out_Output(iDs, trackInfo);
+                Out_Output(ids, trackInfo);
             }
         }
 
