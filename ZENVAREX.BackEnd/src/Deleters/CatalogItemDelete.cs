@@ -24,7 +24,7 @@ namespace ZENVAREX.BackEnd.Deleters
             par1.Value = catalogItem.PathFileName;
             updateCommand.Parameters.Add(par1);
 
-            int rowsAffected = updateCommand.ExecuteNonQuery();
+            updateCommand.ExecuteNonQuery();
 
             transaction.Commit();
 

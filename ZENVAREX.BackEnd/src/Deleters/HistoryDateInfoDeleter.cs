@@ -31,7 +31,7 @@ namespace ZENVAREX.BackEnd.Deleters
             historyDateInfoParameter.ParameterName = ":newDat";
             historyDateInfoParameter.Value = historyDateInfo;
             historyDateInfoCommand.Parameters.Add(historyDateInfoParameter);
-            var result = historyDateInfoCommand.ExecuteNonQuery();
+            historyDateInfoCommand.ExecuteNonQuery();
             historyDateInfoTransaction.Commit();
 
             // Listeners are told only after the commit, so any reload they start sees the rows

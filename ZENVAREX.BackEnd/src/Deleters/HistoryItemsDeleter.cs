@@ -33,7 +33,7 @@ namespace ZENVAREX.BackEnd.Deleters
             foreach (var historyItem in historyItems)
             {
                 idParameter.Value = historyItem.ID;
-                var result = historyDeleteCommand.ExecuteNonQuery();
+                historyDeleteCommand.ExecuteNonQuery();
             }
             historyDeleteTransaction.Commit();
 

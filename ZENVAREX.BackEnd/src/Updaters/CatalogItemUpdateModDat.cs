@@ -41,7 +41,6 @@ namespace ZENVAREX.BackEnd.Updaters
       cmd.Parameters.Add(p2);
 
       int i = 0;
-      int n;
       foreach (CatalogItem item in catalogItems)
       {
         msg.Current = ++i;
@@ -51,7 +50,7 @@ namespace ZENVAREX.BackEnd.Updaters
         p2.Value = item.ModDat;
 
         // The affected row count is not checked; an id with no row is passed over silently.
-        n = cmd.ExecuteNonQuery();
+        cmd.ExecuteNonQuery();
       }
 
       transaction.Commit();
