@@ -14,17 +14,17 @@ namespace ZENVAREX.BackEnd.Deleters
         public void In_Input(CatalogItem catalogItem)
         {
             using var transaction = Database.Instance.BeginTransaction();
-            IDbCommand updateCommand = Database.Instance.GetCommand();
-            updateCommand.CommandText = "DELETE FROM T_CATALOGITEM WHERE (PATHFILENAME = :pathFileName);";
+            IDbCommand deleteCommand = Database.Instance.GetCommand();
+            deleteCommand.CommandText = "DELETE FROM T_CATALOGITEM WHERE (PATHFILENAME = :pathFileName);";
 
-            var par1 = updateCommand.CreateParameter();
+            var par1 = deleteCommand.CreateParameter();
             par1.DbType = DbType.String;
             par1.Direction = ParameterDirection.Input;
             par1.ParameterName = ":pathFileName";
             par1.Value = catalogItem.PathFileName;
-            updateCommand.Parameters.Add(par1);
+            deleteCommand.Parameters.Add(par1);
 
-            updateCommand.ExecuteNonQuery();
+            deleteCommand.ExecuteNonQuery();
 
             transaction.Commit();
 
